@@ -1,0 +1,61 @@
+using System;
+using ZenraNix.DataAPI.DataProvider;
+
+namespace ZenraNix.DataAPI.SubscriptionService
+{
+    internal class ChainSubscriptionThrottle : SubscriptionThrottleBase<IChainRequest, IChainDataLoadEventArgs>, IChainSubscription
+    {
+        private readonly IChainSubscription _innerSubscription;
+
+        public ChainSubscriptionThrottle(IChainSubscription innerSubscription, ThrottleManager throttleManager)
+            : base(throttleManager)
+        {
+            _innerSubscription = innerSubscription;
+            _innerSubscription.StateChanged += (s, e) => OnStateChanged(e);
+            _innerSubscription.DataLoaded += (s, e) => OnDataLoaded(e);
+            _innerSubscription.DataStatusChanged += (s, e) => OnDataStatusChanged(e);
+        }
+
+        protected override void OnSubscribe(IChainRequest request)
+        {
+            _innerSubscription.Subscribe(request);
+        }
+
+        protected override void OnClose()
+        {
+            _innerSubscription.Close();
+        }
+
+
+        public event ChainDataLoadEventHandler DataLoaded;
+
+        protected override void OnDataLoaded(IChainDataLoadEventArgs e)
+        {
+            OnDataLoadedHandler(this.DataLoaded, e);
+        }
+
+        protected override IThrottleData CreateThrottleData(IChainRequest request)
+        {
+            return new ThrottleData(request, this);
+        }
+
+
+        private class ThrottleData : IThrottleData
+        {
+            public ThrottleData(IChainRequest request, ChainSubscriptionThrottle subscription)
+            {
+                this.Request = request;
+                this.Subscription = subscription;
+            }
+
+            public IChainRequest Request { get; private set; }
+
+            public ChainSubscriptionThrottle Subscription { get; private set; }
+
+            public void MakeRequest()
+            {
+                this.Subscription._innerSubscription.Subscribe(this.Request);
+            }
+        }        
+    }
+}

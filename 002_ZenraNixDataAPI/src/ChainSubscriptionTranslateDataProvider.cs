@@ -1,0 +1,18 @@
+using ZenraNix.DataAPI.DataProvider;
+
+namespace ZenraNix.DataAPI.SubscriptionService
+{
+    internal class ChainSubscriptionTranslateDataProvider : SubscriptionTranslateDataProviderBase<IChainSubscriptionDataProvider, IChainRequest, IChainDataLoadEventArgs, ChainSubscriptionTranslateDataProvider>, IChainSubscription
+    {
+        public ChainSubscriptionTranslateDataProvider(ISubscriptionParent<ChainSubscriptionTranslateDataProvider> parent)
+            : base(parent)
+        { }
+
+        protected override void OnDataLoaded(IChainDataLoadEventArgs e)
+        {
+            OnDataLoadedHandler(this.DataLoaded, e);
+        }
+
+        public event ChainDataLoadEventHandler DataLoaded;
+    }
+}

@@ -1,0 +1,8 @@
+namespace ZenraNix.DataAPI.DataProvider
+{
+    public enum ProviderServiceLifetime
+    {
+        Plugin = 0,
+        Singleton = 1,
+    }
+}

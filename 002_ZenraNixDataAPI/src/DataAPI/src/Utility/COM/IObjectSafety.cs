@@ -1,0 +1,25 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace ZenraNix.DataAPI.COM
+{
+	#region IObjectSafety Interface
+	[Flags]
+	public enum ObjectSafetyOptions 
+	{ 
+		INTERFACESAFE_FOR_UNTRUSTED_CALLER = 0x00000001,
+		INTERFACESAFE_FOR_UNTRUSTED_DATA = 0x00000002,
+		INTERFACE_USES_DISPEX = 0x00000004,
+		INTERFACE_USES_SECURITY_MANAGER = 0x00000008,
+	};
+
+	[Guid("CB5BDC81-93C1-11CF-8F20-00805F2CD064")]
+	[ComImport]
+	[InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+	public interface IObjectSafety 
+	{
+		[PreserveSig] int GetInterfaceSafetyOptions(ref Guid riid, out int pdwSupportedOptions, out int pdwEnabledOptions);
+		[PreserveSig] int SetInterfaceSafetyOptions(ref Guid riid, int dwOptionSetMask, int dwEnabledOptions);
+	}
+	#endregion
+}

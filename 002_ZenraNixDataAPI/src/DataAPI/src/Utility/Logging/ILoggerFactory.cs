@@ -1,0 +1,9 @@
+using System;
+
+namespace ZenraNix.DataAPI.Logging
+{
+    internal interface ILoggerFactory
+    {
+        ILogger GetLogger(Type type);
+    }
+}

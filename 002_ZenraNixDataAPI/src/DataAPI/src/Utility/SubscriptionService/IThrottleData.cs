@@ -1,0 +1,7 @@
+namespace ZenraNix.DataAPI.SubscriptionService
+{
+    internal interface IThrottleData
+    {
+        void MakeRequest();
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+namespace ZenraNix.DataAPI.DataProvider
+{
+    [AttributeUsage(AttributeTargets.Class)]
+    public class IgnoreProviderServiceAttribute : Attribute
+    {
+        public IgnoreProviderServiceAttribute() { }   
+    }
+}

@@ -1,0 +1,28 @@
+using ZenraNix.DataAPI.DataProvider;
+using ZenraNix.DataAPI.Common;
+
+namespace ZenraNix.DataAPI.SubscriptionService
+{
+	class QoSSubscriptionService : SubscriptionServiceBase<IRealTimeProvider, QoSSubscriptionTranslateDataProvider, IQoSSubscriptionDataProvider, IQoSRequest, IQoSDataLoadEventArgs>
+	{
+		public override QoSSubscriptionTranslateDataProvider CreateSubscription()
+		{
+			QoSSubscriptionTranslateDataProvider subscription = new QoSSubscriptionTranslateDataProvider(this);
+			subscription.ThrottleOnDataLoaded = ThrottleOnDataLoaded;
+			return subscription;
+		}
+
+		protected override IQoSSubscriptionDataProvider CreateSubscriptionProxy(SubscriptionState destinationState)
+		{ return new QoSSubscriptionProxy(destinationState); }
+
+		protected override IQoSSubscriptionDataProvider CreateSubscriptionDataProvider(IRealTimeProvider dataProvider)
+		{ return dataProvider.CreateQoSSubscription(); }
+
+		internal class QoSSubscriptionProxy : SubscriptionProxyBase<IQoSRequest, IQoSDataLoadEventArgs>, IQoSSubscriptionDataProvider
+		{
+			public QoSSubscriptionProxy(SubscriptionState subscribeState)
+				: base(subscribeState)
+			{ }
+		}
+	}
+}

@@ -1,0 +1,55 @@
+using Microsoft.Win32;
+using System;
+using System.Runtime.InteropServices;
+
+namespace ZenraNix.DataAPI.COM
+{
+
+    [ComVisible(true)]
+    [Guid("5BA4ED1A-BB58-4DF0-972C-9ABBFF7FAD73")]
+    [ProgId("ZenraNixDataAPI.FeedSubscription")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComSourceInterfaces(typeof(IFeedSubscriptionEvents))]
+    public class FeedSubscription : ObjectSafety, IFeedSubscription
+    {
+        IFeedSubscription _feedSubscriptionInner;
+
+        public FeedSubscription()
+        {
+        }
+
+        public void Subscribe()
+        {
+            _feedSubscriptionInner.Subscribe();
+        }
+
+        public void Close()
+        {
+            _feedSubscriptionInner.Close();
+        }
+
+        [DispId(1)]
+        public event SubscriptionStateChangedHandler StateChanged;
+
+        [DispId(2)]
+        public event FeedDataLoadEventHandler DataLoaded;
+
+        [DispId(3)]
+        public event DataStatusChangedEventHandler DataStatusChanged;
+
+        private void _feedSubscriptionInner_StateChanged(object sender, ISubscriptionStateChangedEventArgs e)
+        {
+            StateChanged(sender, e);
+        }
+
+        private void _feedSubscriptionInner_DataLoaded(object sender, IFeedDataLoadEventArgs e)
+        {
+            DataLoaded(sender, e);
+        }
+
+        private void _feedSubscriptionInner_StatusChanged(object sender, IDataStatusChangedEventArgs e)
+        {
+            DataStatusChanged(sender, e);
+        }
+    }
+}

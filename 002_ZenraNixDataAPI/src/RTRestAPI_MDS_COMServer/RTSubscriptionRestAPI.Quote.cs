@@ -1,0 +1,54 @@
+using Microsoft.Win32;
+using System;
+using System.Runtime.InteropServices;
+
+namespace ZenraNix.DataAPI.COM
+{
+    [ComVisible(true)]
+    [Guid("49A672DF-72E9-483C-9091-7A5BA6884ABF")]
+    [ProgId("ZenraNixDataAPI.QuoteSubscription")]
+    [ClassInterface(ClassInterfaceType.None)]
+    [ComSourceInterfaces(typeof(IQuoteSubscriptionEvents))]
+    public class QuoteSubscription : ObjectSafety, IQuoteSubscription
+    {
+        private IQuoteSubscription _subscriptionInner;
+
+        public QuoteSubscription()
+        {
+        }
+
+        public void Subscribe(IQuoteRequest request)
+        {
+            _subscriptionInner.Subscribe(request);
+        }
+
+        private void _subscriptionInner_StateChanged(object sender, ISubscriptionStateChangedEventArgs e)
+        {
+            StateChanged(sender, e);
+        }
+
+        private void _subscriptionInner_DataLoaded(object sender, IQuoteDataLoadEventArgs e)
+        {
+            DataLoaded(sender, e);
+        }
+
+        private void _subscriptionInner_StatusChanged(object sender, IDataStatusChangedEventArgs e)
+        {
+            DataStatusChanged(sender, e);
+        }
+
+        public void Close()
+        {
+            _subscriptionInner.Close();
+        }
+
+        [DispId(1)]
+        public event SubscriptionStateChangedHandler StateChanged;
+
+        [DispId(2)]
+        public event QuoteDataLoadEventHandler DataLoaded;
+
+        [DispId(3)]
+        public event DataStatusChangedEventHandler DataStatusChanged;
+    }
+}

@@ -1,0 +1,137 @@
+using System;
+
+namespace ZenraNix.DataAPI.SubscriptionService
+{
+    /// <summary>
+    /// <para>Purpose: Implements the ITimeZoneSubscription interface
+    /// for throttling purposes.</para>
+    /// </summary>
+    internal class TimeZoneSubscriptionThrottle : SubscriptionThrottleBase<object, ITimeZoneDataLoadEventArgs>, ITimeZoneSubscription
+    {
+        private readonly ITimeZoneSubscription _innerSubscription;
+
+        private TimeZoneDataLoadEventHandler _dataLoaded;
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of TimeZoneSubscriptionThrottle.
+        /// </summary>
+        /// <param name="innerSubscription"></param>
+        /// <param name="throttleManager"></param>
+        public TimeZoneSubscriptionThrottle(ITimeZoneSubscription innerSubscription, ThrottleManager throttleManager)
+            : base(throttleManager)
+        {
+            _innerSubscription = innerSubscription;
+
+            _innerSubscription.StateChanged += new SubscriptionStateChangedHandler(_innerSubscription_StateChanged);
+            _innerSubscription.DataLoaded += new TimeZoneDataLoadEventHandler(_innerSubscription_DataLoaded);
+            _innerSubscription.DataStatusChanged += new DataStatusChangedEventHandler(_innerSubscription_DataStatusChanged);
+        }
+
+        #endregion
+
+        #region ISubscription Members
+
+        /// <summary>
+        /// Simply calls the Subscribe() method of the inner TimeZoneSubscription.
+        /// </summary>
+        public void Subscribe()
+        {
+            _innerSubscription.Subscribe();
+        }
+
+        /// <summary>
+        /// Passes the request and itself (this) to a ThrottleData which is queued
+        /// with the throttle manager.  The throttle manager then calls the MakeRequest
+        /// method on the throttle data once it has capacity to do so.
+        /// </summary>
+        /// <param name="request"></param>
+        protected override void OnSubscribe(object request)
+        {
+            // Pass to manager
+            _throttleManager.QueueRequest(new ThrottleData(request, this));
+        }
+
+        /// <summary>
+        /// Closes the inner subscription.
+        /// </summary>
+        protected override void OnClose()
+        {
+            _innerSubscription.Close();
+        }
+
+        #endregion
+
+        #region ITimeZoneSubscription Members
+
+        /// <summary>
+        /// Raised when data has been loaded by the inner subscription.
+        /// </summary>
+        public event TimeZoneDataLoadEventHandler DataLoaded
+        {
+            add { _dataLoaded += value; }
+            remove { _dataLoaded -= value; }
+        }
+
+        #endregion
+
+        protected override void OnDataLoaded(ITimeZoneDataLoadEventArgs e)
+        {
+            if (_dataLoaded != null)
+                _dataLoaded(e);
+        }
+
+        protected override IThrottleData CreateThrottleData(object request)
+        {
+            return new ThrottleData(request, this);
+        }
+
+        private class ThrottleData : IThrottleData
+        {
+            #region Constructors
+
+            /// <summary>
+            /// Sets the Request and Subscription properties to the corresponding 
+            /// values of the constructor paramaters.
+            /// </summary>
+            /// <param name="request"></param>
+            /// <param name="subscription"></param>
+            public ThrottleData(object request, TimeZoneSubscriptionThrottle subscription)
+            {
+                Request = request;
+                Subscription = subscription;
+            }
+            #endregion
+
+            #region IThrottleData Members
+
+            /// <summary>
+            /// Stores the request.
+            /// </summary>
+            public object Request
+            {
+                get;
+                private set;
+            }
+
+            /// <summary>
+            /// Stores the TimeZoneSubscriptionThrottle.
+            /// </summary>
+            public TimeZoneSubscriptionThrottle Subscription
+            {
+                get;
+                private set;
+            }
+
+            /// <summary>
+            /// Calls the Subscribe method of the inner subscription.
+            /// </summary>
+            public void MakeRequest()
+            {
+                Subscription._innerSubscription.Subscribe();
+            }
+            #endregion
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+
+namespace ZenraNix.DataAPI.SubscriptionService
+{
+    internal class InstrumentSubscriptionAsyncOperation : SubscriptionAsyncOperationBase<IInstrumentRequest, IInstrumentDataLoadEventArgs>, IInstrumentSubscription
+    {
+        IInstrumentSubscription _subscriptionInner;
+
+        public InstrumentSubscriptionAsyncOperation(IInstrumentSubscription subscriptionInner)
+        {
+            _subscriptionInner = subscriptionInner;
+
+            _subscriptionInner.StateChanged += _subscriptionInner_StateChanged;
+            _subscriptionInner.DataLoaded += _subscriptionInner_DataLoaded;
+            _subscriptionInner.DataStatusChanged += _subscriptionInner_DataStatusChanged;
+        }
+
+        protected override void OnSubscribe(IInstrumentRequest request)
+        {
+            _subscriptionInner.Subscribe(request);
+        }
+
+        protected override void OnClose()
+        {
+            _subscriptionInner.Close();
+        }
+
+
+
+        public event InstrumentDataLoadEventHandler DataLoaded;
+
+        protected override void OnDataLoaded(IInstrumentDataLoadEventArgs e)
+        {
+            if (DataLoaded != null)
+                DataLoaded(this, e);
+        }
+    }
+}

@@ -1,0 +1,30 @@
+namespace ZenraNix.DataAPI
+{
+    /// <summary>
+    /// Interface for OptionExpiryDateSubscription.
+    /// </summary>
+    internal interface IOptionExpiryDateSubscription
+    {
+        /// <summary>
+        /// Subscribes to fetching the option list for the given symbol
+        /// </summary>
+        /// <param name="request">The option request containing necessary
+        /// data for fetching option list for the given instrmuent</param>
+        void Subscribe(IOptionExpiryDateRequest request);
+
+        /// <summary>
+        /// Close the subscription.
+        /// </summary>
+        void Close();
+
+        /// <summary>
+        /// Event fired when the subscription state changes.
+        /// </summary>
+        event SubscriptionStateChangedHandler StateChanged;
+
+        /// <summary>
+        /// Event fired when the option list data are loaded.
+        /// </summary>
+        event OptionExpiryDateDataLoadEventHandler DataLoaded;
+    }
+}

@@ -1,0 +1,22 @@
+using ZenraNix.ApplicationFramework;
+using ZenraNix.BusinessObject;
+using ZenraNix.DataAPI.DataProvider;
+using ZenraNix.DataAPI.Logging;
+using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+
+
+namespace ZenraNix.DataAPI.XenithServices.PixlProvider
+{
+    [ServiceRegistration(typeof(RealTimeProviderFactory), Factory = typeof(ServiceLocatorFactory))]
+    class RealTimeProviderFactory : IRealTimeProviderFactory
+    {
+        public IRealTimeProvider CreateRealtimeProvider()
+        {
+                return new RealTimeProvider();
+        }
+
+        public void ReleaseRealtimeProvider(IRealTimeProvider realTimeProvider)
+        {
+        }
+    }
+}
