@@ -10,9 +10,9 @@ namespace ZenraNix.DataAPI.SubscriptionService
         public ChainSubscriptionAsyncOperation(IChainSubscription subscriptionInner)
         {
             _subscriptionInner = subscriptionInner;
-            _subscriptionInner.StateChanged += (s, e) => OnStateChanged(e);
-            _subscriptionInner.DataLoaded += (s, e) => OnDataLoaded(e);
-            _subscriptionInner.DataStatusChanged += (s, e) => OnDataStatusChanged(e);
+            _subscriptionInner.StateChanged += (s, e) => _subscriptionInner_StateChanged(s, e);
+            _subscriptionInner.DataLoaded += (s, e) => _subscriptionInner_DataLoaded(s, e);
+            _subscriptionInner.DataStatusChanged += (s, e) => _subscriptionInner_DataStatusChanged(s, e);
         }
 
         protected override void OnSubscribe(IChainRequest request)
@@ -27,7 +27,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 
         protected override void OnDataLoaded(IChainDataLoadEventArgs e)
         {
-            OnDataLoadedHandler(DataLoaded, e);
+            DataLoaded?.Invoke(this, e);
         }
 
         public event ChainDataLoadEventHandler DataLoaded;

@@ -6,15 +6,15 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
     internal class ChainSubscriptionLogger : SubscriptionLoggerBase<IChainRequest, IChainDataLoadEventArgs>, IChainSubscription
     {
-        private static readonly ILogger _logger = ZenraNix.DataAPI.Logging.Logger.Get(typeof(ChainSubscriptionLogger));
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(ChainSubscriptionLogger));
         private IChainSubscription _subscriptionInner;
 
         public ChainSubscriptionLogger(IChainSubscription subscriptionInner)
         {
             _subscriptionInner = subscriptionInner;
-            _subscriptionInner.StateChanged += (s, e) => OnStateChanged(e);
-            _subscriptionInner.DataLoaded += (s, e) => OnDataLoaded(e);
-            _subscriptionInner.DataStatusChanged += (s, e) => OnDataStatusChanged(e);
+            _subscriptionInner.StateChanged += (s, e) => _subscriptionInner_StateChanged(s, e);
+            _subscriptionInner.DataLoaded += (s, e) => _subscriptionInner_DataLoaded(s, e);
+            _subscriptionInner.DataStatusChanged += (s, e) => _subscriptionInner_DataStatusChanged(s, e);
         }
 
         protected override void OnSubscribe(IChainRequest request)
@@ -29,7 +29,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 
         protected override void OnDataLoaded(IChainDataLoadEventArgs e)
         {
-            OnDataLoadedHandler(DataLoaded, e);
+            DataLoaded?.Invoke(this, e);
         }
 
         public event ChainDataLoadEventHandler DataLoaded;

@@ -19,12 +19,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 
         protected override IChainSubscriptionDataProvider CreateSubscriptionDataProvider(IRealTimeProvider dataProvider)
         {
-            IChainSubscription subscription = new ChainSubscription(dataProvider);
-            subscription = new ChainSubscriptionLogger(subscription);
-            subscription = new ChainSubscriptionAsyncOperation(subscription);
-            subscription = new ChainSubscriptionThrottle(subscription, this._throttleManager);
-
-            return new ChainSubscriptionDataProvider(subscription);
+            return dataProvider.CreateChainSubscription();
         }
 
         internal class ChainSubscriptionProxy : SubscriptionProxyBase<IChainRequest, IChainDataLoadEventArgs>, IChainSubscriptionDataProvider

@@ -11,9 +11,9 @@ namespace ZenraNix.DataAPI.SubscriptionService
             : base(throttleManager)
         {
             _innerSubscription = innerSubscription;
-            _innerSubscription.StateChanged += (s, e) => OnStateChanged(e);
+            _innerSubscription.StateChanged += (s, e) => _innerSubscription_StateChanged(s, e);
             _innerSubscription.DataLoaded += (s, e) => OnDataLoaded(e);
-            _innerSubscription.DataStatusChanged += (s, e) => OnDataStatusChanged(e);
+            _innerSubscription.DataStatusChanged += (s, e) => _innerSubscription_DataStatusChanged(s, e);
         }
 
         protected override void OnSubscribe(IChainRequest request)
@@ -31,7 +31,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 
         protected override void OnDataLoaded(IChainDataLoadEventArgs e)
         {
-            OnDataLoadedHandler(this.DataLoaded, e);
+            this.DataLoaded?.Invoke(this, e);
         }
 
         protected override IThrottleData CreateThrottleData(IChainRequest request)

@@ -10,7 +10,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 
         protected override void OnDataLoaded(IChainDataLoadEventArgs e)
         {
-            OnDataLoadedHandler(this.DataLoaded, e);
+            this.DataLoaded?.Invoke(this, e);
         }
 
         public event ChainDataLoadEventHandler DataLoaded;

@@ -36,7 +36,7 @@ namespace ZenraNix.DataAPI
         /// <include file='Doc/TimeZone.xml' path='class/doc[@name="TimeZone"]/method[@name="Clone"]/*'/>
         public ITimeZone Clone()
         {
-            return new Extensions.TimeZone(Type, Code);
+            return new TimeZone { Type = Type, Code = Code };
         }
     }
 }

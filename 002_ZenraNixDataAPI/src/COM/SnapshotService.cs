@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using ZenraNix.DataAPI.COM.ObjectInterfaces;
-using ZenraNix.DataAPI.COM.ObjectInterfaces.Requests;
 using ZenraNix.DataAPI.DataProvider;
-using ZenraNix.DataAPI.COM.ObjectInterfaces.Response;
 
 namespace ZenraNix.DataAPI.COM
 {
@@ -23,7 +20,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IQuoteItemDictionary GetQuote(IQuoteRequest request)
         {
-            return (IQuoteItemDictionary)typeof(CoreServices.SnapshotService).InvokeMember("GetQuote", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { QuoteRequestFactory.Create(request) });
+            return (IQuoteItemDictionary)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetQuote(request);
         }
 
         /// <summary>
@@ -35,7 +32,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetQuote(IQuoteRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetQuote", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { QuoteRequestFactory.Create(request), requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetQuote(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -45,7 +42,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IQuoteItemDictionary EndGetQuote(System.IAsyncResult ar)
         {
-            return (IQuoteItemDictionary)typeof(CoreServices.SnapshotService).InvokeMember("EndGetQuote", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IQuoteItemDictionary)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetQuote(ar);
         }
 
         /// <summary>
@@ -55,7 +52,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IInstrument GetInstrument(IInstrumentRequest request)
         {
-            return (IInstrument)typeof(CoreServices.SnapshotService).InvokeMember("GetInstrument", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { InstrumentRequestFactory.Create(request) });
+            return (IInstrument)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetInstrument(request);
         }
 
         /// <summary>
@@ -67,7 +64,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetInstrument(IInstrumentRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetInstrument", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { InstrumentRequestFactory.Create(request), requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetInstrument(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -77,7 +74,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IInstrument EndGetInstrument(System.IAsyncResult ar)
         {
-            return (IInstrument)typeof(CoreServices.SnapshotService).InvokeMember("EndGetInstrument", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IInstrument)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetInstrument(ar);
         }
 
         /// <summary>
@@ -87,7 +84,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeSeriesChunk[] GetTimeSeries(ITimeSeriesRequest request)
         {
-            return (ITimeSeriesChunk[])typeof(CoreServices.SnapshotService).InvokeMember("GetTimeSeries", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { TimeSeriesRequestFactory.Create(request) });
+            return (ITimeSeriesChunk[])TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetTimeSeries(request);
         }
 
         /// <summary>
@@ -99,7 +96,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetTimeSeries(ITimeSeriesRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetTimeSeries", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { TimeSeriesRequestFactory.Create(request), requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetTimeSeries(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -109,7 +106,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeSeriesChunk[] EndGetTimeSeries(System.IAsyncResult ar)
         {
-            return (ITimeSeriesChunk[])typeof(CoreServices.SnapshotService).InvokeMember("EndGetTimeSeries", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar});
+            return (ITimeSeriesChunk[])TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetTimeSeries(ar);
         }
 
         /// <summary>
@@ -119,7 +116,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IChainItemCollection GetChain(IChainRequest request)
         {
-            return (IChainItemCollection)typeof(CoreServices.SnapshotService).InvokeMember("GetChain", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ChainRequestFactory.Create(request) });
+            return (IChainItemCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetChain(request);
         }
 
         /// <summary>
@@ -131,7 +128,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetChain(IChainRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetChain", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ChainRequestFactory.Create(request), requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetChain(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -141,7 +138,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IChainItemCollection EndGetChain(System.IAsyncResult ar)
         {
-            return (IChainItemCollection)typeof(CoreServices.SnapshotService).InvokeMember("EndGetChain", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IChainItemCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetChain(ar);
         }
         /// <summary>
         /// Wait for currency async call.
@@ -149,7 +146,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ICurrencyCollection GetCurrencies()
         {
-            return (ICurrencyCollection)typeof(CoreServices.SnapshotService).InvokeMember("GetCurrencies", System.Reflection.BindingFlags.InvokeMethod, null, this, null);
+            return (ICurrencyCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetCurrencies();
         }
 
         /// <summary>
@@ -160,7 +157,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetCurrencies(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetCurrencies", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetCurrencies(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -170,7 +167,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ICurrencyCollection EndGetCurrencies(System.IAsyncResult ar)
         {
-            return (ICurrencyCollection)typeof(CoreServices.SnapshotService).InvokeMember("EndGetCurrencies", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (ICurrencyCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetCurrencies(ar);
         }
 
         /// <summary>
@@ -179,7 +176,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IUnitCollection GetUnits()
         {
-            return (IUnitCollection)typeof(CoreServices.SnapshotService).InvokeMember("GetUnits", System.Reflection.BindingFlags.InvokeMethod, null, this, null);
+            return (IUnitCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetUnits();
         }
 
         /// <summary>
@@ -190,7 +187,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetUnits(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetUnits", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetUnits(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -200,7 +197,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IUnitCollection EndGetUnits(System.IAsyncResult ar)
         {
-            return (IUnitCollection)typeof(CoreServices.SnapshotService).InvokeMember("EndGetUnits", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IUnitCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetUnits(ar);
         }
 
         /// <summary>
@@ -209,7 +206,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeZoneCollection GetTimeZones()
         {
-            return (ITimeZoneCollection)typeof(CoreServices.SnapshotService).InvokeMember("GetTimeZones", System.Reflection.BindingFlags.InvokeMethod, null, this, null);
+            return (ITimeZoneCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetTimeZones();
         }
 
         /// <summary>
@@ -220,7 +217,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetTimeZones(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetTimeZones", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetTimeZones(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -230,7 +227,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeZoneCollection EndGetTimeZones(System.IAsyncResult ar)
         {
-            return (ITimeZoneCollection)typeof(CoreServices.SnapshotService).InvokeMember("EndGetTimeZones", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (ITimeZoneCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetTimeZones(ar);
         }
 
         /// <summary>
@@ -239,7 +236,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IExchangeCollection GetExchanges()
         {
-            return (IExchangeCollection)typeof(CoreServices.SnapshotService).InvokeMember("GetExchanges", System.Reflection.BindingFlags.InvokeMethod, null, this, null);
+            return (IExchangeCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetExchanges();
         }
 
         /// <summary>
@@ -250,7 +247,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetExchanges(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetExchanges", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetExchanges(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -260,7 +257,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IExchangeCollection EndGetExchanges(System.IAsyncResult ar)
         {
-            return (IExchangeCollection)typeof(CoreServices.SnapshotService).InvokeMember("EndGetExchanges", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IExchangeCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetExchanges(ar);
         }
 
         /// <summary>
@@ -270,7 +267,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionListResponse GetOptionList(IOptionListRequest request)
         {
-            return (IOptionListResponse)typeof(CoreServices.SnapshotService).InvokeMember("GetOptionList", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { OptionListRequestFactory.Create(request) });
+            return (IOptionListResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetOptionList(request);
         }
 
         /// <summary>
@@ -282,7 +279,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetOptionList(IOptionListRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetOptionList", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { OptionListRequestFactory.Create(request), requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetOptionList(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -292,7 +289,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionListResponse EndGetOptionList(System.IAsyncResult ar)
         {
-            return (IOptionListResponse)typeof(CoreServices.SnapshotService).InvokeMember("EndGetOptionList", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IOptionListResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetOptionList(ar);
         }
 
         /// <summary>
@@ -302,7 +299,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionExpiryDateCollection GetOptionExpiryDates(IOptionExpiryDateRequest request)
         {
-            return (IOptionExpiryDateCollection)typeof(CoreServices.SnapshotService).InvokeMember("GetOptionExpiryDates", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { OptionExpiryDatesRequestFactory.Create(request) });
+            return (IOptionExpiryDateCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetOptionExpiryDates(request);
         }
 
         /// <summary>
@@ -314,7 +311,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetOptionExpiryDates(IOptionExpiryDateRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetOptionExpiryDates", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { OptionExpiryDatesRequestFactory.Create(request), requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetOptionExpiryDates(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -324,7 +321,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionExpiryDateCollection EndGetOptionExpiryDates(System.IAsyncResult ar)
         {
-            return (IOptionExpiryDateCollection)typeof(CoreServices.SnapshotService).InvokeMember("EndGetOptionExpiryDates", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IOptionExpiryDateCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetOptionExpiryDates(ar);
         }
 
         /// <summary>
@@ -334,7 +331,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns>IQoSResponse instance</returns>
         public IQoSResponse GetQoS(IQoSRequest request)
         {
-            return (IQoSResponse)typeof(CoreServices.SnapshotService).InvokeMember("GetQoS", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { QoSRequestFactory.Create(request) });
+            return (IQoSResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetQoS(request);
         }
 
         /// <summary>
@@ -346,7 +343,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns>IAsyncResult instance</returns>
         public IAsyncResult BeginGetQoS(IQoSRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)typeof(CoreServices.SnapshotService).InvokeMember("BeginGetQoS", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { QoSRequestFactory.Create(request), requestCallback, stateObject });
+            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetQoS(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -356,7 +353,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns>IQoSResponse instance</returns>
         public IQoSResponse EndGetQoS(IAsyncResult ar)
         {
-            return (IQoSResponse)typeof(CoreServices.SnapshotService).InvokeMember("EndGetQoS", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { ar });
+            return (IQoSResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetQoS(ar);
         }
     }
 }

@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using ZenraNix.DataAPI.COM.ObjectInterfaces;
-using ZenraNix.DataAPI.CoreServices;
 using ZenraNix.DataAPI.DataProvider;
-using ZenraNix.DataAPI.COM.ObjectInterfaces.Requests;
 using ZenraNix.DataAPI.Logging;
 
 
@@ -39,7 +36,7 @@ namespace ZenraNix.DataAPI.COM
         /// <param name="request"></param>
         public void Subscribe(ITimeSeriesRequest request)
         {
-            typeof(CoreServices.TimeSeriesSubscription).InvokeMember("Subscribe", System.Reflection.BindingFlags.InvokeMethod, null, this, new object[] { TimeSeriesRequestFactory.Create(request) });
+            _subscriptionInner.Subscribe(request);
         }
 
         #region Event handlers fwding Inner Subscription events to outer.

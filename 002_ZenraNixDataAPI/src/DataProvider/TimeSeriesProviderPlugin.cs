@@ -1,6 +1,4 @@
-using ZenraNix.DataAPI.Plugins;
 using ZenraNix.DataAPI.Logging;
-using ZenraNix.DataAPI.CoreServices.Common.SubscriptionInterfaces;
 
 namespace ZenraNix.DataAPI.DataProvider
 {

@@ -15,7 +15,7 @@ namespace ZenraNix.DataAPI.Logging
         {
             repository = log4net.LogManager.CreateRepository(REPOSITORY_NAME);
             repository.ConfigurationChanged += new log4net.Repository.LoggerRepositoryConfigurationChangedEventHandler(repository_ConfigurationChanged);
-            log4net.Config.XmlConfigurator.ConfigureAndWatch(repository, new System.IO.FileInfo(CONFIGURATION_FILE));
+            log4net.Config.XmlConfigurator.ConfigureAndWatch(repository, new System.IO.FileInfo(System.IO.Path.Combine(GetDefaultLoggingFolder(), CONFIGURATION_FILE)));
         }
 
         void repository_ConfigurationChanged(object sender, EventArgs e)
@@ -29,7 +29,8 @@ namespace ZenraNix.DataAPI.Logging
 
                 if (fileAppender != null)
                 {
-                    fileAppender.File = @targetDirectory + @"\Logs\DataAPILog.log";
+                    fileAppender.File = System.IO.Path.Combine(targetDirectory, "Logs", "DataAPILog.log");
+                    fileAppender.ActivateOptions();
                     break;
                 }
             }
@@ -50,7 +51,7 @@ namespace ZenraNix.DataAPI.Logging
         /// <returns></returns>
         private static string GetDefaultLoggingFolder()
         {
-            return System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase).Replace(@"file:\", String.Empty);
+            return System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
         }
         #endregion
     }

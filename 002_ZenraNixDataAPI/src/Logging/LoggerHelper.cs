@@ -1,4 +1,3 @@
-using ZenraNix.DataAPI.CoreServices.DataPlugins;
 using System;
 using System.Linq;
 using System.Runtime.Serialization;

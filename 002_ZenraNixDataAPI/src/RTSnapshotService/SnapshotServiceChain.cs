@@ -18,10 +18,12 @@ namespace ZenraNix.DataAPI.SnapshotService
             if (wire)
             {
                 subscription.DataLoaded += subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged += subscription_StateChanged;
             }
             else
             {
                 subscription.DataLoaded -= subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged -= subscription_StateChanged;
             }
         }
 
@@ -53,18 +55,14 @@ namespace ZenraNix.DataAPI.SnapshotService
             {
                 lock (this)
                 {
-                    _chainList.AddRange(e.ChainItems);
-                    if (e.DataIsLoaded)
-                    {
-                        Monitor.PulseAll(this);
-                        AsyncResult = new AlwaysCompletedAsyncResult();
-                    }
+                    _chainList.Add(e.Data);
+                    Monitor.PulseAll(this);
                 }
             }
 
             public IChainItemCollection GetData()
             {
-                return new ChainItemCollection(_chainList);
+                return new ChainItemCollection(_chainList.ToArray());
             }
         }
     }

@@ -16,10 +16,12 @@ namespace ZenraNix.DataAPI.SnapshotService
             if (wire)
             {
                 subscription.DataLoaded += subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged += subscription_StateChanged;
             }
             else
             {
                 subscription.DataLoaded -= subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged -= subscription_StateChanged;
             }
         }
 
@@ -51,9 +53,8 @@ namespace ZenraNix.DataAPI.SnapshotService
             {
                 lock (this)
                 {
-                    _data = e.Instrument;
+                    _data = e.Data;
                     Monitor.PulseAll(this);
-                    AsyncResult = new AlwaysCompletedAsyncResult();
                 }
             }
 

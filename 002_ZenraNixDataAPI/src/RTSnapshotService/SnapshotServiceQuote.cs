@@ -18,10 +18,12 @@ namespace ZenraNix.DataAPI.SnapshotService
             if (wire)
             {
                 subscription.DataLoaded += subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged += subscription_StateChanged;
             }
             else
             {
                 subscription.DataLoaded -= subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged -= subscription_StateChanged;
             }
         }
 
@@ -53,9 +55,8 @@ namespace ZenraNix.DataAPI.SnapshotService
             {
                 lock (this)
                 {
-                    _data = e.QuoteItems;
+                    _data = e.Data.QuoteItems;
                     Monitor.PulseAll(this);
-                    AsyncResult = new AlwaysCompletedAsyncResult();
                 }
             }
 

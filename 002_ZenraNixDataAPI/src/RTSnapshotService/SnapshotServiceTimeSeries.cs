@@ -18,10 +18,12 @@ namespace ZenraNix.DataAPI.SnapshotService
             if (wire)
             {
                 subscription.DataLoaded += subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged += subscription_StateChanged;
             }
             else
             {
                 subscription.DataLoaded -= subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged -= subscription_StateChanged;
             }
         }
 
@@ -53,11 +55,10 @@ namespace ZenraNix.DataAPI.SnapshotService
             {
                 lock (this)
                 {
-                    _data.AddRange(e.History);
-                    if (e.DataIsLoaded)
+                    if (e.EventType == TimeSeriesDataLoadEventType.DataLoad)
                     {
+                        _data.Add(e.Data);
                         Monitor.PulseAll(this);
-                        AsyncResult = new AlwaysCompletedAsyncResult();
                     }
                 }
             }

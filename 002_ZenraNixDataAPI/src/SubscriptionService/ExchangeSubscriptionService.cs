@@ -1,6 +1,5 @@
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Logging;
-using ZenraNix.DataAPI.DataProvider.Exceptions;
 
 namespace ZenraNix.DataAPI.SubscriptionService
 {
@@ -34,8 +33,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         public override ExchangeSubscriptionTranslateDataProvider CreateSubscription()
         {
             // Create the basic subscription and wrap it
-            ExchangeSubscriptionTranslateDataProvider provider = new ExchangeSubscriptionTranslateDataProvider(_subscriptionListParent);
-            _subscriptions.Add(provider);
+            ExchangeSubscriptionTranslateDataProvider provider = new ExchangeSubscriptionTranslateDataProvider(this);
             return provider;
         }
 

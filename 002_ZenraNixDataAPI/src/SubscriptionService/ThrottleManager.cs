@@ -41,7 +41,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// </summary>
         private int _outstandingRequests = 0;
 
-        private static readonly ILogger _logger = LoggerFactory.CreateInstance(typeof(ThrottleManager));
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(ThrottleManager));
 
         #endregion
 

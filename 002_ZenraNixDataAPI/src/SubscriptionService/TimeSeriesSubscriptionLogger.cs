@@ -9,7 +9,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
     /// </summary>
     internal class TimeSeriesSubscriptionLogger : SubscriptionLoggerBase<ITimeSeriesRequest, ITimeSeriesDataLoadEventArgs>, ITimeSeriesSubscription
     {
-        private static readonly ILogger _logger = LoggerFactory.CreateInstance(typeof(TimeSeriesSubscriptionLogger));
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(TimeSeriesSubscriptionLogger));
 
         private ITimeSeriesSubscription _subscriptionInner;
 
@@ -57,7 +57,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(ITimeSeriesDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         #region ITimeSeriesSubscription Members

@@ -71,7 +71,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(ITimeSeriesDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         protected override IThrottleData CreateThrottleData(ITimeSeriesRequest request)

@@ -62,7 +62,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(ITimeZoneDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         #region ITimeZoneSubscription Members

@@ -7,7 +7,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
     /// </summary>
     internal class TimeZoneSubscriptionLogger : SubscriptionLoggerBase<object, ITimeZoneDataLoadEventArgs>, ITimeZoneSubscription
     {
-        private static readonly ILogger _logger = LoggerFactory.CreateInstance(typeof(TimeZoneSubscriptionLogger));
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(TimeZoneSubscriptionLogger));
 
         private ITimeZoneSubscription _subscriptionInner;
 
@@ -46,7 +46,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// <param name="request"></param>
         protected override void OnSubscribe(object request)
         {
-            _subscriptionInner.Subscribe(request);
+            _subscriptionInner.Subscribe();
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(ITimeZoneDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         #region ITimeZoneSubscription Members

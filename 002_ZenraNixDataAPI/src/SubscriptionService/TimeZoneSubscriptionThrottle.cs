@@ -79,7 +79,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(ITimeZoneDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         protected override IThrottleData CreateThrottleData(object request)

@@ -1,6 +1,5 @@
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Logging;
-using ZenraNix.DataAPI.DataProvider.Exceptions;
 
 namespace ZenraNix.DataAPI.SubscriptionService
 {
@@ -36,7 +35,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(ITimeZoneDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         #region ITimeZoneSubscription Members

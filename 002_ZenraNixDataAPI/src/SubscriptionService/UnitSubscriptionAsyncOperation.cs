@@ -45,7 +45,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// <param name="request"></param>
         protected override void OnSubscribe(object request)
         {
-            _subscriptionInner.Subscribe(request);
+            _subscriptionInner.Subscribe();
         }
 
         /// <summary>
@@ -61,7 +61,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(IUnitDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         #region IUnitSubscription Members

@@ -7,7 +7,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
     /// </summary>
     internal class UnitSubscriptionLogger : SubscriptionLoggerBase<object, IUnitDataLoadEventArgs>, IUnitSubscription
     {
-        private static readonly ILogger _logger = LoggerFactory.CreateInstance(typeof(UnitSubscriptionLogger));
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(UnitSubscriptionLogger));
         private IUnitSubscription _subscriptionInner;
         private UnitDataLoadEventHandler _dataLoaded;
 
@@ -46,7 +46,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// <param name="request"></param>
         protected override void OnSubscribe(object request)
         {
-            _subscriptionInner.Subscribe(request);
+            _subscriptionInner.Subscribe();
         }
 
         /// <summary>
@@ -63,7 +63,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(IUnitDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         #region IUnitSubscription Members

@@ -81,7 +81,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         protected override void OnDataLoaded(IUnitDataLoadEventArgs e)
         {
             if (_dataLoaded != null)
-                _dataLoaded(e);
+                _dataLoaded(this, e);
         }
 
         protected override IThrottleData CreateThrottleData(object request)
@@ -131,7 +131,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
             /// </summary>
             public void MakeRequest()
             {
-                Subscription._innerSubscription.Subscribe(Request);
+                Subscription._innerSubscription.Subscribe();
             }
             #endregion
         }

@@ -34,5 +34,10 @@ namespace ZenraNix.DataAPI
         /// 	<c>true</c> if [enable updates on delayed symbols]; otherwise, <c>false</c>.
         /// </value>
         bool EnableUpdatesOnDelayedSymbols { get; set; }
+
+        /// <summary>
+        /// Gets or sets the connection settings of the server-based API.
+        /// </summary>
+        LegacyConfiguration LegacyConfiguration { get; set; }
     }
 }

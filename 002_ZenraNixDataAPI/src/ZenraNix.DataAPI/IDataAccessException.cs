@@ -9,7 +9,7 @@ namespace ZenraNix.DataAPI
     [ComVisible(true)]
     [Guid("F85A7D84-A407-4EE0-BB0F-409367D75BF7")]
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
-    public interface IDataAccessException : _Exception
+    public interface IDataAccessException
     {
         /// <summary>
         /// Retrieves the type of data access exception error.

@@ -20,7 +20,7 @@ namespace ZenraNix.DataAPI
 		{
 			get
 			{
-				return DataType.Int64;
+				return DataType.Long;
 			}
 		}
 

@@ -102,17 +102,17 @@ namespace ZenraNix.DataAPI
             DataCacheSingleton.EnsureInstanceSet();
             DataCacheSingleton.Instance.Start();
 
-            _timeSeriesDataProvider = _providerPlugin.CreateDataProvider(configuration);
+            _timeSeriesDataProvider = _providerPlugin.TimeSeriesProviderFactory.CreateTimeSeriesProvider(configuration.ApplicationId, configuration.EnableUpdatesOnDelayedSymbols);
             _timeSeriesDataProvider.StateChanged += _timeSeriesDataProvider_StateChanged;
 
-            _realTimeProvider = _providerPlugin.CreateRealTimeProvider(configuration);
+            _realTimeProvider = _providerPlugin.RealTimeProviderFactory.CreateRealtimeProvider();
             _realTimeProvider.StateChanged += _realTimeProvider_StateChanged;
 
-            _authorizationProvider = _providerPlugin.CreateAuthorizationProvider(configuration);
+            _authorizationProvider = _providerPlugin.AuthorizationProviderFactory.CreateAuthorizationProvider();
             _authorizationProvider.StateChanged += _authorizationProvider_StateChanged;
             _authorizationProvider.NetworkStateChanged += _authorizationProvider_NetworkStateChanged;
 
-            _searchProvider = _providerPlugin.CreateSearchProvider();
+            _searchProvider = _providerPlugin.SearchProviderFactory.CreateSearchProvider();
             _searchProvider.StateChanged += _searchProvider_StateChanged;
             #endregion
         }

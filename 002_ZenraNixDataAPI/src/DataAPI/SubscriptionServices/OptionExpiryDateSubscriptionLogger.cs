@@ -5,7 +5,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
 	class OptionExpiryDateSubscriptionLogger : SubscriptionLoggerBase<IOptionExpiryDateRequest, IOptionExpiryDateDataLoadEventArgs>, IOptionExpiryDateSubscription
 	{
-		static readonly ILogger _logger = LoggerFactory.CreateLogger(typeof(OptionExpiryDateSubscriptionLogger));
+		static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(OptionExpiryDateSubscriptionLogger));
 		private IOptionExpiryDateSubscription _subscriptionInner;
 		private OptionExpiryDateDataLoadEventHandler _dataLoaded;
 

@@ -5,7 +5,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
 	class QoSSubscriptionLogger : SubscriptionLoggerBase<IQoSRequest, IQoSDataLoadEventArgs>, IQoSSubscription
 	{
-		static readonly ILogger _logger = LoggerFactory.CreateLogger(typeof(QoSSubscriptionLogger));
+		static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(QoSSubscriptionLogger));
 		private IQoSSubscription _subscriptionInner;
 		private QoSDataLoadEventHandler _dataLoaded;
 		

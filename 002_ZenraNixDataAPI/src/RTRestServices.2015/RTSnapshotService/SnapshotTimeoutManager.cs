@@ -50,15 +50,15 @@ namespace ZenraNix.DataAPI.SnapshotService
                 _isTimerSet = false;
             }
 
-            DateTime nextTimerDue = expirationTime;
+            DateTime nextTimerDue = DateTime.MaxValue;
 
             foreach (var snapshotService in _snapshotServices)
             {
-                DateTime snapshotDue = snapshotService.GetRequestTimerDue();
+                DateTime snapshotDue = snapshotService.CleanupTimedOutSubsriptions();
 
                 lock (_timerLock)
                 {
-                    if (snapshotDue > DateTime.UtcNow && snapshotDue < nextTimerDue)
+                    if (snapshotDue < nextTimerDue)
                         nextTimerDue = snapshotDue;
                 }
             }

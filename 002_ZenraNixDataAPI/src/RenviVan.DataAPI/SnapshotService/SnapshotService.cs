@@ -37,7 +37,7 @@ namespace ZenraNix.DataAPI.SnapshotService
 
             _snapshotServices = new ISnapshotWithTimeout[] {
                 _quoteService, _instrumentService, _timeSeriesSerivce, _chainSerivce, _currencyService,
-                _unitService, _timeZoneService, _exchangeService, _optionListService, _optionExpiryDateService
+                _unitService, _timeZoneService, _exchangeService, _optionListService, _optionExpiryDateService, _qosService
             };
             _timeoutManager = new SnapshotTimeoutManager(_snapshotServices);
             Timeout = TimeSpan.FromSeconds(30);
@@ -268,7 +268,7 @@ namespace ZenraNix.DataAPI.SnapshotService
             get { return this._timeout; }
             set
             {
-                _timeoutManager.Timeout = value;
+                foreach (var snapshotService in _snapshotServices) snapshotService.Timeout = value;
                 _timeout = value;
             }
         }
@@ -276,6 +276,7 @@ namespace ZenraNix.DataAPI.SnapshotService
         IAsyncResult BeginRequest(Func<IAsyncResult> beginFunc)
         {
             var result = beginFunc();
+            _timeoutManager.NewRequestStarted(_timeout);
             return result;
         }
     }

@@ -38,7 +38,7 @@ namespace ZenraNix.DataAPI.SnapshotService
 
             var asyncResult = new AsyncResult<TResponse>(requestCallback, stateObject, LoggerContext.GetContext());
             subscriptionData.AsyncResult = asyncResult;
-            subscriptionData.RequestTime = TimeProvider.Current.UtcNow;
+            subscriptionData.RequestTime = Common.Utility.TimeProvider.Current.UtcNow;
 
             lock (_lockDictionary)
             {
@@ -71,7 +71,7 @@ namespace ZenraNix.DataAPI.SnapshotService
                 foreach (var subscriptionData in _subscriptionDictionary)
                 {
                     var subscriptionTimeOut = subscriptionData.Value.RequestTime.Add(_timeoutTime);
-                    if (TimeProvider.Current.UtcNow >= subscriptionTimeOut)
+                    if (Common.Utility.TimeProvider.Current.UtcNow >= subscriptionTimeOut)
                     {
                         timedOutSubscriptions.Add(subscriptionData);
                     }
@@ -144,7 +144,7 @@ namespace ZenraNix.DataAPI.SnapshotService
                     }
                     else
                     {
-                        asyncResult.SetAsCompleted(e.Exception, false);
+                        asyncResult.SetAsCompleted((Exception)e.Exception, false);
                     }
                 }
             }

@@ -5,7 +5,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
     internal class CurrencySubscriptionLogger : SubscriptionLoggerBase<object, ICurrencyDataLoadEventArgs>, ICurrencySubscription
     {
-        static readonly ILogger _logger = LogManager.GetLogger(LoggingConstants.LoggerName_Subscription);
+        static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(CurrencySubscriptionLogger));
         protected override ILogger Logger { get { return _logger; } }
 
         ICurrencySubscription _subscriptionInner;

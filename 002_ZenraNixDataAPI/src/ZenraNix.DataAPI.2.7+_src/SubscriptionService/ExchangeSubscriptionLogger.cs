@@ -5,7 +5,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
     internal class ExchangeSubscriptionLogger : SubscriptionLoggerBase<object, IExchangeDataLoadEventArgs>, IExchangeSubscription
     {
-        static readonly ILogger _logger = LogManager.GetLogger(LoggingConstants.LoggerName_Subscription);
+        static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(ExchangeSubscriptionLogger));
         protected override ILogger Logger { get { return _logger; } }
 
         IExchangeSubscription _subscriptionInner;

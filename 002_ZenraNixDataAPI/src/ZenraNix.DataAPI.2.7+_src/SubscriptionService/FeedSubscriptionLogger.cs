@@ -5,7 +5,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
     internal class FeedSubscriptionLogger : SubscriptionLoggerBase<object, IFeedDataLoadEventArgs>, IFeedSubscription
     {
-        static readonly ILogger _logger = LogManager.GetLogger(LoggingConstants.LoggerName_Subscription);
+        static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(FeedSubscriptionLogger));
         protected override ILogger Logger { get { return _logger; } }
 
         IFeedSubscription _subscriptionInner;

@@ -5,7 +5,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
     internal class InstrumentSubscriptionLogger : SubscriptionLoggerBase<IInstrumentRequest, IInstrumentDataLoadEventArgs>, IInstrumentSubscription
     {
-        static readonly ILogger _logger = LogManager.GetLogger(LoggingConstants.LoggerName_Subscription);
+        static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(InstrumentSubscriptionLogger));
         protected override ILogger Logger { get { return _logger; } }
 
         IInstrumentSubscription _subscriptionInner;

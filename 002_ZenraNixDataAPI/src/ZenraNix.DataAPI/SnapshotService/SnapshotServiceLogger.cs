@@ -6,7 +6,7 @@ namespace ZenraNix.DataAPI.SnapshotService
     internal class SnapshotServiceLogger : ISnapshotService
     {
         private readonly ISnapshotService _innerService;
-        private static readonly ILogger _logger = LoggerFactory.GetLogger(typeof(SnapshotServiceLogger));
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(SnapshotServiceLogger));
 
         public SnapshotServiceLogger(ISnapshotService innerService)
         {

@@ -18,15 +18,17 @@ namespace ZenraNix.DataAPI.SnapshotService
             if (wire)
             {
                 subscription.DataLoaded += subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged += subscription_StateChanged;
             }
             else
             {
                 subscription.DataLoaded -= subscriptionData.subscription_DataLoaded;
+                subscription.StateChanged -= subscription_StateChanged;
             }
         }
         protected override IOptionListSubscription CreateSubscription()
         {
-            return new OptionListSubscription();
+            return _subscriptionService.CreateOptionListSubscription();
         }
 
         #region SubscriptionData class
@@ -36,9 +38,7 @@ namespace ZenraNix.DataAPI.SnapshotService
 
             public void subscription_DataLoaded(object sender, IOptionListDataLoadEventArgs e)
             {
-                _data = e.OptionListResponse;
-
-                SetDataEvent.Set();
+                _data = e.Data;
             }
 
             /// <summary>
@@ -46,8 +46,6 @@ namespace ZenraNix.DataAPI.SnapshotService
             /// </summary>
             public IOptionListResponse GetData()
             {
-                SetDataEvent.WaitOne();
-
                 return _data;
             }
         }
@@ -59,13 +57,12 @@ namespace ZenraNix.DataAPI.SnapshotService
 
         protected override void Subscribe(IOptionListSubscription subscription, IOptionListRequest request)
         {
-            _subscriptionService.Subscribe(subscription, request);
-            subscription.WaitStart(60000);
+            subscription.Subscribe(request);
         }
 
         protected override void CloseSubscription(IOptionListSubscription subscription)
         {
-            _subscriptionService.Close(subscription);
+            subscription.Close();
         }
     }
 }

@@ -1,6 +1,5 @@
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Logging;
-using ZenraNix.DataAPI.Utility;
 
 namespace ZenraNix.DataAPI.SubscriptionService
 {
@@ -11,7 +10,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// </summary>
         public override TimeSeriesSubscriptionTranslateDataProvider CreateSubscription()
         {
-            return new TimeSeriesSubscriptionTranslateDataProvider((ITimeSeriesDataProvider)null);
+            return new TimeSeriesSubscriptionTranslateDataProvider(this);
         }
 
         /// <summary>
@@ -27,7 +26,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// </summary>
         protected override ITimeSeriesSubscriptionDataProvider CreateSubscriptionDataProvider(ITimeSeriesDataProvider dataProvider)
         {
-            return new TimeSeriesSubscriptionTranslateDataProvider(dataProvider);
+            return dataProvider.CreateTimeSeriesSubscription();
         }
 
         internal class TimeSeriesSubscriptionProxy : SubscriptionProxyBase<ITimeSeriesRequest, ITimeSeriesDataLoadEventArgs>,

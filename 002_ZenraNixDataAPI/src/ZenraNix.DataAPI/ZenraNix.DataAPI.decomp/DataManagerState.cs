@@ -10,6 +10,10 @@ namespace ZenraNix.DataAPI
         Connecting,
         Connected,
         Closed,
-        Error
+        Error,
+        Ready,
+        Pause,
+        Resume,
+        Retry
     }
 }

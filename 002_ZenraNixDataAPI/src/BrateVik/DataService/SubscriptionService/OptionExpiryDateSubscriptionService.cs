@@ -7,7 +7,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
     {
         public override OptionExpiryDateSubscriptionTranslateDataProvider CreateSubscription()
         {
-            return new OptionExpiryDateSubscriptionTranslateDataProvider(this.Proxy, this); 
+            return new OptionExpiryDateSubscriptionTranslateDataProvider(this); 
         }
         protected override IOptionExpiryDateSubscriptionDataProvider CreateSubscriptionProxy(SubscriptionState destinationState)
         {
@@ -15,7 +15,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         }
         protected override IOptionExpiryDateSubscriptionDataProvider CreateSubscriptionDataProvider(ISearchProvider dataProvider)
         {
-            return null;
+            return dataProvider.CreateOptionExpiryDateSubscription();
         }
 
         internal class OptionExpiryDateSubscriptionProxy : SubscriptionProxyBase<IOptionExpiryDateRequest, IOptionExpiryDateDataLoadEventArgs>, IOptionExpiryDateSubscriptionDataProvider, ISubscriptionDataProvider<IOptionExpiryDateRequest, IOptionExpiryDateDataLoadEventArgs>

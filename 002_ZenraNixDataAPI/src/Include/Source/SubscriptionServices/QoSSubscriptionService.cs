@@ -8,7 +8,6 @@ namespace ZenraNix.DataAPI.SubscriptionService
 		public override QoSSubscriptionTranslateDataProvider CreateSubscription()
 		{
 			QoSSubscriptionTranslateDataProvider subscription = new QoSSubscriptionTranslateDataProvider(this);
-			subscription.ThrottleOnDataLoaded = ThrottleOnDataLoaded;
 			return subscription;
 		}
 

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
-using ZenraNix.Common;
 using ZenraNix.DataAPI.COM;
 
 namespace ZenraNix.DataAPI

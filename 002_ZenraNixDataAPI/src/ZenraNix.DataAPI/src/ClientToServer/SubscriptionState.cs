@@ -42,6 +42,9 @@ namespace ZenraNix.DataAPI
 		/// <summary>
 		/// Represents the error state if there is error in data load.
 		/// </summary>
-		Error
+		Error,
+		Ready,
+		Pause,
+		Resume
 	};
 }

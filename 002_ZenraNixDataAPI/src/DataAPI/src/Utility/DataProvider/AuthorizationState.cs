@@ -9,6 +9,10 @@ namespace ZenraNix.DataAPI.DataProvider
         Connecting = 1,
         Connected = 2,
         Closed = 3,
-        Error = 4
+        Error = 4,
+        LoggedIn = 5,
+        LoggedOut = 6,
+        Authenticated = 7,
+        TemporairyDisconnect = 8
     }
 }

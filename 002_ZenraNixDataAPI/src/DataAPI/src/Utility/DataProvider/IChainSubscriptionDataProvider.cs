@@ -1,0 +1,6 @@
+namespace ZenraNix.DataAPI.DataProvider
+{
+    internal interface IChainSubscriptionDataProvider : ISubscriptionDataProvider<IChainRequest, IChainDataLoadEventArgs>
+    {
+    }
+}

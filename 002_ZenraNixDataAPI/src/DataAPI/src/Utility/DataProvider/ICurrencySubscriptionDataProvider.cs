@@ -1,0 +1,6 @@
+namespace ZenraNix.DataAPI.DataProvider
+{
+    internal interface ICurrencySubscriptionDataProvider : ISubscriptionDataProvider<object, ICurrencyDataLoadEventArgs>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZenraNix.DataAPI.DataProvider
+{
+    internal interface IFeedSubscriptionDataProvider : ISubscriptionDataProvider<object, IFeedDataLoadEventArgs>
+    {
+    }
+}

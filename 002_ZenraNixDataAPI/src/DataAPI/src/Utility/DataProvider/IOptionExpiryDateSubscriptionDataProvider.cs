@@ -1,0 +1,6 @@
+namespace ZenraNix.DataAPI.DataProvider
+{
+    internal interface IOptionExpiryDateSubscriptionDataProvider : ISubscriptionDataProvider<IOptionExpiryDateRequest, IOptionExpiryDateDataLoadEventArgs>
+    {
+    }
+}

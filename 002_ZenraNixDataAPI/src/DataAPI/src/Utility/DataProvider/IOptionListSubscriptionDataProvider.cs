@@ -1,0 +1,6 @@
+namespace ZenraNix.DataAPI.DataProvider
+{
+    internal interface IOptionListSubscriptionDataProvider : ISubscriptionDataProvider<IOptionListRequest, IOptionListDataLoadEventArgs>
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace ZenraNix.DataAPI.DataProvider
+{
+    internal interface ITimeZoneSubscriptionDataProvider : ISubscriptionDataProvider<object, ITimeZoneDataLoadEventArgs>
+    {
+    }
+}
