@@ -54,7 +54,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 
             public void MakeRequest()
             {
-                this.Subscription._innerSubscription.Subscribe(this.Request);
+                this.Subscription.ForceSubscribe(this.Request);
             }
         }        
     }

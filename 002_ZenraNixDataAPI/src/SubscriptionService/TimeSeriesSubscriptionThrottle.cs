@@ -34,15 +34,12 @@ namespace ZenraNix.DataAPI.SubscriptionService
         #region ISubscription Members
 
         /// <summary>
-        /// Passes the request and itself (this) to a ThrottleData which is queued
-        /// with the throttle manager.  The throttle manager then calls the MakeRequest
-        /// method on the throttle data once it has capacity to do so.
+        /// Called by the base once the throttle manager has capacity: subscribes the inner subscription.
         /// </summary>
         /// <param name="request"></param>
         protected override void OnSubscribe(ITimeSeriesRequest request)
         {
-            // Pass to manager
-            _throttleManager.QueueRequest(new ThrottleData(request, this));
+            _innerSubscription.Subscribe(request);
         }
 
         /// <summary>
@@ -121,7 +118,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
             /// </summary>
             public void MakeRequest()
             {
-                Subscription._innerSubscription.Subscribe(Request);
+                Subscription.ForceSubscribe(Request);
             }
             #endregion
         }

@@ -34,7 +34,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// </summary>
         public void Subscribe()
         {
-            _subscriptionInner.Subscribe();
+            Subscribe(null);
         }
         #endregion
 

@@ -32,11 +32,11 @@ namespace ZenraNix.DataAPI.SubscriptionService
         #region ISubscription Members
 
         /// <summary>
-        /// Simply calls the Subscribe() method of the inner TimeZoneSubscription.
+        /// Subscribes without a request.
         /// </summary>
         public void Subscribe()
         {
-            _subscriptionInner.Subscribe();
+            Subscribe(null);
         }
 
         /// <summary>

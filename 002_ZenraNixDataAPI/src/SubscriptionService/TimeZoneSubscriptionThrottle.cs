@@ -34,23 +34,20 @@ namespace ZenraNix.DataAPI.SubscriptionService
         #region ISubscription Members
 
         /// <summary>
-        /// Simply calls the Subscribe() method of the inner TimeZoneSubscription.
+        /// Subscribes without a request.
         /// </summary>
         public void Subscribe()
         {
-            _innerSubscription.Subscribe();
+            Subscribe(null);
         }
 
         /// <summary>
-        /// Passes the request and itself (this) to a ThrottleData which is queued
-        /// with the throttle manager.  The throttle manager then calls the MakeRequest
-        /// method on the throttle data once it has capacity to do so.
+        /// Called by the base once the throttle manager has capacity: subscribes the inner subscription.
         /// </summary>
         /// <param name="request"></param>
         protected override void OnSubscribe(object request)
         {
-            // Pass to manager
-            _throttleManager.QueueRequest(new ThrottleData(request, this));
+            _innerSubscription.Subscribe();
         }
 
         /// <summary>
@@ -129,7 +126,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
             /// </summary>
             public void MakeRequest()
             {
-                Subscription._innerSubscription.Subscribe();
+                Subscription.ForceSubscribe(Request);
             }
             #endregion
         }

@@ -30,11 +30,11 @@ namespace ZenraNix.DataAPI.SubscriptionService
         #region IUnitSubscription Members
 
         /// <summary>
-        /// Pass through directly.
+        /// Subscribes without a request.
         /// </summary>
         public void Subscribe()
         {
-            _subscriptionInner.Subscribe();
+            Subscribe(null);
         }
         #endregion
         #region ISubscription Members

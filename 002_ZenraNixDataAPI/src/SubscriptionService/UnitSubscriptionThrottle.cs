@@ -33,26 +33,23 @@ namespace ZenraNix.DataAPI.SubscriptionService
         #region IUnitSubscription Members
 
         /// <summary>
-        /// Simple unprocessed pass through.
+        /// Subscribes without a request.
         /// </summary>
         public void Subscribe()
         {
-            _innerSubscription.Subscribe();
+            Subscribe(null);
         }
         #endregion
 
         #region ISubscription Members
 
         /// <summary>
-        /// Passes the request and itself (this) to a ThrottleData which is queued
-        /// with the throttle manager.  The throttle manager then calls the MakeRequest
-        /// method on the throttle data once it has capacity to do so.
+        /// Called by the base once the throttle manager has capacity: subscribes the inner subscription.
         /// </summary>
         /// <param name="request"></param>
         protected override void OnSubscribe(object request)
         {
-            // Pass to manager
-            _throttleManager.QueueRequest(new ThrottleData(request, this));
+            _innerSubscription.Subscribe();
         }
 
         /// <summary>
@@ -131,7 +128,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
             /// </summary>
             public void MakeRequest()
             {
-                Subscription._innerSubscription.Subscribe();
+                Subscription.ForceSubscribe(Request);
             }
             #endregion
         }

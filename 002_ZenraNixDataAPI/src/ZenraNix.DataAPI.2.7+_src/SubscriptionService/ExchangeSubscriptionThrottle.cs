@@ -61,7 +61,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 
             public void MakeRequest()
             {
-                Subscription._innerSubscription.Subscribe();
+                Subscription.ForceSubscribe(Request);
             }
         }
     }

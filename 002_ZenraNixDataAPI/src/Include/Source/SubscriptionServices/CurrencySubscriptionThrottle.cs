@@ -65,7 +65,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 			}
 
 			public void MakeRequest()
-			{ Subscription._innerSubscription.Subscribe(); }
+			{ Subscription.ForceSubscribe(Request); }
 		}
 	}
 }

@@ -63,7 +63,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 			}
 
 			public void MakeRequest()
-			{ Subscription._innerSubscription.Subscribe(Request); }
+			{ Subscription.ForceSubscribe(Request); }
 		}
 	}
 }
