@@ -3,8 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Pipes;
-using System.Security.AccessControl;
-using System.Security.Principal;
 using System.Threading;
 using CyvaVio.EikonBus.Messages;
 using CyvaVio.EikonBus.Tools;
@@ -151,15 +149,17 @@ namespace CyvaVio.EikonBus.Server
                 catch (ObjectDisposedException)
                 {
                 }
+                catch (IOException)
+                {
+                }
 
                 if (read)
                 {
                     var pipe = new Pipe(server.Name, pipeServerStream);
                     pipe.MessageReceived += server.OnMessageReceived;
                     pipe.PipeClosed += server.OnPipeClosed;
-                    pipe.Start(null);
-
                     server.unsyncedPipes.Add(pipe);
+                    pipe.Start(null);
 
                     //Pulse Run
                     lock (server.sync)
@@ -177,19 +177,6 @@ namespace CyvaVio.EikonBus.Server
                 IsRunning = true;
 
                 var pipeName = string.Format(@"{0}\{1}", GetUserInformation.GetLogonId(), Name);
-                
-                var pipeSecurity = new PipeSecurity();
-                
-                var user = WindowsIdentity.GetCurrent();
-                if(user != null && user.User != null)
-                {
-                    pipeSecurity.AddAccessRule(new PipeAccessRule(user.User, PipeAccessRights.ReadWrite, AccessControlType.Allow));
-                }
-                if(user != null && user.Owner != null)
-                {
-                    pipeSecurity.AddAccessRule(new PipeAccessRule(user.Owner, PipeAccessRights.FullControl, AccessControlType.Allow));
-                }
-               
 
                 while (keepAlive)
                 {
@@ -200,12 +187,10 @@ namespace CyvaVio.EikonBus.Server
                             pipeName,
                             PipeDirection.InOut,
                             NamedPipeServerStream.MaxAllowedServerInstances,
-                            PipeTransmissionMode.Message,
-                            PipeOptions.Asynchronous,
+                            PipeTransmissionMode.Byte,
+                            PipeOptions.Asynchronous | PipeOptions.CurrentUserOnly,
                             InBufferSize, 
-                            OutBufferSize,
-                            pipeSecurity,
-                            HandleInheritability.None);
+                            OutBufferSize);
 
                         //Start listening for a pipe connection as an async task.
                         var iar = pipeServerStream.BeginWaitForConnection(OnPipeConnected, this);

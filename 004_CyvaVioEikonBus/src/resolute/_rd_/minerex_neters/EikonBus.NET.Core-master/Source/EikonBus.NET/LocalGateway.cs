@@ -443,7 +443,7 @@ namespace CyvaVio.EikonBus.Client
                 case ControlMessageType.CmtGetGatewayIdResponse:
                     lock (idWaitLock)
                     {
-                        gatewayIdFromServerName.GetOrAdd(pipe.Name, ((GetGatewayIdResponse)message).GatewayId);
+                        gatewayIdFromServerName[pipe.Name] = ((GetGatewayIdResponse)message).GatewayId;
                         Monitor.Pulse(idWaitLock);
                     }
                     break;
