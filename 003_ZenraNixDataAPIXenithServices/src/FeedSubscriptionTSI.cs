@@ -1,11 +1,9 @@
 using ZenraNix.DataAPI.DataProvider;
-using ZenraNix.DataAPI.DataProvider.CyvaVio;
 using ZenraNix.DataAPI.Logging;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using System.Linq;
-using System.Windows.Forms;
 
 namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 {
@@ -60,7 +58,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     SendData(new FeedDataLoadEventArgs(new FeedCollection(_feedList.ToArray())));
 
                     SetStatus(DataStatus.Live);
-                    SetState(SubscriptionState.Processed);
+                    SetState(SubscriptionState.Connected);
                     break;
                 case TSI6.TSI_MSG.FEED_ADD:
                     AddFeed(TSI6.TSIMarshal.PtrToStructure<TSI6.TSI_FEEDITEM>(ipData));

@@ -67,9 +67,9 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             _assetSubscriptionTSI = assetSubscriptionTSI;
             _viewListSubscriptionTSI = viewListSubscriptionTSI;
 
-            this.State = SubscriptionState.NotStarted;
-            _assetSubscriptionStateArgs = new SubscriptionStateChangedEventArgs(SubscriptionState.NotStarted);
-            _viewListSubscriptionStateArgs = new SubscriptionStateChangedEventArgs(SubscriptionState.NotStarted);
+            this.State = SubscriptionState.Initial;
+            _assetSubscriptionStateArgs = new SubscriptionStateChangedEventArgs(SubscriptionState.Initial);
+            _viewListSubscriptionStateArgs = new SubscriptionStateChangedEventArgs(SubscriptionState.Initial);
 
             _assetDataStatusArgs = new DataStatusChangedEventArgs(DataStatus.Live);
             _viewListDataStatusArgs = new DataStatusChangedEventArgs(DataStatus.Live);

@@ -5,7 +5,6 @@ using System;
 using System.Diagnostics;
 using System.Diagnostics.Contracts;
 using System.Linq;
-using System.Windows.Forms;
 
 namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 {
@@ -21,7 +20,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         {
             _tsiCallback = OnTSICallback;
             _typeName = this.GetType().Name;
-            _currentState = new SubscriptionStateChangedEventArgs(SubscriptionState.NotStarted);
+            _currentState = new SubscriptionStateChangedEventArgs(SubscriptionState.Initial);
         }
         public SubscriptionTSIBase(IConnectionData connectionData)
             : this()
@@ -56,7 +55,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 if (result == TSI6.TSI_RESULT.OK)
                 {
                     Logger.Info("TSI request successful");
-                    SetState(SubscriptionState.Requested);
+                    SetState(SubscriptionState.Requesting);
                 }
                 else
                 {

@@ -29,5 +29,15 @@ namespace ZenraNix.DataAPI
         /// Reload data.
         /// </summary>
         ReloadNeeded,
+
+        /// <summary>
+        /// Delayed data.
+        /// </summary>
+        Delayed,
+
+        /// <summary>
+        /// Partial data: part of the data could not be loaded.
+        /// </summary>
+        Partial,
     }
 }

@@ -104,5 +104,11 @@ namespace ZenraNix.DataAPI {
 		/// <param name="next">The target chunk if a new chunk was created</param>
 		/// <returns>True if the update was applied, False if a new chunk was created.</returns>
 		bool ApplyUpdate(ITimeSeriesUpdate update, out ITimeSeriesChunk next);
+
+		/// <summary>
+		/// Gets the point at the index.
+		/// </summary>
+		[ComVisible(false)]
+		TimeSeriesRecord GetRecord(int index);
 	}
 }

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using ZenraNix.DataAPI.Logging;
-using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
 using ZenraNix.DataAPI.XenithServices.TSI6Provider;
 
 namespace ZenraNix.DataAPI.XenithServices
@@ -12,7 +11,7 @@ namespace ZenraNix.DataAPI.XenithServices
     /// </summary>
     class EikonServiceLocator
     {
-        private static ILogger _logger;
+        private static ILogger _logger = LoggerFactory.Current.GetLogger(typeof(EikonServiceLocator));
 
         #region Public static methods
 
@@ -45,7 +44,14 @@ namespace ZenraNix.DataAPI.XenithServices
             ITSITableReader tsiTableReader = null;
             if (tsiTableReader == null)
             {
-                tsiTableReader = LoadNativeService<ITSITableReader>("ZenraNix.DataAPI.XenithServices.Native.TSI.TSITableReader");
+                try
+                {
+                    tsiTableReader = LoadNativeService<ITSITableReader>("ZenraNix.DataAPI.XenithServices.Native.TSI.TSITableReader");
+                }
+                catch (Exception ex) when (ex is FileNotFoundException || ex is BadImageFormatException || ex is TypeLoadException)
+                {
+                    // No native implementation: the managed one below does.
+                }
             }
             if (tsiTableReader == null)
             {
@@ -105,7 +111,8 @@ namespace ZenraNix.DataAPI.XenithServices
         static int s_eikonMinor = 0;
         static int s_eikonUpdate = 0;
         static string[] s_nativeAssemblyNames = new string[] {
-                "ZenraNix.DataAPI.Xenith.Eikon." + s_eikonMajor + "." + s_eikonMinor + "." + s_eikonUpdate };
+                "ZenraNix.DataAPI.Xenith.Eikon." + s_eikonMajor + "." + s_eikonMinor + "." + s_eikonUpdate,
+                typeof(EikonServiceLocator).Assembly.FullName }; // the native half (001) is compiled into this library
         #endregion Private static fields
 
     }

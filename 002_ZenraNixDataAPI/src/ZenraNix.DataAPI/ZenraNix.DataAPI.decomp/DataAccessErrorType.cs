@@ -20,6 +20,9 @@ namespace ZenraNix.DataAPI
         RequestLimitExceeded,
         AuthorizationUserCanceled,
         AuthorizationMultipleLogIn,
-        AuthorizationNoProductPermission
+        AuthorizationNoProductPermission,
+        DataFeedConnectionLimitReached,
+        InsufficientPermission,
+        UnexpectedError
     }
 }

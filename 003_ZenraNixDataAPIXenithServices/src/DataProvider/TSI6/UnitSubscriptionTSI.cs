@@ -44,7 +44,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             {
                 case TSI_MSG.OPEN_ASSETLIST_STATUS:
                     {
-                        if (status != TSI_RESULT.SUCCESS)
+                        if (status != TSI_RESULT.OK)
                         {
                             HandleRequestError(status);
                         }
@@ -53,7 +53,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 case TSI_MSG.ASSETLIST_LOAD_START:
                     {
-                        SetState(SubscriptionState.Open);
+                        SetState(SubscriptionState.Loading);
                         break;
                     }
 
@@ -70,8 +70,8 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 case TSI_MSG.ASSETLIST_LOAD_END:
                     {
                         SendData(new UnitDataLoadEventArgs(new UnitCollection(_unitList.ToArray())));
-                        SetStatus(DataStatus.NoError);
-                        SetState(SubscriptionState.Established);
+                        SetStatus(DataStatus.Live);
+                        SetState(SubscriptionState.Connected);
                         break;
                     }
 
@@ -122,7 +122,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     }
                 case TSI_ALIST_UNIT_CATEGORY.CUBIC_M_DAY:
                     {
-                        category = UnitCategory.CubicMeterDay;
+                        category = UnitCategory.CubicMeterPerDay;
                         break;
                     }
                 case TSI_ALIST_UNIT_CATEGORY.INDEX:

@@ -52,7 +52,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 case TSI_MSG.GET_VIEWLIST:
                     {
-                        if (status != TSI_RESULT.SUCCESS)
+                        if (status != TSI_RESULT.OK)
                         {
                             HandleRequestError(status);
                         }
@@ -74,14 +74,14 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         private void HandleViewList(IntPtr ipData)
         {
             Instrument instrument = new Instrument();
-            SetState(SubscriptionState.Open);
+            SetState(SubscriptionState.Loading);
 
             TSI_VIEWLIST tsiViewList = new TSI_VIEWLIST(ipData);
             IViewCollection viewCollection = ProcessViewList(tsiViewList);
             ((IInstrumentWriter)instrument).SetViews(viewCollection);
             SendData(new InstrumentDataLoadEventArgs(instrument));
-            SetStatus(DataStatus.NoError);
-            SetState(SubscriptionState.Established);
+            SetStatus(DataStatus.Live);
+            SetState(SubscriptionState.Connected);
         }
 
         private IViewCollection ProcessViewList(TSI_VIEWLIST tsiViewList)
@@ -121,24 +121,24 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             IFactInfo dailyCloseInfo = GetValueFact(intervals, IntervalType.Daily, 1);
 
             if (dailyCloseInfo == null)
-                dailyCloseInfo = GetValueFact(intervals, IntervalType.Intraday, 1);
+                dailyCloseInfo = GetValueFact(intervals, IntervalType.Minute, 1);
 
             if (dailyCloseInfo != null)
                 return dailyCloseInfo.UnscaledDisplayUnit;
             else
             {
-                foreach (var info in intervals)
+                foreach (IIntervalInfo info in intervals)
                 {
                     dailyCloseInfo = SelectValueFact(info.Facts);
                     if (dailyCloseInfo != null)
                     {
-                        if (dailyCloseInfo.UnscaledDisplayUnit.Type != DisplayUnitType.None)
+                        if (dailyCloseInfo.UnscaledDisplayUnit.Type != DisplayUnitType.Unknown)
                             return dailyCloseInfo.UnscaledDisplayUnit;
                     }
                 }
             }
 
-            return new DisplayUnit(DisplayUnitType.None, 0.0);
+            return new DisplayUnit(DisplayUnitType.Unknown, 0.0);
         }
 
         private IFactInfo SelectValueFact(IFactInfoCollection factInfoCollection)
@@ -233,13 +233,13 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             {
                 case TSI_DISPLAYUNIT_FORMAT.UNKNOWN:
                     {
-                        whichType = DisplayUnitType.None;
+                        whichType = DisplayUnitType.Unknown;
                         break;
                     }
 
                 case TSI_DISPLAYUNIT_FORMAT.FRACTION:
                     {
-                        whichType = DisplayUnitType.Fractional;
+                        whichType = DisplayUnitType.Fraction;
                         break;
                     }
 
@@ -327,7 +327,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 case TSI_TYPE.REAL:
                     {
-                        dataType = DataType.Real;
+                        dataType = DataType.Double;
                         break;
                     }
 

@@ -4,12 +4,6 @@ using System.Collections.Generic;
 
 namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 {
-    internal interface ITSITableReader
-    {
-        ITimeSeriesUpdateCollection GetUpdates(IntPtr tablePtr, TSI_ITABLE tsiTable, TimeSeriesUpdateType updateType, TimeSeriesFact facts);
-        void HandleDataLoad(IntPtr table, TSI6.TSI_ITABLE tsiTable, TimeSeriesFact facts, ref ITimeSeriesChunk currentChunk, ref List<ITimeSeriesChunk> completedChunks);
-    }
-
     internal class TSITableReader : ITSITableReader
     {
         public ITimeSeriesUpdateCollection GetUpdates(IntPtr tablePtr, TSI_ITABLE tsiTable, TimeSeriesUpdateType updateType, TimeSeriesFact facts)
@@ -45,22 +39,22 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
             record.Date = tsiTable.GetTimeStampIfValid(table, i, (uint)columnIndexes.DateColumnIndex);
 
-            if ((facts & TimeSeriesFact.HighValue) != 0)
+            if ((facts & TimeSeriesFact.High) != 0)
             {
                 record.High = tsiTable.GetRealIfValid(table, i, (uint)columnIndexes.HighColumnIndex);
             }
 
-            if ((facts & TimeSeriesFact.OpenValue) != 0)
+            if ((facts & TimeSeriesFact.Open) != 0)
             {
                 record.Open = tsiTable.GetRealIfValid(table, i, (uint)columnIndexes.OpenColumnIndex);
             }
 
-            if ((facts & TimeSeriesFact.LowValue) != 0)
+            if ((facts & TimeSeriesFact.Low) != 0)
             {
                 record.Low = tsiTable.GetRealIfValid(table, i, (uint)columnIndexes.LowColumnIndex);
             }
 
-            if ((facts & TimeSeriesFact.VolumeValue) != 0)
+            if ((facts & TimeSeriesFact.Volume) != 0)
             {
                 if (columnIndexes.VolumeColumnIndex != -1)
                 {
@@ -73,7 +67,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 }
             }
 
-            if ((facts & TimeSeriesFact.ClosingValue) != 0)
+            if ((facts & TimeSeriesFact.Last) != 0)
             {
                 record.Last = NAValues.Instance.Double;
 
@@ -99,7 +93,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 GetTimeSeriesValues(table, tsiTable, columnIndexes, i, facts, ref record);
 
-                TimeSeriesUpdate update = new TimeSeriesUpdate(TimeSeriesUpdateType.ProductDetail,
+                TimeSeriesUpdate update = new TimeSeriesUpdate(TimeSeriesUpdateType.Append,
                     record.Date, record.Open,
                     record.High, record.Low,
                     record.Last, record.Volume);

@@ -22,11 +22,11 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 case TSI_RESULT.ERR_NOSUCHFACT:
                 case TSI_RESULT.ERR_NOSUCHCLIENT:
                 case TSI_RESULT.ERR_OUTOFRANGE:
-                    ret = DataAccessErrorType.InvalidDataRequest;
+                    ret = DataAccessErrorType.InvalidRequest;
                     break;
 
                 case TSI_RESULT.ERR_TOOMANYREQUESTS:
-                    ret = DataAccessErrorType.ConcurrentConnectionLimitExceeded;  
+                    ret = DataAccessErrorType.RequestLimitExceeded;  
                     break;
 
                 case TSI_RESULT.ERR_NO_SOCKET:
@@ -36,7 +36,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 case TSI_RESULT.ERR_INVALID_SERVER:
                 case TSI_RESULT.ERR_CONNECT_FAIL:
-                    ret = DataAccessErrorType.ConnectionFailed;
+                    ret = DataAccessErrorType.ConnectFailed;
                     break;
 
                 case TSI_RESULT.ERR_OUT_OF_MEMORY:
@@ -48,11 +48,11 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     break;
 
                 case TSI_RESULT.ERR_NOSUCHFEED:
-                    ret = DataAccessErrorType.InvalidDataFeed;
+                    ret = DataAccessErrorType.InvalidFeed;
                     break;
 
                 case TSI_RESULT.ERR_NOSUCHVIEW:
-                    ret = DataAccessErrorType.InvalidDataView;
+                    ret = DataAccessErrorType.InvalidView;
                     break;
 
                 case TSI_RESULT.ERR_NOSUCHINTERVAL:
@@ -83,31 +83,31 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
             switch (interval.IntervalType)
             {
-                case IntervalType.DailyInterval:
+                case IntervalType.Daily:
                     tsiInterval.Type = TSI_INTERVAL_TYPE.Daily;
                     break;
 
-                case IntervalType.MinuteInterval:
+                case IntervalType.Minute:
                     tsiInterval.Type = TSI_INTERVAL_TYPE.Minute;
                     break;
 
-                case IntervalType.MonthlyInterval:
+                case IntervalType.Monthly:
                     tsiInterval.Type = TSI_INTERVAL_TYPE.Monthly;
                     break;
 
-                case IntervalType.QuarterlyInterval:
+                case IntervalType.Quarterly:
                     tsiInterval.Type = TSI_INTERVAL_TYPE.Quarterly;
                     break;
 
-                case IntervalType.TickInterval:
+                case IntervalType.Tick:
                     tsiInterval.Type = TSI_INTERVAL_TYPE.Tick;
                     break;
 
-                case IntervalType.WeeklyInterval:
+                case IntervalType.Weekly:
                     tsiInterval.Type = TSI_INTERVAL_TYPE.Weekly;
                     break;
 
-                case IntervalType.YearlyInterval:
+                case IntervalType.Yearly:
                     tsiInterval.Type = TSI_INTERVAL_TYPE.Yearly;
                     break;
 
@@ -121,35 +121,35 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         public static IInterval ToDataAPIInterval(TSI_INTERVAL tsiInterval)
         {
-            IntervalType intervalType = IntervalType.DailyInterval;
+            IntervalType intervalType = IntervalType.Daily;
             switch (tsiInterval.Type)
             {
                 case TSI_INTERVAL_TYPE.Tick:
-                    intervalType = IntervalType.TickInterval;
+                    intervalType = IntervalType.Tick;
                     break;
 
                 case TSI_INTERVAL_TYPE.Minute:
-                    intervalType = IntervalType.MinuteInterval;
+                    intervalType = IntervalType.Minute;
                     break;
 
                 case TSI_INTERVAL_TYPE.Daily:
-                    intervalType = IntervalType.DailyInterval;
+                    intervalType = IntervalType.Daily;
                     break;
 
                 case TSI_INTERVAL_TYPE.Weekly:
-                    intervalType = IntervalType.WeeklyInterval;
+                    intervalType = IntervalType.Weekly;
                     break;
 
                 case TSI_INTERVAL_TYPE.Monthly:
-                    intervalType = IntervalType.MonthlyInterval;
+                    intervalType = IntervalType.Monthly;
                     break;
 
                 case TSI_INTERVAL_TYPE.Quarterly:
-                    intervalType = IntervalType.QuarterlyInterval;
+                    intervalType = IntervalType.Quarterly;
                     break;
 
                 case TSI_INTERVAL_TYPE.Yearly:
-                    intervalType = IntervalType.YearlyInterval;
+                    intervalType = IntervalType.Yearly;
                     break;
 
                 case TSI_INTERVAL_TYPE.Session:

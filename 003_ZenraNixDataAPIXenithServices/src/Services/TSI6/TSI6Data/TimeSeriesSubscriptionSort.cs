@@ -50,7 +50,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         {
             if (_callback != null)
             {
-                if (e.EventType == TimeSeriesDataLoadEventType.InitialLoad)
+                if (e.EventType == TimeSeriesDataLoadEventType.DataLoad)
                 {
                     _chunkList.Add(e.Data);
                 }
@@ -63,7 +63,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         void ISubscriptionCallback<ITimeSeriesDataLoadEventArgs>.OnSubscriptionStateChanged(SubscriptionStateChangedEventArgs e)
         {
-            if (e.State == SubscriptionState.LoadDone)
+            if (e.State == SubscriptionState.Connected)
             {
                 SendSortedData();
             }
@@ -130,7 +130,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 for (int i = readChunk.Count - 1; i >= 0; --i)
                 {
                     TimeSeriesRecord record = readChunk.GetRecord(i);
-                    TimeSeriesUpdate updt = new TimeSeriesUpdate(TimeSeriesUpdateType.NewPoint, 
+                    TimeSeriesUpdate updt = new TimeSeriesUpdate(TimeSeriesUpdateType.Append, 
                         record.Date, record.Open, record.High, record.Low, record.Last, record.Volume);
 
                     ITimeSeriesChunk newCurrentChunk;

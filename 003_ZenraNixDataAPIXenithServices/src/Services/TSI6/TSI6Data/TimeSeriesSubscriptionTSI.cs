@@ -49,13 +49,13 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 ri.Flags |= TSI_REQFLAGS.UPDATES;
 
             IRequestRange requestRange = request.RequestRange;
-            if (requestRange.MaxPointsMode == MaxPointsType.MaxPointsWithUseOption 
-                || requestRange.MaxPointsMode == MaxPointsType.MaxPointsWithoutUseOption)
+            if (requestRange.MaxPointsMode == MaxPointsType.User 
+                || requestRange.MaxPointsMode == MaxPointsType.Maximum)
             {
                 ri.Flags |= TSI_REQFLAGS.MAXIMUM;
             }
 
-            if (requestRange.MaxPointsMode == MaxPointsType.MaxPointsWithUseOption)
+            if (requestRange.MaxPointsMode == MaxPointsType.User)
             {
                 ri.Flags |= TSI_REQFLAGS.USE_POINTS;
                 ri.Points = (UInt32)requestRange.MaxPoints;
@@ -112,7 +112,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         {
             switch (requestTimeZone.Type)
             {
-                case TimeZoneType.GMT:
+                case TimeZoneType.UTC:
                     tsiTimeZone.Flag = TSI_TIMEZONE_FLAG.TZGMT;
                     return;
 
@@ -120,7 +120,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     tsiTimeZone.Flag = TSI_TIMEZONE_FLAG.TZLOCAL;
                     return;
 
-                case TimeZoneType.ExchangeTimeZone:
+                case TimeZoneType.Custom:
                     tsiTimeZone.Flag = TSI_TIMEZONE_FLAG.TZUSER;
                     tsiTimeZone.TimeZone = requestTimeZone.Code;
                     return;
@@ -164,7 +164,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     break;
 
                 case TSI_MSG.DATA_LOAD_START:
-                    SetState(SubscriptionState.LoadStarted);
+                    SetState(SubscriptionState.Loading);
                     break;
 
                 case TSI_MSG.DATA_LOAD:
@@ -173,15 +173,15 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 case TSI_MSG.DATA_LOAD_END:
                     HandleLoadEnd();
-                    SetState(SubscriptionState.LoadDone);
+                    SetState(SubscriptionState.Connected);
                     break;
 
                 case TSI_MSG.DATA_UPDATE_LAST:
-                    HandleUpdate(ipData, TimeSeriesUpdateType.Last);
+                    HandleUpdate(ipData, TimeSeriesUpdateType.Update);
                     break;
 
                 case TSI_MSG.DATA_NEW_POINT:
-                    HandleUpdate(ipData, TimeSeriesUpdateType.NewPoint);
+                    HandleUpdate(ipData, TimeSeriesUpdateType.Append);
                     break;
 
                 case TSI_MSG.STATUS_CHANGE:

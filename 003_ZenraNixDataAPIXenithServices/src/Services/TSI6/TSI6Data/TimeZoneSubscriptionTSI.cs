@@ -53,7 +53,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     break;
 
                 case TSI_MSG.ASSETLIST_LOAD_START:
-                    SetState(SubscriptionState.LoadStarted);
+                    SetState(SubscriptionState.Loading);
                     break;
 
                 case TSI_MSG.ASSETLIST_LOAD_DATA:
@@ -72,8 +72,8 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 case TSI_MSG.ASSETLIST_LOAD_END: 
                     SendData(new TimeZoneDataLoadEventArgs(new TimeZoneCollection(_timeZoneList.ToArray())));
-                    SetStatus(DataStatus.Ok);
-                    SetState(SubscriptionState.LoadDone);
+                    SetStatus(DataStatus.Live);
+                    SetState(SubscriptionState.Connected);
                     break;
                     
                 case TSI_MSG.STATUS_CHANGE:

@@ -75,7 +75,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             switch (msg)
             {
                 case TSI_MSG.OPEN_ASSET_STATUS:
-                    if (status != TSI_RESULT.SUCCESS)
+                    if (status != TSI_RESULT.OK)
                     {
                         HandleRequestError(status);
                         return;
@@ -83,7 +83,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     break;
 
                 case TSI_MSG.ASSET_LOAD_START:
-                    SetState(SubscriptionState.DataStartedLoad);
+                    SetState(SubscriptionState.Loading);
                     InitializeAsset();
                     break;
 
@@ -93,8 +93,8 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
                 case TSI_MSG.ASSET_LOAD_END:
                     SendData(new InstrumentDataLoadEventArgs(_instrument));
-                    SetStatus(DataStatus.NoError);
-                    SetState(SubscriptionState.DataEndedLoad);
+                    SetStatus(DataStatus.Live);
+                    SetState(SubscriptionState.Connected);
                     break;
 
                 case TSI_MSG.ASSET_UPDATE:
@@ -312,7 +312,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         private InstrumentType ConvertInstrumentType(TSI_AITEM_INSTRTYPE tsiInstrumentType)
         {
-            var instrumentType = InstrumentType.Unsupported;
+            var instrumentType = InstrumentType.Unknown;
             switch (tsiInstrumentType)
             {
                 case TSI_AITEM_INSTRTYPE.CASH:
@@ -334,7 +334,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     instrumentType = InstrumentType.FuturesOption;
                     break;
                 case TSI_AITEM_INSTRTYPE.MARKET_STATS:
-                    instrumentType = InstrumentType.MarketStats;
+                    instrumentType = InstrumentType.MarketStatistics;
                     break;
                 case TSI_AITEM_INSTRTYPE.FUND:
                     instrumentType = InstrumentType.Fund;
@@ -344,7 +344,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 case TSI_AITEM_INSTRTYPE.LARGE_PG:
                 case TSI_AITEM_INSTRTYPE.SMALL_MON_PG:
                 case TSI_AITEM_INSTRTYPE.SMALL_NON_MON_PG:
-                    instrumentType = InstrumentType.Unsupported;
+                    instrumentType = InstrumentType.Unknown;
                     break;
                 case TSI_AITEM_INSTRTYPE.NONE:
                     instrumentType = InstrumentType.None;
@@ -380,22 +380,22 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     marketSector = MarketSector.Equity;
                     break;
                 case TSI_AITEM_MRKTTYPE.EQUITY_LINKED:
-                    marketSector = MarketSector.EquityLinked;
+                    marketSector = MarketSector.EquityLink;
                     break;
                 case TSI_AITEM_MRKTTYPE.ENERGY:
                     marketSector = MarketSector.Energy;
                     break;
                 case TSI_AITEM_MRKTTYPE.COMMOD_S:
-                    marketSector = MarketSector.CommoditiesSoft;
+                    marketSector = MarketSector.CommoditySofts;
                     break;
                 case TSI_AITEM_MRKTTYPE.COMMOD_B:
-                    marketSector = MarketSector.CommoditiesBase;
+                    marketSector = MarketSector.CommodityBaseMetals;
                     break;
                 case TSI_AITEM_MRKTTYPE.COMMOD_P:
-                    marketSector = MarketSector.CommoditiesPrecious;
+                    marketSector = MarketSector.CommodityPreciousMetals;
                     break;
                 case TSI_AITEM_MRKTTYPE.COMMOD_G:
-                    marketSector = MarketSector.CommoditiesGrains;
+                    marketSector = MarketSector.CommodityGrainAndOilseeds;
                     break;
                 case TSI_AITEM_MRKTTYPE.NONE:
                     marketSector = MarketSector.None;
@@ -435,17 +435,17 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         private EconomicConsolidation ConvertConsolidation(TSI_AITEM_CONSOLIDATION tsiConsolidation)
         {
-            var consolidation = EconomicConsolidation.NotSpecified;
+            var consolidation = EconomicConsolidation.None;
             switch (tsiConsolidation)
             {
                 case TSI_AITEM_CONSOLIDATION.NONE:
-                    consolidation = EconomicConsolidation.NotSpecified;
+                    consolidation = EconomicConsolidation.None;
                     break;
                 case TSI_AITEM_CONSOLIDATION.LAST:
-                    consolidation = EconomicConsolidation.ContinuousLast;
+                    consolidation = EconomicConsolidation.Last;
                     break;
                 case TSI_AITEM_CONSOLIDATION.SUM:
-                    consolidation = EconomicConsolidation.PeriodicSum;
+                    consolidation = EconomicConsolidation.Sum;
                     break;
             }
             return consolidation;
@@ -453,11 +453,11 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         private EconomicPeriodicity ConvertPeriodicity(TSI_AITEM_PERIODICITY tsiPeriodicity)
         {
-            var periodicity = EconomicPeriodicity.NotSpecified;
+            var periodicity = EconomicPeriodicity.None;
             switch (tsiPeriodicity)
             {
                 case TSI_AITEM_PERIODICITY.NONE:
-                    periodicity = EconomicPeriodicity.NotSpecified;
+                    periodicity = EconomicPeriodicity.None;
                     break;
                 case TSI_AITEM_PERIODICITY.WEEKLY:
                     periodicity = EconomicPeriodicity.Weekly;

@@ -41,8 +41,8 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     tSI_CONNECTINFOXML.ClientId = "";
                     tSI_CONNECTINFOXML.Configuration = UpdateConfiguration(_configuration.TSIXml);
                 }
-                _logger.InfoFormat("Connecting to TSI6. Client={0}", tSI_CONNECTINFOXML.Client);
-                _logger.DebugFormat("Configuration{0}{1}", Environment.NewLine, tSI_CONNECTINFOXML.Configuration);
+                _logger.InfoFormat("Connecting to TSI6. Client={0}", tSI_CONNECTINFOXML?.Client);
+                _logger.DebugFormat("Configuration{0}{1}", Environment.NewLine, tSI_CONNECTINFOXML?.Configuration);
 
                 TSI_ICONNECTXML iConnect;
                 TSI6Module.QueryInterface(out iConnect);
@@ -92,12 +92,12 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 case TSI_MSG.CONNECTED:
                     _logger.Debug("Received CONNECTED.");
                     if (_requestId != 0)
-                        SetState(SubscriptionState.Ready);
+                        SetState(SubscriptionState.Connected);
                     break;
                 case TSI_MSG.CONNECTING:
                     _logger.Debug("Received CONNECTING.");
                     if (_requestId != 0)
-                        SetState(SubscriptionState.Connect);
+                        SetState(SubscriptionState.Loading);
                     break;
                 default:
                     _logger.DebugFormat("Received unknown msg={0}.", msg);
@@ -108,7 +108,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         public void OnDataThreadQueueExceptionOccurred(object sender, ThreadQueueExceptionEventArgs e)
         {
             this.SetState(new DataAccessException("Unhandled exception on DataAPI thread",
-                e.Exception, DataAccessErrorType.UnspecifiedError, e.Exception.Message));
+                e.Exception, DataAccessErrorType.UnexpectedError, e.Exception.Message));
         }
 
         private void SendData(IConnectionData connectionData)

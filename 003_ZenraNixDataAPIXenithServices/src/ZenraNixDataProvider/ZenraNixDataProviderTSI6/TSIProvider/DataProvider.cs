@@ -1,15 +1,16 @@
+using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.XenithServices.Authorization.EikonBus;
 using ZenraNix.DataAPI.XenithServices.Common;
 using System;
 
 namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 {
-    internal class DataProvider: ITimeSeriesDataProvider, ISubscriptionCallback<IConnectionDataLoadEventArgs>
+    internal class DataProvider: ITimeSeriesDataProvider, ISubscriptionCallback<IConnectionDataLoadEventArgs>, IDisposable
     {
         private IConnectionSubscriptionDataProvider _connectionSubscription;
         private volatile IConnectionData _connectionData;
-        private volatile SubscriptionStateChangedEventArgs _subscriptionState = new SubscriptionStateChangedEventArgs(SubscriptionState.None);
-        private volatile DataManagerStateChangedArgs _providerState = new DataManagerStateChangedArgs(DataManagerState.None);
+        private volatile SubscriptionStateChangedEventArgs _subscriptionState = new SubscriptionStateChangedEventArgs(SubscriptionState.Initial);
+        private volatile DataManagerStateChangedArgs _providerState = new DataManagerStateChangedArgs(DataManagerState.Initial);
         private IEikonBusConsumer _eikonBusConsumer = null;
 
         public DataProvider(string applicationId, bool enableUpdatesOnDelayedSymbols, IEikonBusConsumer eikonBusConsumer)
@@ -26,6 +27,11 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         }
 
         public void Close()
+        {
+            Dispose(true);
+        }
+
+        public void Dispose()
         {
             Dispose(true);
         }
@@ -85,7 +91,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         private T CreateTimeSeriesSubscriptionImpl<T>(Func<T> Creator)
         {
-            if (_subscriptionState.State == SubscriptionState.Ready)
+            if (_subscriptionState.State == SubscriptionState.Connected)
             {
                 return Creator();
             }
@@ -101,7 +107,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         {
             _subscriptionState = e;
 
-            DataManagerState state = DataManagerState.None;
+            DataManagerState state = DataManagerState.Initial;
             switch (e.State)
             {
                 case SubscriptionState.Closed:
@@ -110,22 +116,22 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 case SubscriptionState.Error:
                     state = DataManagerState.Error;
                     break;
-                case SubscriptionState.None:
-                    state = DataManagerState.None;
+                case SubscriptionState.Initial:
+                    state = DataManagerState.Initial;
                     break;
-                case SubscriptionState.Initialize:
-                case SubscriptionState.Connect:
-                case SubscriptionState.RequestData:
-                    state = DataManagerState.Loading;
+                case SubscriptionState.Pending:
+                case SubscriptionState.Loading:
+                case SubscriptionState.Requesting:
+                    state = DataManagerState.Connecting;
                     break;
-                case SubscriptionState.Ready:
-                    state = DataManagerState.Loaded;
+                case SubscriptionState.Connected:
+                    state = DataManagerState.Connected;
                     break;
             }
             DataManagerStateChangedArgs stateManager;
             if (e.State == SubscriptionState.Error)
             {
-                stateManager = new DataManagerStateChangedArgs(e.Exception);
+                stateManager = new DataManagerStateChangedArgs(DataManagerState.Error, e.Exception);
             }
             else
             {

@@ -1,3 +1,4 @@
+using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.XenithServices.Common;
 using ZenraNix.DataAPI.Logging;
 using ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6;
@@ -49,7 +50,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     }
                     break;
                 case TSI_MSG.ASSETLIST_LOAD_START:
-                    SetState(SubscriptionState.RequestData);
+                    SetState(SubscriptionState.Loading);
                     break;
                 case TSI_MSG.ASSETLIST_LOAD_DATA:
                     var alistValue = TSIMarshal.PtrToStructure<TSI_ASSETLIST_VALUE>(ipData);
@@ -59,8 +60,8 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     break;
                 case TSI_MSG.ASSETLIST_LOAD_END:
                     SendData(new ExchangeDataLoadEventArgs(new ExchangeCollection(_exchangeList.ToArray())));
-                    SetStatus(DataStatus.Ok);
-                    SetState(SubscriptionState.Ready);
+                    SetStatus(DataStatus.Live);
+                    SetState(SubscriptionState.Connected);
                     break;
                 case TSI_MSG.STATUS_CHANGE:
                     var tsiStatus = (TSI_REQUEST_STATUS)TSIMarshal.ReadInt32(ipData);

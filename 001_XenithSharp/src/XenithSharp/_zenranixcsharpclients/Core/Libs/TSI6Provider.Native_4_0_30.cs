@@ -5,7 +5,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
     using ns0 = global::ZenraNix.DataAPI.XenithServices.TSI6Provider;
 
     [Obfuscation(Exclude = true)]
-    internal class TSITableReader : ns0.ITSITableReader
+    internal partial class TSITableReader : ns0.ITSITableReader
     {
         // Fields
         private int minYear;

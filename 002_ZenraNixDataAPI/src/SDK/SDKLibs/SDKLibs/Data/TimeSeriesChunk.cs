@@ -153,6 +153,19 @@ namespace ZenraNix.DataAPI
             return isNewChunk;
         }
 
+        public TimeSeriesRecord GetRecord(int index)
+        {
+            var record = new TimeSeriesRecord();
+            record.Reset();
+            record.Date = Date[index];
+            if (Open != null) record.Open = Open[index];
+            if (High != null) record.High = High[index];
+            if (Low != null) record.Low = Low[index];
+            if (Last != null) record.Last = Last[index];
+            if (Volume != null) record.Volume = Volume[index];
+            return record;
+        }
+
         public object[] GetDateVariant()
         {
             return Date.Cast<object>().ToArray();
