@@ -88,7 +88,7 @@ namespace ZenraNix.DataAPI
 			            	MaxPointsMode = MaxPointsMode,
 			            	StartTime = StartTime,
 			            	EndTime = EndTime,
-			            	MaxPoints = MaxPoints
+			            	_maxPoints = _maxPoints
 			            };
 			return clone;
 		}
