@@ -1,11 +1,12 @@
 // STAND-IN, not the real thing: the module entry of the interop facade of the desktop's native TSI6
 // library (TSI6.DLL), which cannot be had here. It answers from the files in stubs/data/tsi/ and
-// calls back on background threads, after the call that made the request has returned.
+// calls back on a background thread, after the call that made the request has returned.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Threading.Tasks;
 
 namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
@@ -123,22 +124,27 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
         }
     }
 
-    /// <summary>A connection or request: its callbacks run in order on a pool thread, the first one a moment after the call returned.</summary>
+    /// <summary>A connection or request. As on the host's one TSI callback thread, the callbacks of all requests
+    /// run one at a time in the order they were posted, each a moment after it was posted (so after the call returned).</summary>
     sealed class TSIRequest
     {
         internal const int DelayMs = 50;
+        static readonly object ChainSync = new object();
+        static Task _chain = Task.CompletedTask;
         public uint Id, Connection; public TSI_CALLBACK Callback; public IntPtr Tag; public string Kind;
         public volatile bool Closed;
         public object Live;
-        Task _chain = Task.Delay(DelayMs);
 
         public void Post(TSI_MSG msg, TSI_RESULT status, object data = null, TSIPins pins = null)
         {
             pins = pins ?? new TSIPins();
             IntPtr p = pins.Pin(data);
-            lock (this)
+            DateTime due = DateTime.UtcNow.AddMilliseconds(DelayMs);
+            lock (ChainSync)
                 _chain = _chain.ContinueWith(_ =>
                 {
+                    TimeSpan wait = due - DateTime.UtcNow;
+                    if (wait > TimeSpan.Zero) Thread.Sleep(wait);
                     try { if (!Closed) Callback(Id, msg, status, p, Tag); }
                     catch (Exception ex) { Trace.TraceError("TSI6 stand-in: callback {0} of request {1} threw: {2}", msg, Id, ex); }
                     finally { foreach (var h in pins) h.Free(); }
