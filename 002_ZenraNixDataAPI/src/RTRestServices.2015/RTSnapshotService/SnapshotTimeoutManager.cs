@@ -42,10 +42,8 @@ namespace ZenraNix.DataAPI.SnapshotService
 
         protected void CleanupTimerCallback(object state)
         {
-            DateTime expirationTime;
             lock (_timerLock)
             {
-                expirationTime = _timerDueTime;
                 _timerDueTime = DateTime.MaxValue;
                 _isTimerSet = false;
             }
