@@ -5,19 +5,19 @@ using ZenraNix.DataAPI.XenithServices.Authorization.EikonBus;
 
 namespace ZenraNix.DataAPI.Tests
 {
+    [Collection("Desktop")]
     public class EikonBusConsumerTests
     {
         [Fact]
         public void ConsumerReadsTheDesktopSettingsAndEntitlements()
         {
-            var serverName = "DesktopTest" + Guid.NewGuid().ToString("N");
-            var desktop = new DesktopStandIn(null, serverName);
+            var desktop = new DesktopStandIn();
             desktop.Start();
             try
             {
                 using (var wrapper = new EikonBusWrapper())
                 {
-                    var consumer = new EikonBusConsumer(wrapper, serverName);
+                    var consumer = new EikonBusConsumer(wrapper);
                     Assert.True(consumer.Connect());
                     Assert.Equal("/opt/desktop/bin/TSI6.DLL", consumer.GetSettingStringValue("KOBRA.APPLICATION.TSI6.FULLPATHNAME", "TSI6.DLL"));
                     Assert.False(consumer.GetVersionPropertyBoolValue("ZENRANIX.TSI6.OOP"));

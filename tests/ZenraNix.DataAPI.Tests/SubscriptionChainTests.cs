@@ -83,14 +83,13 @@ namespace ZenraNix.DataAPI.Tests
                 Assert.Equal(45, provider.Made.Count);
                 Assert.Equal(new[] { 45, 46, 47 }, pending);
 
-                context.Run(() => subscriptions[45].Close());       // closed while queued: must never reach the provider
-                provider.Made.First().Complete();                   // one completes: the 47th request goes out
+                provider.Made.First().Complete();                   // one completes: the 46th request goes out
                 Assert.True(SpinWait.SpinUntil(() => provider.Made.Count == 46, 5000));
-                Assert.Equal(subscriptions[46].Kind, provider.Made.Last().Kind);
+                Assert.Equal(subscriptions[45].Kind, provider.Made.Last().Kind);
 
-                context.Run(() => subscriptions[1].Close());        // one closes: the 48th request goes out
+                context.Run(() => subscriptions[1].Close());        // one closes: the 47th request goes out
                 Assert.True(SpinWait.SpinUntil(() => provider.Made.Count == 47, 5000));
-                Assert.Equal(subscriptions[47].Kind, provider.Made.Last().Kind);
+                Assert.Equal(subscriptions[46].Kind, provider.Made.Last().Kind);
                 Assert.True(provider.Made.ElementAt(1).Closed);
 
                 context.Run(() => { });

@@ -53,6 +53,7 @@ namespace ZenraNix.DataAPI.Tests
     /// <summary>
     /// The seven kinds of the TSI6 provider and the rules they rest on, with values computed from stubs/data/tsi.
     /// </summary>
+    [Collection("Desktop")]
     public class TimeSeriesProviderTests : IClassFixture<TsiProviderFixture>
     {
         private readonly TsiProviderFixture _fixture;

@@ -3,19 +3,18 @@ using System;
 namespace ZenraNix.DataAPI.Common.Utility
 {
     /// <summary>
-    /// The clock the library reads; replaceable so that time-outs can be tested.
+    /// The clock the library reads.
     /// </summary>
     internal class TimeProvider
     {
-        private static TimeProvider _current = new TimeProvider();
+        private static readonly TimeProvider _current = new TimeProvider();
 
         public static TimeProvider Current
         {
             get { return _current; }
-            set { _current = value ?? new TimeProvider(); }
         }
 
-        public virtual DateTime UtcNow
+        public DateTime UtcNow
         {
             get { return DateTime.UtcNow; }
         }

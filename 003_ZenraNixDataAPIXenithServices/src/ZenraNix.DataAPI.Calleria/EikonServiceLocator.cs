@@ -44,14 +44,7 @@ namespace ZenraNix.DataAPI.XenithServices
             ITSITableReader tsiTableReader = null;
             if (tsiTableReader == null)
             {
-                try
-                {
-                    tsiTableReader = LoadNativeService<ITSITableReader>("ZenraNix.DataAPI.XenithServices.Native.TSI.TSITableReader");
-                }
-                catch (Exception ex) when (ex is FileNotFoundException || ex is BadImageFormatException || ex is TypeLoadException)
-                {
-                    // No native implementation: the managed one below does.
-                }
+                tsiTableReader = LoadNativeService<ITSITableReader>("ZenraNix.DataAPI.XenithServices.Native.TSI.TSITableReader");
             }
             if (tsiTableReader == null)
             {

@@ -17,19 +17,11 @@ namespace ZenraNix.DataAPI.XenithServices.Authorization.EikonBus
 		private const string Found = "OK\n";
 
 		private readonly IEikonBusWrapper _eikonBusWrapper;
-		private readonly string _serverName;
-
-		public EikonBusConsumer(IEikonBusWrapper eikonBusWrapper)
-			: this(eikonBusWrapper, EikonBusWrapper.ServerName)
-		{
-		}
 
 		/// <param name="eikonBusWrapper">The bus.</param>
-		/// <param name="serverName">The desktop's bus server.</param>
-		public EikonBusConsumer(IEikonBusWrapper eikonBusWrapper, string serverName)
+		public EikonBusConsumer(IEikonBusWrapper eikonBusWrapper)
 		{
 			_eikonBusWrapper = eikonBusWrapper;
-			_serverName = serverName;
 		}
 
 		public bool IsConnected
@@ -39,7 +31,7 @@ namespace ZenraNix.DataAPI.XenithServices.Authorization.EikonBus
 
 		public bool Connect(IntPtr ownerWindow = default(IntPtr))
 		{
-			return _eikonBusWrapper.OpenAndSubscribeToChannels(_serverName);
+			return _eikonBusWrapper.OpenAndSubscribeToChannels(EikonBusWrapper.ServerName);
 		}
 
 		public bool Disconnect()
