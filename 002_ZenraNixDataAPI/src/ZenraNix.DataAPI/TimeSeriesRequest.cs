@@ -10,28 +10,60 @@ namespace ZenraNix.DataAPI
 	public class TimeSeriesRequest : ObjectSafety, ITimeSeriesRequest, ICloneable
 	{
 		[DataMember]
-		public string Feed { get; set; }
+		public string Feed
+		{
+			get;
+			set;
+		}
 
 		[DataMember]
-		public string Symbol { get; set; }
+		public string Symbol
+		{
+			get;
+			set;
+		}
 
 		[DataMember]
-		public IInterval Interval { get; set; }
+		public IInterval Interval
+		{
+			get;
+			set;
+		}
 
 		[DataMember]
-		public IRequestRange RequestRange { get; set; }
+		public IRequestRange RequestRange
+		{
+			get;
+			set;
+		}
 
 		[DataMember]
-		public string View { get; set; }
+		public string View
+		{
+			get;
+			set;
+		}
 
 		[DataMember]
-		public ITimeZone TimeZone { get; set; }
+		public ITimeZone TimeZone
+		{
+			get;
+			set;
+		}
 
 		[DataMember]
-		public bool IsSnapshot { get; set; }
+		public bool IsSnapshot
+		{
+			get;
+			set;
+		}
 
 		[DataMember]
-		public TimeSeriesFact Facts { get; set; }
+		public TimeSeriesFact Facts
+		{
+			get;
+			set;
+		}
 
 		object ICloneable.Clone()
 		{

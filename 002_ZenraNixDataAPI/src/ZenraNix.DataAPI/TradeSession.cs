@@ -1,53 +1,79 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Runtime.Serialization;
+
 namespace ZenraNix.DataAPI
 {
-    using System;
-    using System.Runtime.InteropServices;
-    using System.Runtime.Serialization;
+	[Guid("9502A109-4907-4DD9-8EDE-29F0820A974A"), ClassInterface(ClassInterfaceType.None), ProgId("ZenraNixDataAPI.TradeSession"), ComVisible(true)]
+	[DataContract, KnownType(typeof(TimeSpanInterop))]
+	public class TradeSession : ITradeSession
+	{
+		[DataMember]
+		public DayOfWeek StartDayOfWeek
+		{
+			get;
+			private set;
+		}
 
-    [ComVisible(true)]
-    [DataContract]
-    [KnownType(typeof(TimeSpanInterop))]
-    [Guid("9502A109-4907-4DD9-8EDE-29F0820A974A")]
-    [ClassInterface(ClassInterfaceType.None)]
-    [ProgId("ZenraNixDataAPI.TradeSession")]
-    public class TradeSession : ITradeSession
-    {
-        internal TradeSession(DayOfWeek startDayOfWeek, TimeSpan startTime, DayOfWeek endDayOfWeek, TimeSpan endTime, DayOfWeek tradedDay, string tradingPhase)
-        {
-            this.StartDayOfWeek = startDayOfWeek;
-            this.StartTime = startTime;
-            this.EndDayOfWeek = endDayOfWeek;
-            this.EndTime = endTime;
-            this.TradedDay = tradedDay;
-            this.TradingPhase = tradingPhase;
-        }
+		[DataMember]
+		public TimeSpan StartTime
+		{
+			get;
+			private set;
+		}
 
-        [DataMember]
-        public DayOfWeek StartDayOfWeek { get; private set; }
+		public ITimeSpanInterop StartTimeInterop
+		{
+			get
+			{
+				return new TimeSpanInterop(this.StartTime);
+			}
+		}
 
-        [DataMember]
-        public TimeSpan StartTime { get; private set; }
+		[DataMember]
+		public DayOfWeek EndDayOfWeek
+		{
+			get;
+			private set;
+		}
 
-        public ITimeSpanInterop StartTimeInterop
-        {
-            get { return new TimeSpanInterop(this.StartTime); }
-        }
+		[DataMember]
+		public TimeSpan EndTime
+		{
+			get;
+			private set;
+		}
 
-        [DataMember]
-        public DayOfWeek EndDayOfWeek { get; private set; }
+		public ITimeSpanInterop EndTimeInterop
+		{
+			get
+			{
+				return new TimeSpanInterop(this.EndTime);
+			}
+		}
 
-        [DataMember]
-        public TimeSpan EndTime { get; private set; }
+		[DataMember]
+		public DayOfWeek TradedDay
+		{
+			get;
+			private set;
+		}
 
-        public ITimeSpanInterop EndTimeInterop
-        {
-            get { return new TimeSpanInterop(this.EndTime); }
-        }
+		[DataMember]
+		public string TradingPhase
+		{
+			get;
+			private set;
+		}
 
-        [DataMember]
-        public DayOfWeek TradedDay { get; private set; }
-
-        [DataMember]
-        public string TradingPhase { get; private set; }
-    }
+		internal TradeSession(DayOfWeek startDayOfWeek, TimeSpan startTime, DayOfWeek endDayOfWeek, TimeSpan endTime, DayOfWeek tradedDay, string tradingPhase)
+		{
+			this.StartDayOfWeek = startDayOfWeek;
+			this.StartTime = startTime;
+			this.EndDayOfWeek = endDayOfWeek;
+			this.EndTime = endTime;
+			this.TradedDay = tradedDay;
+			this.TradingPhase = tradingPhase;
+		}
+	}
 }
