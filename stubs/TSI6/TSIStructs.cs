@@ -6,21 +6,38 @@ using System.Runtime.InteropServices;
 
 namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
 {
-    delegate void TSI_CALLBACK(uint requestID, TSI_MSG msg, TSI_RESULT status, IntPtr ipData, IntPtr tag);
+    internal delegate void TSI_CALLBACK(uint requestID, TSI_MSG msg, TSI_RESULT status, IntPtr ipData, IntPtr tag);
 
-    struct TSI_DATETIME { public DateTime DateTime; }
+    internal struct TSI_DATETIME
+    {
+        public DateTime DateTime;
+    }
 
-    struct TSI_TIMEZONE { public TSI_TIMEZONE_FLAG Flag; public string TimeZone; }
+    internal struct TSI_TIMEZONE
+    {
+        public TSI_TIMEZONE_FLAG Flag;
+        public string TimeZone;
+    }
 
-    struct TSI_REQTIME { public DateTime DateTime; public TSI_REQTIME_FLAG Flags; public TSI_TIMEZONE Timezone; }
+    internal struct TSI_REQTIME
+    {
+        public DateTime DateTime;
+        public TSI_REQTIME_FLAG Flags;
+        public TSI_TIMEZONE Timezone;
+    }
 
-    struct TSI_RICFEED { public string Feed; public string Name; }
+    internal struct TSI_RICFEED
+    {
+        public string Feed;
+        public string Name;
+    }
 
-    struct TSI_REQINFO
+    internal struct TSI_REQINFO
     {
         public TSI_REQFLAGS Flags;
         public uint Points;
-        public TSI_REQTIME Start, End;
+        public TSI_REQTIME Start;
+        public TSI_REQTIME End;
         public TSI_TIMEZONE Timezone;
         public TSI_INTERVAL Interval;
         public string View;
@@ -28,52 +45,101 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
         public IntPtr Filter;
 
         /// <summary>Releases what the request holds (the request is copied by GetData).</summary>
-        public void Dispose() { this = default(TSI_REQINFO); }
+        public void Dispose()
+        {
+            this = default(TSI_REQINFO);
+        }
     }
 
-    class TSI_CONNECTINFOXML { public string Client; public string ClientId; public string Configuration; }
+    internal class TSI_CONNECTINFOXML
+    {
+        public string Client;
+        public string ClientId;
+        public string Configuration;
+    }
 
-    struct TSI_ASSET_REQINFO { public string Ric; public string Feed; public IntPtr TypeList; }
+    internal struct TSI_ASSET_REQINFO
+    {
+        public string Ric;
+        public string Feed;
+        public IntPtr TypeList;
+    }
 
-    struct TSI_ASSETLIST_REQINFO { public TSI_ASSETLIST_REQTYPE Type; public uint Mask; }
+    internal struct TSI_ASSETLIST_REQINFO
+    {
+        public TSI_ASSETLIST_REQTYPE Type;
+        public uint Mask;
+    }
 
-    struct TSI_ASSETLIST_VALUE { public IntPtr Data; }
+    internal struct TSI_ASSETLIST_VALUE
+    {
+        public IntPtr Data;
+    }
 
-    struct TSI_FEEDITEM { public string Name; public uint State; }
+    internal struct TSI_FEEDITEM
+    {
+        public string Name;
+        public uint State;
+    }
 
-    struct TSI_FEEDITEM_ARRAY
+    internal struct TSI_FEEDITEM_ARRAY
     {
         public TSI_FEEDITEM[] Items;
-        public TSI_FEEDITEM_ARRAY(IntPtr p) { Items = TSIMarshal.PtrToStructure<TSI_FEEDITEM[]>(p) ?? new TSI_FEEDITEM[0]; }
+
+        public TSI_FEEDITEM_ARRAY(IntPtr pointer)
+        {
+            Items = TSIMarshal.PtrToStructure<TSI_FEEDITEM[]>(pointer) ?? new TSI_FEEDITEM[0];
+        }
     }
 
-    struct TSI_VIEWINFO
+    internal struct TSI_VIEWINFO
     {
-        public string Name, LongDesc, ShortDesc;
+        public string Name;
+        public string LongDesc;
+        public string ShortDesc;
         public TSI_VIEWFLAGS Flags;
         public IntPtr IntervalList;
         public uint IntervalCount;
     }
 
-    struct TSI_VIEWLIST
+    internal struct TSI_VIEWLIST
     {
         public TSI_VIEWINFO[] Items;
-        public TSI_VIEWLIST(IntPtr p) { Items = TSIMarshal.PtrToStructure<TSI_VIEWINFO[]>(p) ?? new TSI_VIEWINFO[0]; }
+
+        public TSI_VIEWLIST(IntPtr pointer)
+        {
+            Items = TSIMarshal.PtrToStructure<TSI_VIEWINFO[]>(pointer) ?? new TSI_VIEWINFO[0];
+        }
     }
 
-    struct TSI_INTERVALINFO { public TSI_INTERVAL Interval; public bool AllMultiples; public IntPtr FactList; public uint FactCount; }
+    internal struct TSI_INTERVALINFO
+    {
+        public TSI_INTERVAL Interval;
+        public bool AllMultiples;
+        public IntPtr FactList;
+        public uint FactCount;
+    }
 
-    struct TSI_INTERVALINFO_LIST
+    internal struct TSI_INTERVALINFO_LIST
     {
         public TSI_INTERVALINFO[] Items;
-        public TSI_INTERVALINFO_LIST(IntPtr p, uint count) { Items = TSIMarshal.ReadArray<TSI_INTERVALINFO>(p, count); }
+
+        public TSI_INTERVALINFO_LIST(IntPtr pointer, uint count)
+        {
+            Items = TSIMarshal.ReadArray<TSI_INTERVALINFO>(pointer, count);
+        }
     }
 
-    struct TSI_DATERANGE { public TSI_DATETIME StartTime, EndTime; }
-
-    struct TSI_FACTINFO
+    internal struct TSI_DATERANGE
     {
-        public string Name, Description;
+        public TSI_DATETIME StartTime;
+        public TSI_DATETIME EndTime;
+    }
+
+    internal struct TSI_FACTINFO
+    {
+        public string Name;
+        public string Description;
         public double ScalingFactor;
         public TSI_DATERANGE DataRange;
         public TSI_TYPE Type;
@@ -81,20 +147,35 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
         public IntPtr ExtendedInfo;
     }
 
-    struct TSI_FACTINFO_LIST
+    internal struct TSI_FACTINFO_LIST
     {
         public TSI_FACTINFO[] Items;
-        public TSI_FACTINFO_LIST(IntPtr p, uint count) { Items = TSIMarshal.ReadArray<TSI_FACTINFO>(p, count); }
+
+        public TSI_FACTINFO_LIST(IntPtr pointer, uint count)
+        {
+            Items = TSIMarshal.ReadArray<TSI_FACTINFO>(pointer, count);
+        }
     }
 
-    struct TSI_DISPLAYUNITS { public TSI_DISPLAYUNIT_FORMAT Format; public double Value; }
+    internal struct TSI_DISPLAYUNITS
+    {
+        public TSI_DISPLAYUNIT_FORMAT Format;
+        public double Value;
+    }
 
-    struct TSI_FACTINFO_EX { public TSI_DISPLAYUNITS ScaledDisplayUnits, UnscaledDisplayUnits; }
+    internal struct TSI_FACTINFO_EX
+    {
+        public TSI_DISPLAYUNITS ScaledDisplayUnits;
+        public TSI_DISPLAYUNITS UnscaledDisplayUnits;
+    }
 
     /// <summary>One asset item (ASSET_LOAD_DATA / ASSET_UPDATE); only the member of <see cref="Type"/> is set.</summary>
-    struct TSI_ASSETVALUE
+    internal struct TSI_ASSETVALUE
     {
-        public TSI_ASSETVALUE(IntPtr p) { this = TSIMarshal.PtrToStructure<TSI_ASSETVALUE>(p); }
+        public TSI_ASSETVALUE(IntPtr pointer)
+        {
+            this = TSIMarshal.PtrToStructure<TSI_ASSETVALUE>(pointer);
+        }
 
         public TSI_ASSET_ITEM Type { get; set; }
         public string LongName { get; set; }
@@ -116,23 +197,41 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
         public IntPtr TradingSessionHistory_2 { get; set; }
     }
 
-    struct TSI_AITEM_HOLIDAY { public TSI_DATETIME Start, End; public bool IsWholeDay; }
+    internal struct TSI_AITEM_HOLIDAY
+    {
+        public TSI_DATETIME Start;
+        public TSI_DATETIME End;
+        public bool IsWholeDay;
+    }
 
-    struct TSI_AITEM_HOLIDAY_LIST
+    internal struct TSI_AITEM_HOLIDAY_LIST
     {
         public TSI_AITEM_HOLIDAY[] Items;
-        public TSI_AITEM_HOLIDAY_LIST(IntPtr p) { Items = TSIMarshal.PtrToStructure<TSI_AITEM_HOLIDAY[]>(p) ?? new TSI_AITEM_HOLIDAY[0]; }
+
+        public TSI_AITEM_HOLIDAY_LIST(IntPtr pointer)
+        {
+            Items = TSIMarshal.PtrToStructure<TSI_AITEM_HOLIDAY[]>(pointer) ?? new TSI_AITEM_HOLIDAY[0];
+        }
     }
 
-    struct TSI_AITEM_UNITCONV_LIST
+    internal struct TSI_AITEM_UNITCONV_LIST
     {
         public TSI_AITEM_UNITCONV[] Items;
-        public TSI_AITEM_UNITCONV_LIST(IntPtr p) { Items = TSIMarshal.PtrToStructure<TSI_AITEM_UNITCONV[]>(p) ?? new TSI_AITEM_UNITCONV[0]; }
+
+        public TSI_AITEM_UNITCONV_LIST(IntPtr pointer)
+        {
+            Items = TSIMarshal.PtrToStructure<TSI_AITEM_UNITCONV[]>(pointer) ?? new TSI_AITEM_UNITCONV[0];
+        }
     }
 
-    struct TSI_AITEM_AGENCY { public int IsPreliminary; public int PreliminaryId; public string Name; }
+    internal struct TSI_AITEM_AGENCY
+    {
+        public int IsPreliminary;
+        public int PreliminaryId;
+        public string Name;
+    }
 
-    class TSI_AITEM_ECONDATA
+    internal class TSI_AITEM_ECONDATA
     {
         public int BaseYear;
         public TSI_AITEM_PERIODICITY Period;
@@ -141,63 +240,90 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
     }
 
     /// <summary>One trading session: from StartDay/StartTime to EndDay/EndTime (exchange time), trading for the days in TradeDays.</summary>
-    struct TSI_AITEM_TRADINGSESSION
+    internal struct TSI_AITEM_TRADINGSESSION
     {
-        public TSI_WEEKDAY StartDay, EndDay;
-        public TimeSpan StartTime, EndTime;
+        public TSI_WEEKDAY StartDay;
+        public TSI_WEEKDAY EndDay;
+        public TimeSpan StartTime;
+        public TimeSpan EndTime;
         public TSI_AITEM_TRADINGSESSIONHISTORY_TRADEDAY_MASK TradeDays;
         public TSI_SESSION_CLASSIFICATION Classification;
     }
 
     /// <summary>A set of sessions valid from ValidFrom to ValidTo, or on SpecialDay only; Mask says which of the three are set.</summary>
-    struct TSI_AITEM_TRADINGSESSIONSET
+    internal struct TSI_AITEM_TRADINGSESSIONSET
     {
         public TSI_AITEM_TRADINGSESSIONHISTORY_SESSION_SET_MASK Mask;
-        public TSI_DATETIME ValidFrom, ValidTo, SpecialDay;
+        public TSI_DATETIME ValidFrom;
+        public TSI_DATETIME ValidTo;
+        public TSI_DATETIME SpecialDay;
         public string TimeZone;
         public TSI_AITEM_TRADINGSESSION[] Sessions;
     }
 
     /// <summary>TRADINGSESSIONHISTORY: the session sets of an instrument (Classification is Undefined in this version).</summary>
-    class TSI_AITEM_TRADINGSESSIONHISTORY
+    internal class TSI_AITEM_TRADINGSESSIONHISTORY
     {
         public TSI_AITEM_TRADINGSESSIONSET[] Sets;
-        public TSI_AITEM_TRADINGSESSIONHISTORY(IntPtr p) { Sets = TSIMarshal.PtrToStructure<TSI_AITEM_TRADINGSESSIONSET[]>(p) ?? new TSI_AITEM_TRADINGSESSIONSET[0]; }
+
+        public TSI_AITEM_TRADINGSESSIONHISTORY(IntPtr pointer)
+        {
+            Sets = TSIMarshal.PtrToStructure<TSI_AITEM_TRADINGSESSIONSET[]>(pointer) ?? new TSI_AITEM_TRADINGSESSIONSET[0];
+        }
     }
 
     /// <summary>TRADINGSESSIONHISTORY_2: as version 1, with each session's Classification (pre, normal, post).</summary>
-    class TSI_AITEM_TRADINGSESSIONHISTORY_2 : TSI_AITEM_TRADINGSESSIONHISTORY
+    internal class TSI_AITEM_TRADINGSESSIONHISTORY_2 : TSI_AITEM_TRADINGSESSIONHISTORY
     {
-        public TSI_AITEM_TRADINGSESSIONHISTORY_2(IntPtr p) : base(p) { }
+        public TSI_AITEM_TRADINGSESSIONHISTORY_2(IntPtr pointer) : base(pointer)
+        {
+        }
     }
 
-    struct TSI_ALIST_EXCHANGE { public string ShortName, LongName, Suffix; }
-
-    struct TSI_ALIST_CURY_BASEREL { public TSI_ALIST_CURY_BASETYPE Type; public double Factor; }
-
-    struct TSI_ALIST_CURRENCY
+    internal struct TSI_ALIST_EXCHANGE
     {
-        public string ShortName, Ric, LongName;
-        public int IsPrimary, IsQuotedAgainst;
+        public string ShortName;
+        public string LongName;
+        public string Suffix;
+    }
+
+    internal struct TSI_ALIST_CURY_BASEREL
+    {
+        public TSI_ALIST_CURY_BASETYPE Type;
+        public double Factor;
+    }
+
+    internal struct TSI_ALIST_CURRENCY
+    {
+        public string ShortName;
+        public string Ric;
+        public string LongName;
+        public int IsPrimary;
+        public int IsQuotedAgainst;
         public string BaseCurrency;
         public TSI_ALIST_CURY_BASEREL BaseRel;
     }
 
-    struct TSI_ALIST_UNIT
+    internal struct TSI_ALIST_UNIT
     {
         public int UnitType;
         public TSI_ALIST_UNIT_CATEGORY Category;
-        public string LongName, ShortName;
+        public string LongName;
+        public string ShortName;
         public int BaseType;
         public double BaseCf;
     }
 
     /// <summary>A time zone; offsets in minutes from GMT.</summary>
-    struct TSI_ALIST_TIMEZONE
+    internal struct TSI_ALIST_TIMEZONE
     {
-        public string ShortName, LongName;
-        public int GmtOffset, HasSummerTime, SummerOffset;
-        public TSI_DATETIME SummerStart, SummerEnd;
+        public string ShortName;
+        public string LongName;
+        public int GmtOffset;
+        public int HasSummerTime;
+        public int SummerOffset;
+        public TSI_DATETIME SummerStart;
+        public TSI_DATETIME SummerEnd;
     }
 }
 
@@ -205,7 +331,16 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
 [StructLayout(LayoutKind.Sequential)]
 internal unsafe struct _TSI_ITABLE
 {
-    public void* GetRows, GetColumns, GetColumnForFact, GetFactForColumn, GetTypeForColumn, GetStatus, GetReal, GetInteger, GetString, GetTimestamp;
+    public void* GetRows;
+    public void* GetColumns;
+    public void* GetColumnForFact;
+    public void* GetFactForColumn;
+    public void* GetTypeForColumn;
+    public void* GetStatus;
+    public void* GetReal;
+    public void* GetInteger;
+    public void* GetString;
+    public void* GetTimestamp;
 }
 
 /// <summary>The native TSI date-time: year, month, day, hour, minute, second, millisecond.</summary>

@@ -7,61 +7,90 @@ using System.Runtime.InteropServices;
 namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
 {
     /// <summary>A table of a DATA_LOAD / DATA_NEW_POINT / DATA_UPDATE_LAST message: column 0 TIMESTAMP, then the view's facts.</summary>
-    sealed class TSITableData
+    internal sealed class TSITableData
     {
-        public string[] Facts; public TSIBar[] Rows;
+        public string[] Facts;
+        public TSIBar[] Rows;
 
-        public double Cell(uint row, uint col)
+        public double Cell(uint row, uint column)
         {
-            if (row >= Rows.Length || col >= Facts.Length) return double.NaN;
-            TSIBar b = Rows[row];
-            switch (Facts[col])
+            if (row >= Rows.Length || column >= Facts.Length)
             {
-                case TSI_FACT.OPEN: return b.O;
-                case TSI_FACT.HIGH: return b.H;
-                case TSI_FACT.LOW: return b.L;
-                case TSI_FACT.CLOSE: case TSI_FACT.VALUE: return b.C;
-                case TSI_FACT.VOLUME: return b.V;
-                case TSI_FACT.COUNT: return b.N;
-                case TSI_FACT.TIMESTAMP: return b.T == default(DateTime) ? double.NaN : 0;
-                default: return double.NaN;
+                return double.NaN;
+            }
+            TSIBar bar = Rows[row];
+            switch (Facts[column])
+            {
+                case TSI_FACT.OPEN:
+                    return bar.Open;
+                case TSI_FACT.HIGH:
+                    return bar.High;
+                case TSI_FACT.LOW:
+                    return bar.Low;
+                case TSI_FACT.CLOSE:
+                case TSI_FACT.VALUE:
+                    return bar.Close;
+                case TSI_FACT.VOLUME:
+                    return bar.Volume;
+                case TSI_FACT.COUNT:
+                    return bar.Count;
+                case TSI_FACT.TIMESTAMP:
+                    return bar.Time == default(DateTime) ? double.NaN : 0;
+                default:
+                    return double.NaN;
             }
         }
 
-        public TSI_TYPE Type(uint col)
+        public TSI_TYPE Type(uint column)
         {
-            return col >= Facts.Length ? TSI_TYPE.UNKNOWN : Facts[col] == TSI_FACT.TIMESTAMP ? TSI_TYPE.DATETIME : Facts[col] == TSI_FACT.COUNT ? TSI_TYPE.INTEGER : TSI_TYPE.REAL;
+            if (column >= Facts.Length)
+            {
+                return TSI_TYPE.UNKNOWN;
+            }
+            return Facts[column] == TSI_FACT.TIMESTAMP ? TSI_TYPE.DATETIME : Facts[column] == TSI_FACT.COUNT ? TSI_TYPE.INTEGER : TSI_TYPE.REAL;
         }
     }
 
-    sealed unsafe class TSI_ITABLE
+    internal sealed unsafe class TSI_ITABLE
     {
-        static TSITableData T(IntPtr table) { return TSIMarshal.PtrToStructure<TSITableData>(table); }
+        private static TSITableData GetTableData(IntPtr table)
+        {
+            return TSIMarshal.PtrToStructure<TSITableData>(table);
+        }
 
-        public uint GetRows(IntPtr table) { return (uint)T(table).Rows.Length; }
+        public uint GetRows(IntPtr table)
+        {
+            return (uint)GetTableData(table).Rows.Length;
+        }
 
         /// <summary>The column of a fact, -1 (and ERR_NOSUCHFACT) when the table has none.</summary>
         public TSI_RESULT GetColumnForFact(IntPtr table, string fact, out int column)
         {
-            column = Array.IndexOf(T(table).Facts, fact);
+            column = Array.IndexOf(GetTableData(table).Facts, fact);
             return column < 0 ? TSI_RESULT.ERR_NOSUCHFACT : TSI_RESULT.OK;
         }
 
-        public bool IsValid(IntPtr table, uint row, uint column) { return !double.IsNaN(T(table).Cell(row, column)); }
+        public bool IsValid(IntPtr table, uint row, uint column)
+        {
+            return !double.IsNaN(GetTableData(table).Cell(row, column));
+        }
 
         public DateTime GetTimeStampIfValid(IntPtr table, uint row, uint column)
         {
-            return IsValid(table, row, column) && T(table).Type(column) == TSI_TYPE.DATETIME ? T(table).Rows[row].T : NAValues.Instance.DateTime;
+            TSITableData data = GetTableData(table);
+            return IsValid(table, row, column) && data.Type(column) == TSI_TYPE.DATETIME ? data.Rows[row].Time : NAValues.Instance.DateTime;
         }
 
         public double GetRealIfValid(IntPtr table, uint row, uint column)
         {
-            return IsValid(table, row, column) && T(table).Type(column) != TSI_TYPE.DATETIME ? T(table).Cell(row, column) : NAValues.Instance.Double;
+            TSITableData data = GetTableData(table);
+            return IsValid(table, row, column) && data.Type(column) != TSI_TYPE.DATETIME ? data.Cell(row, column) : NAValues.Instance.Double;
         }
 
         public long GetInteger(IntPtr table, uint row, uint column)
         {
-            return IsValid(table, row, column) && T(table).Type(column) != TSI_TYPE.DATETIME ? (long)T(table).Cell(row, column) : NAValues.Instance.Int64;
+            TSITableData data = GetTableData(table);
+            return IsValid(table, row, column) && data.Type(column) != TSI_TYPE.DATETIME ? (long)data.Cell(row, column) : NAValues.Instance.Int64;
         }
 
         /// <summary>The native function table, for a reader that calls the table as native code (001's TSITableReader). Each takes the table pointer:
@@ -75,51 +104,107 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
             {
                 return new TSI_ITABLE_UM
                 {
-                    GetRows = (IntPtr)(delegate* unmanaged<IntPtr, uint>)&NRows, GetColumns = (IntPtr)(delegate* unmanaged<IntPtr, uint>)&NColumns,
-                    GetColumnForFact = (IntPtr)(delegate* unmanaged<IntPtr, byte*, int*, int>)&NColumnForFact,
-                    GetFactForColumn = (IntPtr)(delegate* unmanaged<IntPtr, uint, byte*>)&NFactForColumn,
-                    GetTypeForColumn = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint>)&NTypeForColumn,
-                    GetStatus = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, uint>)&NStatus,
-                    GetReal = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, double*, int>)&NReal,
-                    GetInteger = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, long*, int>)&NInteger,
-                    GetString = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, byte**, int>)&NString,
-                    GetTimestamp = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, _TSI_DATETIME*, int>)&NTimestamp
+                    GetRows = (IntPtr)(delegate* unmanaged<IntPtr, uint>)&NativeGetRows,
+                    GetColumns = (IntPtr)(delegate* unmanaged<IntPtr, uint>)&NativeGetColumns,
+                    GetColumnForFact = (IntPtr)(delegate* unmanaged<IntPtr, byte*, int*, int>)&NativeGetColumnForFact,
+                    GetFactForColumn = (IntPtr)(delegate* unmanaged<IntPtr, uint, byte*>)&NativeGetFactForColumn,
+                    GetTypeForColumn = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint>)&NativeGetTypeForColumn,
+                    GetStatus = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, uint>)&NativeGetStatus,
+                    GetReal = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, double*, int>)&NativeGetReal,
+                    GetInteger = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, long*, int>)&NativeGetInteger,
+                    GetString = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, byte**, int>)&NativeGetString,
+                    GetTimestamp = (IntPtr)(delegate* unmanaged<IntPtr, uint, uint, _TSI_DATETIME*, int>)&NativeGetTimestamp
                 };
             }
         }
 
-        static readonly ConcurrentDictionary<string, IntPtr> _factNames = new ConcurrentDictionary<string, IntPtr>();
+        private static readonly ConcurrentDictionary<string, IntPtr> _factNames = new ConcurrentDictionary<string, IntPtr>();
 
-        [UnmanagedCallersOnly] static uint NRows(IntPtr t) { return (uint)T(t).Rows.Length; }
-        [UnmanagedCallersOnly] static uint NColumns(IntPtr t) { return (uint)T(t).Facts.Length; }
-        [UnmanagedCallersOnly] static int NColumnForFact(IntPtr t, byte* fact, int* col)
+        [UnmanagedCallersOnly]
+        private static uint NativeGetRows(IntPtr table)
         {
-            *col = Array.IndexOf(T(t).Facts, Marshal.PtrToStringAnsi((IntPtr)fact));
-            return (int)(*col < 0 ? TSI_RESULT.ERR_NOSUCHFACT : TSI_RESULT.OK);
+            return (uint)GetTableData(table).Rows.Length;
         }
-        [UnmanagedCallersOnly] static byte* NFactForColumn(IntPtr t, uint col)
+
+        [UnmanagedCallersOnly]
+        private static uint NativeGetColumns(IntPtr table)
         {
-            return col < T(t).Facts.Length ? (byte*)_factNames.GetOrAdd(T(t).Facts[col], Marshal.StringToHGlobalAnsi) : null;
+            return (uint)GetTableData(table).Facts.Length;
         }
-        [UnmanagedCallersOnly] static uint NTypeForColumn(IntPtr t, uint col) { return (uint)T(t).Type(col); }
-        [UnmanagedCallersOnly] static uint NStatus(IntPtr t, uint row, uint col) { return double.IsNaN(T(t).Cell(row, col)) ? 0 : (uint)TSI_STATUS.VALID; }
-        [UnmanagedCallersOnly] static int NReal(IntPtr t, uint row, uint col, double* v) { return Get(t, row, col, TSI_TYPE.REAL, x => *v = x); }
-        [UnmanagedCallersOnly] static int NInteger(IntPtr t, uint row, uint col, long* v) { return Get(t, row, col, TSI_TYPE.INTEGER, x => *v = (long)x); }
-        [UnmanagedCallersOnly] static int NString(IntPtr t, uint row, uint col, byte** v) { return Get(t, row, col, TSI_TYPE.STRING, x => *v = null); }
-        [UnmanagedCallersOnly] static int NTimestamp(IntPtr t, uint row, uint col, _TSI_DATETIME* v)
+
+        [UnmanagedCallersOnly]
+        private static int NativeGetColumnForFact(IntPtr table, byte* fact, int* column)
         {
-            return Get(t, row, col, TSI_TYPE.DATETIME, x =>
+            *column = Array.IndexOf(GetTableData(table).Facts, Marshal.PtrToStringAnsi((IntPtr)fact));
+            return (int)(*column < 0 ? TSI_RESULT.ERR_NOSUCHFACT : TSI_RESULT.OK);
+        }
+
+        [UnmanagedCallersOnly]
+        private static byte* NativeGetFactForColumn(IntPtr table, uint column)
+        {
+            TSITableData data = GetTableData(table);
+            return column < data.Facts.Length ? (byte*)_factNames.GetOrAdd(data.Facts[column], Marshal.StringToHGlobalAnsi) : null;
+        }
+
+        [UnmanagedCallersOnly]
+        private static uint NativeGetTypeForColumn(IntPtr table, uint column)
+        {
+            return (uint)GetTableData(table).Type(column);
+        }
+
+        [UnmanagedCallersOnly]
+        private static uint NativeGetStatus(IntPtr table, uint row, uint column)
+        {
+            return double.IsNaN(GetTableData(table).Cell(row, column)) ? 0 : (uint)TSI_STATUS.VALID;
+        }
+
+        [UnmanagedCallersOnly]
+        private static int NativeGetReal(IntPtr table, uint row, uint column, double* value)
+        {
+            return GetCell(table, row, column, TSI_TYPE.REAL, cell => *value = cell);
+        }
+
+        [UnmanagedCallersOnly]
+        private static int NativeGetInteger(IntPtr table, uint row, uint column, long* value)
+        {
+            return GetCell(table, row, column, TSI_TYPE.INTEGER, cell => *value = (long)cell);
+        }
+
+        [UnmanagedCallersOnly]
+        private static int NativeGetString(IntPtr table, uint row, uint column, byte** value)
+        {
+            return GetCell(table, row, column, TSI_TYPE.STRING, cell => *value = null);
+        }
+
+        [UnmanagedCallersOnly]
+        private static int NativeGetTimestamp(IntPtr table, uint row, uint column, _TSI_DATETIME* value)
+        {
+            return GetCell(table, row, column, TSI_TYPE.DATETIME, cell =>
             {
-                DateTime d = T(t).Rows[row].T;
-                *v = new _TSI_DATETIME { Year = (short)d.Year, Month = (sbyte)d.Month, Day = (sbyte)d.Day, Hour = (sbyte)d.Hour, Minute = (sbyte)d.Minute, Second = (sbyte)d.Second, Millisecond = (short)d.Millisecond };
+                DateTime time = GetTableData(table).Rows[row].Time;
+                *value = new _TSI_DATETIME
+                {
+                    Year = (short)time.Year,
+                    Month = (sbyte)time.Month,
+                    Day = (sbyte)time.Day,
+                    Hour = (sbyte)time.Hour,
+                    Minute = (sbyte)time.Minute,
+                    Second = (sbyte)time.Second,
+                    Millisecond = (short)time.Millisecond
+                };
             });
         }
 
-        static int Get(IntPtr t, uint row, uint col, TSI_TYPE type, Action<double> write)
+        /// <summary>Hands the cell to write when it is valid and of that type: OK, else ERR_INVALID_PARAM.</summary>
+        private static int GetCell(IntPtr table, uint row, uint column, TSI_TYPE type, Action<double> write)
         {
-            double x = T(t).Cell(row, col);
-            if (double.IsNaN(x) || T(t).Type(col) != type) return (int)TSI_RESULT.ERR_INVALID_PARAM;
-            write(x);
+            TSITableData data = GetTableData(table);
+            double cell = data.Cell(row, column);
+            if (double.IsNaN(cell) || data.Type(column) != type)
+            {
+                return (int)TSI_RESULT.ERR_INVALID_PARAM;
+            }
+            write(cell);
             return (int)TSI_RESULT.OK;
         }
     }
