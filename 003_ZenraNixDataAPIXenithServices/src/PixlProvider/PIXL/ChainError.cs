@@ -89,6 +89,81 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL
 		/// <summary>
 		/// The RIC is currently being modified by a different user and the contribution request cannot be safely completed.
 		/// </summary>
-		ContendedAccessNotAvailable = 14
+		ContendedAccessNotAvailable = 14,
+
+		/// <summary>
+		/// No error occurred.
+		/// </summary>
+		NoErrorOccurred = 15,
+
+		/// <summary>
+		/// The chain code is wrong.
+		/// </summary>
+		BadCode = 16,
+
+		/// <summary>
+		/// The symbol is not a valid topic.
+		/// </summary>
+		InvalidSymbolTopic = 17,
+
+		/// <summary>
+		/// The user is not authorized for the chain.
+		/// </summary>
+		Unauthorized = 18,
+
+		/// <summary>
+		/// The chain is not in the data model.
+		/// </summary>
+		NotInDatamodel = 19,
+
+		/// <summary>
+		/// A change was received for an item that is not in the list.
+		/// </summary>
+		ChangeNotInList = 20,
+
+		/// <summary>
+		/// A position in the chain is not valid.
+		/// </summary>
+		InvalidLocation = 21,
+
+		/// <summary>
+		/// A link of the chain is not valid.
+		/// </summary>
+		InvalidLink = 22,
+
+		/// <summary>
+		/// The client cancelled the request.
+		/// </summary>
+		CancelledByClient = 23,
+
+		/// <summary>
+		/// A position in the chain is empty.
+		/// </summary>
+		LocationEmpty = 24,
+
+		/// <summary>
+		/// The limit of chain requests was exceeded.
+		/// </summary>
+		LimitExceeded = 25,
+
+		/// <summary>
+		/// The error is not known.
+		/// </summary>
+		Unknown = 26,
+
+		/// <summary>
+		/// The request timed out in the queue of requests.
+		/// </summary>
+		RequestsQueueTimeout = 27,
+
+		/// <summary>
+		/// The data model is off.
+		/// </summary>
+		DatamodelOff = 28,
+
+		/// <summary>
+		/// The data feed is off.
+		/// </summary>
+		DatafeedOff = 29
 	}
 }

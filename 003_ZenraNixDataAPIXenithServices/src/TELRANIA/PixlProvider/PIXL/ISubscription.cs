@@ -78,6 +78,26 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL
         /// Not supported
         /// </summary>
         MarketMaker = 3,
+
+        /// <summary>
+        /// Data from all the data models
+        /// </summary>
+        Combined = 4,
+
+        /// <summary>
+        /// Data from the Calleria data model only
+        /// </summary>
+        CalleriaOnly = 5,
+
+        /// <summary>
+        /// Data from the Collage data model only
+        /// </summary>
+        CollageOnly = 6,
+
+        /// <summary>
+        /// Data from the Tasse data model only
+        /// </summary>
+        TasseOnly = 7,
     }
 
     /// <summary>
@@ -115,6 +135,36 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL
         /// Not supported
         /// </summary>
         SwitchToDelayed = 5,        
+
+        /// <summary>
+        /// The image, then the updates and the refreshes
+        /// </summary>
+        ImageUpdatesAndRefresh = 6,
+
+        /// <summary>
+        /// The refreshes only
+        /// </summary>
+        Refresh = 7,
+
+        /// <summary>
+        /// The image, then the updates at their proper schedule
+        /// </summary>
+        ImageAndProperScheduledUpdates = 8,
+
+        /// <summary>
+        /// The image only
+        /// </summary>
+        ImageOnly = 9,
+
+        /// <summary>
+        /// The image, then the updates
+        /// </summary>
+        ImageAndUpdates = 10,
+
+        /// <summary>
+        /// The image, then the updates at a schedule
+        /// </summary>
+        ImageAndScheduledUpdates = 11,
     }
 
     /// <summary>

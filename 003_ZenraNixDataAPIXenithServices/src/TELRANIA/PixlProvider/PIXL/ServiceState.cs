@@ -18,6 +18,11 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL
         /// <summary>
         /// The service is down
         /// </summary>
-        Down = 2
+        Down = 2,
+
+        /// <summary>
+        /// The service is down and being reconnected
+        /// </summary>
+        Reconnecting = 3
     }
 }
