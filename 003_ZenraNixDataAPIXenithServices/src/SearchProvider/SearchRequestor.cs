@@ -8,7 +8,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 {
     internal class SearchRequestor
     {
-        private static readonly ILogger _logger = LoggerManager.CreateLogger<SearchRequestor>();
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(SearchRequestor));
         private readonly ISearchRequestorCallback _requestorCallback;
         private readonly string _cookieURL;
         private readonly string _searchURL;
@@ -25,7 +25,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 
         public void BeginRequest(string requestUrl)
         {
-            _logger.Debug(() => "Searchrequester BeginRequest, search url:" + requestUrl);
+            _logger.Debug("Searchrequester BeginRequest, search url:" + requestUrl);
             // We connect to the web service on a separate thread to keep the UI responsive...
             System.Threading.ThreadPool.QueueUserWorkItem((obj) =>
             {
@@ -35,15 +35,16 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
                 HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(requestUrl);
                 webRequest.UserAgent = "User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
                 webRequest.CookieContainer = _requestorCallback.CookieRepository.CookieContainer;
+                webRequest.AllowReadStreamBuffering = true; // DebugTraceResponse reads the stream's Length and seeks it
 
-                _logger.Debug(() => "Before begginig webRequestClose: url: " + requestUrl + " time: " + DateTime.Now.ToString("HH:mm:ss.fffffff") + "   thread: " + Thread.CurrentThread.ManagedThreadId);
+                _logger.Debug("Before begginig webRequestClose: url: " + requestUrl + " time: " + DateTime.Now.ToString("HH:mm:ss.fffffff") + "   thread: " + Thread.CurrentThread.ManagedThreadId);
                 // Close connecttion after reading the response
                 webRequest.KeepAlive = false;
                 try
                 {
                     _responseStream = null;
                     webRequest.BeginGetResponse(new AsyncCallback(GetResponseCallback), webRequest);
-                    _logger.Debug(() => "After begginig webRequestClose: url: " + requestUrl + " time: " + DateTime.Now.ToString("HH:mm:ss.fffffff") + "   thread: " + Thread.CurrentThread.ManagedThreadId);
+                    _logger.Debug("After begginig webRequestClose: url: " + requestUrl + " time: " + DateTime.Now.ToString("HH:mm:ss.fffffff") + "   thread: " + Thread.CurrentThread.ManagedThreadId);
                 }
                 catch (Exception e)
                 {
@@ -55,7 +56,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 
         public void CancelRequest()
         {
-            _logger.Debug(() => "Searchrequester CancelRequest");
+            _logger.Debug("Searchrequester CancelRequest");
             if (_httpResponse != null && !_httpResponse.IsCanceled())
             {
                 _httpResponse.Close();
@@ -64,7 +65,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 
         private void GetResponseCallback(IAsyncResult ar)
         {
-            _logger.Debug(() => "GetResponseCallback" + "   thread: " + Thread.CurrentThread.ManagedThreadId);
+            _logger.Debug("GetResponseCallback" + "   thread: " + Thread.CurrentThread.ManagedThreadId);
             _requestorCallback.ExecuteUnderContext(() =>
             {
                 try
@@ -74,21 +75,21 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
                         _httpResponse = (HttpWebResponse)((HttpWebRequest)ar.AsyncState).EndGetResponse(ar);
                         _responseStream = _httpResponse.GetResponseStream();
                     }
-                    _logger.Debug(() => "_responseStream length:" + _responseStream.Length);
+                    _logger.Debug("_responseStream length:" + _responseStream.Length);
                     DebugTraceResponse();
                     _requestorCallback.RequestComplete(_responseStream);
                 }
                 catch (DataAccessException x)
                 {
-                    _logger.Error(x, "Error in GetResponseCallback");
+                    _logger.Error("Error in GetResponseCallback", x);
                     CancelRequest();
                     throw;
                 }
                 catch (Exception x)
                 {
-                    _logger.Error(x, "Error in GetResponseCallback");
+                    _logger.Error("Error in GetResponseCallback", x);
                     CancelRequest();
-                    DataAccessException x1 = new DataAccessException("Error in getting response", x, DataAccessErrorType.HttpExecuteFailed, x.Message);
+                    DataAccessException x1 = new DataAccessException("Error in getting response", x, DataAccessErrorType.ServerError, x.Message);
                     throw x1;
                 }
             });
@@ -96,7 +97,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 
         private void DebugTraceResponse()
             {
-            if (_responseStream != null && _logger.IsDebug)
+            if (_responseStream != null && _logger.IsDebugEnabled)
                 {
                 // Log small responses in full when debugging
                 if (_responseStream.Length < 4096)

@@ -25,7 +25,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
         {
             lock (_lock)
             {
-                SetState(SubscriptionState.Subscribing);
+                SetState(SubscriptionState.Requesting);
                 _searchRequestor.BeginRequest(CreateRequestUrl(request, _searchURL, _uuid));
             }  
         }
@@ -45,13 +45,13 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 
         void ISearchRequestorCallback.RequestComplete(Stream stream)
         {
-            SetState(SubscriptionState.Subscribed);
+            SetState(SubscriptionState.Loading);
 
             TDataLoadEventArgs myArgs = ParseData(stream);
             _searchRequestor.CancelRequest();
             SendData(myArgs);
 
-            SetState(SubscriptionState.Finished);
+            SetState(SubscriptionState.Connected);
         }
 
         bool ISearchRequestorCallback.ExecuteUnderContext(System.Action action)
@@ -78,7 +78,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
                         }
                         catch (Exception x)
                         {
-                            SetState(new DataAccessException("Error calling search service", x, DataAccessErrorType.Unknown, x.Message));
+                            SetState(new DataAccessException("Error calling search service", x, DataAccessErrorType.UnexpectedError, x.Message));
                             _searchRequestor.CancelRequest();
                         }
                     }

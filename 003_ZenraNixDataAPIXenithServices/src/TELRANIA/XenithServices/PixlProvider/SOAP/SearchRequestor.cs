@@ -23,6 +23,11 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
         /// </summary>
         /// <param name="cookieCollection"></param>
         void Add(CookieCollection cookieCollection);
+
+        /// <summary>
+        /// The cookies the http requests send and receive.
+        /// </summary>
+        CookieContainer CookieContainer { get; }
     }
 
     internal interface ISearchRequestorCallback
