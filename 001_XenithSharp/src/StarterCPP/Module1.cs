@@ -10,6 +10,8 @@ using ZenraNix.DataAPI;
 using ZenraNix.DataAPI.XenithServices.Native.Pixl;
 using ZenraNix.DataAPI.XenithServices.PixlProvider;
 using ZenraNix.DataAPI.XenithServices.TSI6Provider;
+using DllImportAttribute = ZenraNix.DataAPI.XenithServices.Native.LinkedImportAttribute;
+using MethodImplAttribute = ZenraNix.DataAPI.XenithServices.Native.LinkedImplAttribute;
 
 internal static partial class Module1
 {
@@ -53,451 +55,451 @@ internal static partial class Module1
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SecurityCritical]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern void* DecodePointer(void* Ptr);
+    public static unsafe partial void* DecodePointer(void* Ptr);
 
     [DllImport("KERNEL32.dll", EntryPoint = "EncodePointer")]
     [SecurityCritical]
     [ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
     [SuppressUnmanagedCodeSecurity]
-    public static unsafe extern void* EncodePointer(void* Ptr);
+    public static unsafe partial void* EncodePointer(void* Ptr);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* AllocateRaw(uint size);
+    internal static unsafe partial void* AllocateRaw(uint size);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void FreeRaw(void* block);
+    internal static unsafe partial void FreeRaw(void* block);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int MultiByteToWideChar(uint codePage, uint flags, sbyte* source, int sourceLength, char* destination, int destinationLength);
+    internal static unsafe partial int MultiByteToWideChar(uint codePage, uint flags, sbyte* source, int sourceLength, char* destination, int destinationLength);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UChainArticleCallback* ConstructChainArticleCallback(PIXL_UChainArticleCallback* callback);
+    internal static unsafe partial PIXL_UChainArticleCallback* ConstructChainArticleCallback(PIXL_UChainArticleCallback* callback);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int GetChainHandleId(PIXL_UChainHandle* handle);
+    internal static unsafe partial int GetChainHandleId(PIXL_UChainHandle* handle);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern int GetNativeCounterA();
+    internal static partial int GetNativeCounterA();
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern int GetNativeCounterB();
+    internal static partial int GetNativeCounterB();
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_CallbackInfoSub* ConstructCallbackInfo(PIXL_CallbackInfoSub* info, int kind, void* context);
+    internal static unsafe partial PIXL_CallbackInfoSub* ConstructCallbackInfo(PIXL_CallbackInfoSub* info, int kind, void* context);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool IsSubscribeHandleValid(PIXL_SubscribeHandle* handle);
+    internal static unsafe partial bool IsSubscribeHandleValid(PIXL_SubscribeHandle* handle);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int GetSubscribeHandleId(PIXL_SubscribeHandle* handle);
+    internal static unsafe partial int GetSubscribeHandleId(PIXL_SubscribeHandle* handle);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyCallbackInfo(PIXL_CallbackInfoSub* info);
+    internal static unsafe partial void DestroyCallbackInfo(PIXL_CallbackInfoSub* info);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe sbyte* GetResultText(PIXL_Result* result);
-
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool IsResultOk(PIXL_Result* result);
-
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyResult(PIXL_Result* result);
-
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_Result* CopyResult(PIXL_Result* result, PIXL_Result* source);
-
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetRequestOption(PIXL_URequestSub* request, int option);
-
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyRequest(PIXL_URequestSub* request);
-
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_URequestSub* ConstructRequest(PIXL_URequestSub* request, PIXL_UTopic* topic, PIXL_CallbackManager* callbackManager, PIXL_PSOpenMode.OpenMode openMode);
+    internal static unsafe partial sbyte* GetResultText(PIXL_Result* result);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool RegisterCallback(PIXL_CallbackManager* callbackManager, PIXL_CallbackInfoSub* info);
+    internal static unsafe partial bool IsResultOk(PIXL_Result* result);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyCallbackManager(PIXL_CallbackManager* callbackManager);
+    internal static unsafe partial void DestroyResult(PIXL_Result* result);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_CallbackManager* ConstructCallbackManager(PIXL_CallbackManager* callbackManager, PIXL_UArticleSub.NoCallback* noCallback);
+    internal static unsafe partial PIXL_Result* CopyResult(PIXL_Result* result, PIXL_Result* source);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyTopic(PIXL_UTopic* topic);
+    internal static unsafe partial void SetRequestOption(PIXL_URequestSub* request, int option);
+
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static unsafe partial void DestroyRequest(PIXL_URequestSub* request);
+
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static unsafe partial PIXL_URequestSub* ConstructRequest(PIXL_URequestSub* request, PIXL_UTopic* topic, PIXL_CallbackManager* callbackManager, PIXL_PSOpenMode.OpenMode openMode);
+
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe partial bool RegisterCallback(PIXL_CallbackManager* callbackManager, PIXL_CallbackInfoSub* info);
+
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static unsafe partial void DestroyCallbackManager(PIXL_CallbackManager* callbackManager);
+
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static unsafe partial PIXL_CallbackManager* ConstructCallbackManager(PIXL_CallbackManager* callbackManager, PIXL_UArticleSub.NoCallback* noCallback);
+
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static unsafe partial void DestroyTopic(PIXL_UTopic* topic);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void FreeNativeString(sbyte* text);
+    internal static unsafe partial void FreeNativeString(sbyte* text);
 
     [DllImport("b", EntryPoint = "??_FAFX_TRACE_STATE@@QAEXXZ", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void AbortOnAllocFailure();
+    internal static partial void AbortOnAllocFailure();
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void __CxxUnregisterExceptionObject(void* exceptionObject, int unwind);
+    internal static unsafe partial void __CxxUnregisterExceptionObject(void* exceptionObject, int unwind);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern int __CxxQueryExceptionSize();
+    internal static partial int __CxxQueryExceptionSize();
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int __CxxDetectRethrow(void* exceptionPointers);
+    internal static unsafe partial int __CxxDetectRethrow(void* exceptionPointers);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int __CxxRegisterExceptionObject(void* exceptionPointers, void* storage);
+    internal static unsafe partial int __CxxRegisterExceptionObject(void* exceptionPointers, void* storage);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int __CxxExceptionFilter(void* exceptionPointers, void* type, int adjectives, void* buildObject);
+    internal static unsafe partial int __CxxExceptionFilter(void* exceptionPointers, void* type, int adjectives, void* buildObject);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void _CxxThrowException(void* exceptionObject, _s__ThrowInfo* throwInfo);
+    internal static unsafe partial void _CxxThrowException(void* exceptionObject, _s__ThrowInfo* throwInfo);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int WideCharToMultiByte(uint codePage, uint flags, char* source, int sourceLength, sbyte* destination, int destinationLength, sbyte* defaultChar, int* usedDefaultChar);
+    internal static unsafe partial int WideCharToMultiByte(uint codePage, uint flags, char* source, int sourceLength, sbyte* destination, int destinationLength, sbyte* defaultChar, int* usedDefaultChar);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* memmove(void* destination, void* source, uint count);
+    internal static unsafe partial void* memmove(void* destination, void* source, uint count);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UTopic* ConstructTopic(PIXL_UTopic* topic, sbyte* service, sbyte* symbol);
+    internal static unsafe partial PIXL_UTopic* ConstructTopic(PIXL_UTopic* topic, sbyte* service, sbyte* symbol);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroySubscribeHandle(PIXL_SubscribeHandle* handle);
+    internal static unsafe partial void DestroySubscribeHandle(PIXL_SubscribeHandle* handle);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_SubscribeHandle* ConstructSubscribeHandle(PIXL_SubscribeHandle* handle);
+    internal static unsafe partial PIXL_SubscribeHandle* ConstructSubscribeHandle(PIXL_SubscribeHandle* handle);
 
     [DllImport("b", EntryPoint = "??3@YAXPAX@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void delete(void* block);
+    internal static unsafe partial void delete(void* block);
 
     [DllImport("b", EntryPoint = "??2@YAPAXI@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* @new(uint size);
+    internal static unsafe partial void* @new(uint size);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UArticleSub.NoCallback* ConstructNoCallback(PIXL_UArticleSub.NoCallback* callback);
+    internal static unsafe partial PIXL_UArticleSub.NoCallback* ConstructNoCallback(PIXL_UArticleSub.NoCallback* callback);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UStatusSubCallback* ConstructStatusSubCallback(PIXL_UStatusSubCallback* callback);
+    internal static unsafe partial PIXL_UStatusSubCallback* ConstructStatusSubCallback(PIXL_UStatusSubCallback* callback);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UQoSSubCallback* ConstructQoSSubCallback(PIXL_UQoSSubCallback* callback);
+    internal static unsafe partial PIXL_UQoSSubCallback* ConstructQoSSubCallback(PIXL_UQoSSubCallback* callback);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* __RTDynamicCast(void* instance, int offset, void* sourceType, void* targetType, int isReference);
+    internal static unsafe partial void* __RTDynamicCast(void* instance, int offset, void* sourceType, void* targetType, int isReference);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool GetNextValue(PIXL_URecSubIterator* iterator, PIXL_Value** value);
+    internal static unsafe partial bool GetNextValue(PIXL_URecSubIterator* iterator, PIXL_Value** value);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void FreeNativeBuffer(sbyte* buffer);
+    internal static unsafe partial void FreeNativeBuffer(sbyte* buffer);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_FieldDesc* GetFieldDesc(PIXL_URecSubIterator* iterator);
-
-    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
-    [MethodImpl(MethodImplOptions.Unmanaged)]
-    [SuppressUnmanagedCodeSecurity]
-    [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool IsIteratorAtEnd(PIXL_URecSubIterator* iterator);
+    internal static unsafe partial PIXL_FieldDesc* GetFieldDesc(PIXL_URecSubIterator* iterator);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
     [return: MarshalAs(UnmanagedType.U1)]
-    internal static extern unsafe bool MoveIteratorNext(PIXL_URecSubIterator* iterator);
+    internal static unsafe partial bool IsIteratorAtEnd(PIXL_URecSubIterator* iterator);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyRecSubIterator(PIXL_URecSubIterator* iterator);
+    [return: MarshalAs(UnmanagedType.U1)]
+    internal static unsafe partial bool MoveIteratorNext(PIXL_URecSubIterator* iterator);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_URecSubIterator* ConstructRecSubIterator(PIXL_URecSubIterator* iterator, PIXL_URecSub* recSub);
+    internal static unsafe partial void DestroyRecSubIterator(PIXL_URecSubIterator* iterator);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe sbyte* GetStringChars(PIXL_String* text);
+    internal static unsafe partial PIXL_URecSubIterator* ConstructRecSubIterator(PIXL_URecSubIterator* iterator, PIXL_URecSub* recSub);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyPixlString(PIXL_String* text);
+    internal static unsafe partial sbyte* GetStringChars(PIXL_String* text);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_String* ConstructPixlString(PIXL_String* text);
+    internal static unsafe partial void DestroyPixlString(PIXL_String* text);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_SessionSubCallback* ConstructSessionSubCallback(PIXL_SessionSubCallback* callback);
+    internal static unsafe partial PIXL_String* ConstructPixlString(PIXL_String* text);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UPermSubCallback* ConstructPermSubCallback(PIXL_UPermSubCallback* callback);
+    internal static unsafe partial PIXL_SessionSubCallback* ConstructSessionSubCallback(PIXL_SessionSubCallback* callback);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_URecSubCallback* ConstructRecSubCallback(PIXL_URecSubCallback* callback);
+    internal static unsafe partial PIXL_UPermSubCallback* ConstructPermSubCallback(PIXL_UPermSubCallback* callback);
+
+    [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
+    [MethodImpl(MethodImplOptions.Unmanaged)]
+    [SuppressUnmanagedCodeSecurity]
+    internal static unsafe partial PIXL_URecSubCallback* ConstructRecSubCallback(PIXL_URecSubCallback* callback);
 
     [DllImport("b", EntryPoint = "??_F?$AFX_EXTRA_STATE@VAFX_MODULE_STATE@@@@QAEXXZ", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyRecSubCallback(PIXL_URecSubCallback* callback);
+    internal static unsafe partial void DestroyRecSubCallback(PIXL_URecSubCallback* callback);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_Result* AssignResult(PIXL_Result* result, PIXL_Result* source);
+    internal static unsafe partial PIXL_Result* AssignResult(PIXL_Result* result, PIXL_Result* source);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_Result* ConstructResult(PIXL_Result* result);
+    internal static unsafe partial PIXL_Result* ConstructResult(PIXL_Result* result);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyChainRequest(PIXL_UChainRequest* request);
+    internal static unsafe partial void DestroyChainRequest(PIXL_UChainRequest* request);
 
     [DllImport("ZenraNix.DataAPI.XenithServices.Native.Pixl.dll", EntryPoint = "??0ChainRequest@Pixl@Native@XenithServices@DataAPI@ZenraNix@@QAE@PBDK0W4OpenMode@PIXL@234@@Z", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UChainRequest* ConstructChainRequest(PIXL_UChainRequest* request, PIXL_UTopic* topic, PIXL_PSOpenMode.OpenMode openMode, PIXL_UChainMode* chainMode, PIXL_UChainArticleCallback* callback);
+    internal static unsafe partial PIXL_UChainRequest* ConstructChainRequest(PIXL_UChainRequest* request, PIXL_UTopic* topic, PIXL_PSOpenMode.OpenMode openMode, PIXL_UChainMode* chainMode, PIXL_UChainArticleCallback* callback);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyChainMode(PIXL_UChainMode* chainMode);
+    internal static unsafe partial void DestroyChainMode(PIXL_UChainMode* chainMode);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UChainMode* ConstructChainMode(PIXL_UChainMode* chainMode, [MarshalAs(UnmanagedType.U1)] bool flag);
+    internal static unsafe partial PIXL_UChainMode* ConstructChainMode(PIXL_UChainMode* chainMode, [MarshalAs(UnmanagedType.U1)] bool flag);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyChainHandle(PIXL_UChainHandle* handle);
+    internal static unsafe partial void DestroyChainHandle(PIXL_UChainHandle* handle);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UChainHandle* ConstructChainHandle(PIXL_UChainHandle* handle);
+    internal static unsafe partial PIXL_UChainHandle* ConstructChainHandle(PIXL_UChainHandle* handle);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_HookUp* thePIXLHookUp();
+    internal static unsafe partial PIXL_HookUp* thePIXLHookUp();
 
     [DllImport("ZenraNix.DataAPI.XenithServices.Native.Pixl.dll", EntryPoint = "?QueryInterface@HookUp@PIXL@@QAEPAUInitInterface@234@PAVResult@23@@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_Result* PIXL_DoInitInterface(PIXL_Result* p0, PIXL_URecSubInterface* p1);
+    internal static unsafe partial PIXL_Result* PIXL_DoInitInterface(PIXL_Result* p0, PIXL_URecSubInterface* p1);
 
     [DllImport("ZenraNix.DataAPI.XenithServices.Native.Pixl.dll", EntryPoint = "?QueryInterface@TSI6@HookUp@PIXL@@QAEPAVTSI_Interface@234@PAVtype_info@@PAVResult@23@@Z", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_UInterface* PIXL_DoQueryInterface(PIXL_ProtocolHandle* p0, type_info* p1, PIXL_Result* p2);
+    internal static unsafe partial PIXL_UInterface* PIXL_DoQueryInterface(PIXL_ProtocolHandle* p0, type_info* p1, PIXL_Result* p2);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void ResetResult(PIXL_Result* result);
+    internal static unsafe partial void ResetResult(PIXL_Result* result);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe PIXL_Result* MoveResult(PIXL_Result* result, PIXL_Result* source);
+    internal static unsafe partial PIXL_Result* MoveResult(PIXL_Result* result, PIXL_Result* source);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SwapContainers(std._Container_base0* left, std._Container_base0* right);
+    internal static unsafe partial void SwapContainers(std._Container_base0* left, std._Container_base0* right);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern int GetRuntimeCounterA();
+    internal static partial int GetRuntimeCounterA();
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern int GetRuntimeCounterB();
+    internal static partial int GetRuntimeCounterB();
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetRequestFields(PIXL_URequestSub* request, std.StringSet* fields);
+    internal static unsafe partial void SetRequestFields(PIXL_URequestSub* request, std.StringSet* fields);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void SetRequestDataModel(PIXL_URequestSub* request, PIXL_PSSubDataModel.DataModel dataModel);
+    internal static unsafe partial void SetRequestDataModel(PIXL_URequestSub* request, PIXL_PSSubDataModel.DataModel dataModel);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.locale.id* ConstructLocaleId(std.locale.id* id, uint value);
+    internal static unsafe partial std.locale.id* ConstructLocaleId(std.locale.id* id, uint value);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern double _hypot(double x, double y);
+    internal static partial double _hypot(double x, double y);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void __ExceptionPtrCopy(void* destination, void* source);
+    internal static unsafe partial void __ExceptionPtrCopy(void* destination, void* source);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe std.exception* CopyException(std.exception* destination, std.exception* source);
+    internal static unsafe partial std.exception* CopyException(std.exception* destination, std.exception* source);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.ThisCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void DestroyException(std.exception* exception);
+    internal static unsafe partial void DestroyException(std.exception* exception);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe sbyte* GetSystemErrorText(int errorValue);
+    internal static unsafe partial sbyte* GetSystemErrorText(int errorValue);
 
     [DllImport("MSVCP120.dll", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe sbyte* GetGenericErrorText(int errorValue);
+    internal static unsafe partial sbyte* GetGenericErrorText(int errorValue);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe void* _getFiberPtrId();
+    internal static unsafe partial void* _getFiberPtrId();
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void _amsg_exit(int errorNumber);
+    internal static partial void _amsg_exit(int errorNumber);
 
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void __security_init_cookie();
+    internal static partial void __security_init_cookie();
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.StdCall)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void Sleep(uint milliseconds);
+    internal static partial void Sleep(uint milliseconds);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void _cexit();
+    internal static partial void _cexit();
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern unsafe int __FrameUnwindFilter(_EXCEPTION_POINTERS* exceptionPointers);
+    internal static unsafe partial int __FrameUnwindFilter(_EXCEPTION_POINTERS* exceptionPointers);
 
     [DllImport("", EntryPoint = "", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
     [MethodImpl(MethodImplOptions.Unmanaged)]
     [SuppressUnmanagedCodeSecurity]
-    internal static extern void terminate();
+    internal static partial void terminate();
 
     internal static unsafe PIXL.ChainErrorEventArgs MakeChainErrorArgs(PIXL_UChainError code, sbyte* txt)
     {
@@ -656,7 +658,7 @@ internal static partial class Module1
         if (GetChainSubscription(handler) is ChainSubscription chainSubscription)
         {
             Debug.WriteLine($"[CHAIN {chainSubscription.m_request.Symbol}] change({pos}, {new string(newlink)}");
-            PIXL.ChainItemEventArgs e = new PIXL.ChainItemEventArgs(ChainUpdateType.Change, new ChainItem(new string(newlink), pos));
+            PIXL.ChainItemEventArgs e = new PIXL.ChainItemEventArgs(ChainUpdateType.Update, new ChainItem(new string(newlink), pos));
             chainSubscription.OnChainItemUpdated(e);
         }
     }
@@ -2359,15 +2361,15 @@ internal static partial class Module1
     internal static unsafe void CopyTsiTable(TSI6.TSI_ITABLE tsiTable, _TSI_ITABLE* pTsiNativeTable)
     {
         *(void**)pTsiNativeTable = tsiTable.TableUnmanaged.GetRows.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 4) = tsiTable.TableUnmanaged.GetColumns.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 8) = tsiTable.TableUnmanaged.GetColumnForFact.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 12) = tsiTable.TableUnmanaged.GetFactForColumn.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 16) = tsiTable.TableUnmanaged.GetTypeForColumn.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 20) = tsiTable.TableUnmanaged.GetStatus.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 24) = tsiTable.TableUnmanaged.GetReal.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 28) = tsiTable.TableUnmanaged.GetInteger.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 32) = tsiTable.TableUnmanaged.GetString.ToPointer();
-        *(void**)((byte*)pTsiNativeTable + 36) = tsiTable.TableUnmanaged.GetTimestamp.ToPointer();
+        *((void**)pTsiNativeTable + 1) = tsiTable.TableUnmanaged.GetColumns.ToPointer();
+        *((void**)pTsiNativeTable + 2) = tsiTable.TableUnmanaged.GetColumnForFact.ToPointer();
+        *((void**)pTsiNativeTable + 3) = tsiTable.TableUnmanaged.GetFactForColumn.ToPointer();
+        *((void**)pTsiNativeTable + 4) = tsiTable.TableUnmanaged.GetTypeForColumn.ToPointer();
+        *((void**)pTsiNativeTable + 5) = tsiTable.TableUnmanaged.GetStatus.ToPointer();
+        *((void**)pTsiNativeTable + 6) = tsiTable.TableUnmanaged.GetReal.ToPointer();
+        *((void**)pTsiNativeTable + 7) = tsiTable.TableUnmanaged.GetInteger.ToPointer();
+        *((void**)pTsiNativeTable + 8) = tsiTable.TableUnmanaged.GetString.ToPointer();
+        *((void**)pTsiNativeTable + 9) = tsiTable.TableUnmanaged.GetTimestamp.ToPointer();
     }
 
     internal static int Clamp(int value, int minValue, int maxValue)
@@ -2652,7 +2654,7 @@ internal static partial class Module1
 
     [DebuggerStepThrough]
     [SecurityCritical]
-    internal static unsafe ValueType GetManagedValue()
+    internal static unsafe System.ValueType GetManagedValue()
     {
         if (ManagedValueHandle != null)
         {

@@ -73,7 +73,7 @@ namespace msclr.interop
         }
     }
 
-    internal class NativeBuffer : context_node_base, IDisposable
+    internal partial class NativeBuffer : context_node_base, IDisposable
     {
         // Fields
         private unsafe sbyte* _ptr;
@@ -266,14 +266,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             if (this.m_pChainHandle != null)
             {
                 PIXL_UChainHandle* num1 = this.m_pChainHandle;
-                Module1.DestructChainHandle(num1);
+                Module1.DestroyChainHandle(num1);
                 Module1.delete(num1);
                 this.m_pChainHandle = null;
             }
             if (this.m_pChainHandler != null)
             {
                 ChainSubscriptionHandler* num2 = this.m_pChainHandler;
-                Module1.DestructChainSubscriptionHandler(num2);
+                Module1.DestroyChainSubscriptionHandler(num2);
                 Module1.delete(num2);
                 this.m_pChainHandler = null;
             }
@@ -514,14 +514,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             if (this.m_pSubscriptionHandler != null)
             {
                 QoSSubscriptionHandler* num3 = this.m_pSubscriptionHandler;
-                Module1.DestructQoSSubscriptionHandler(num3);
+                Module1.DestroyQoSSubscriptionHandler(num3);
                 Module1.delete(num3);
             }
             this.m_pSubscriptionHandler = null;
             if (this.m_pSubscribeHandle != null)
             {
                 PIXL_SubscribeHandle* num4 = this.m_pSubscribeHandle;
-                Module1.DestructSubscribeHandle(num4);
+                Module1.DestroySubscribeHandle(num4);
                 Module1.delete(num4);
             }
             this.m_pSubscribeHandle = null;
@@ -627,14 +627,14 @@ namespace std
         {
             *(int*)((nint)A_0 + 16) = 0;
             *(int*)((nint)A_0 + 20) = 0;
-            Module1.TidyBuffer(A_0, false, 0u);
-            Module1.AssignBuffer(A_0, A_1, 0u, uint.MaxValue);
+            Module1.TidyString(A_0, false, 0u);
+            Module1.AssignString(A_0, A_1, 0u, uint.MaxValue);
         }
 
         [SpecialName]
         public unsafe static void Destroy(NativeVectorBuffer* A_0)
         {
-            Module1.TidyBuffer(A_0, true, 0u);
+            Module1.TidyString(A_0, true, 0u);
         }
     }
 

@@ -5,8 +5,8 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
     using System.Text;
     using ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6;
 
-    // The reader's other half: it calls the table through its native function table (TSI_ITABLE.TableUnmanaged),
-    // as the native reader did after Module1.CopyTsiTable; a call that answers other than OK leaves the NA value.
+    // The reader's other half: it calls the table through its native function table, copied by Module1.CopyTsiTable
+    // from TSI_ITABLE.TableUnmanaged; a call that answers other than OK leaves the NA value.
     internal unsafe partial class TSITableReader
     {
         private struct Columns
@@ -16,14 +16,16 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
 
         public ITimeSeriesUpdateCollection GetUpdates(IntPtr table, TSI_ITABLE tsiTable, TimeSeriesUpdateType updateType, TimeSeriesFact facts)
         {
-            TSI_ITABLE_UM native = tsiTable.TableUnmanaged;
+            _TSI_ITABLE native;
+            Module1.CopyTsiTable(tsiTable, &native);
             ITimeSeriesUpdate update = this.GetUpdate(table, native, GetColumns(table, native), 0, updateType, facts);
             return new TimeSeriesUpdateCollection(new List<ITimeSeriesUpdate>() { update });
         }
 
         public void HandleDataLoad(IntPtr table, TSI_ITABLE tsiTable, TimeSeriesFact facts, ref ITimeSeriesChunk currentChunk, ref List<ITimeSeriesChunk> completedChunks)
         {
-            TSI_ITABLE_UM native = tsiTable.TableUnmanaged;
+            _TSI_ITABLE native;
+            Module1.CopyTsiTable(tsiTable, &native);
             Columns columns = GetColumns(table, native);
             uint rows = ((delegate* unmanaged<IntPtr, uint>)native.GetRows)(table);
             if (currentChunk == null)
@@ -42,7 +44,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
             }
         }
 
-        private static Columns GetColumns(IntPtr table, TSI_ITABLE_UM native)
+        private static Columns GetColumns(IntPtr table, _TSI_ITABLE native)
         {
             Columns columns;
             columns.Date = GetColumn(table, native, TSI_FACT.TIMESTAMP);
@@ -56,7 +58,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
             return columns;
         }
 
-        private static int GetColumn(IntPtr table, TSI_ITABLE_UM native, string fact)
+        private static int GetColumn(IntPtr table, _TSI_ITABLE native, string fact)
         {
             int column;
             fixed (byte* name = Encoding.ASCII.GetBytes(fact + "\0"))
@@ -69,7 +71,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
             return column;
         }
 
-        private TimeSeriesUpdate GetUpdate(IntPtr table, TSI_ITABLE_UM native, Columns columns, uint row, TimeSeriesUpdateType updateType, TimeSeriesFact facts)
+        private TimeSeriesUpdate GetUpdate(IntPtr table, _TSI_ITABLE native, Columns columns, uint row, TimeSeriesUpdateType updateType, TimeSeriesFact facts)
         {
             double na = NAValues.Instance.Double;
             DateTime date = NAValues.Instance.DateTime;
@@ -96,7 +98,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
                 volume);
         }
 
-        private static double GetReal(IntPtr table, TSI_ITABLE_UM native, uint row, int column)
+        private static double GetReal(IntPtr table, _TSI_ITABLE native, uint row, int column)
         {
             double value;
             if (column == -1 || ((delegate* unmanaged<IntPtr, uint, uint, double*, int>)native.GetReal)(table, row, (uint)column, &value) != (int)TSI_RESULT.OK)
