@@ -310,4 +310,14 @@ namespace ZenraNix.DataAPI.XenithServices.Authorization
 			set;
 		}
 	}
+
+	/// <summary>
+	/// The coclass interface of <see cref="BootstrapClass"/>.
+	/// </summary>
+	[ComImport]
+	[Guid("2C86E8C9-4992-4DBC-B456-054024B5CDCF")]
+	[CoClass(typeof(BootstrapClass))]
+	internal interface Bootstrap : IBootstrap
+	{
+	}
 }

@@ -129,4 +129,14 @@ namespace ZenraNix.DataAPI.XenithServices.Authorization
 		[MethodImpl(MethodImplOptions.InternalCall)]
 		public extern virtual void SetSettingValue([In][MarshalAs(UnmanagedType.BStr)] string bstrSettingName, [In][MarshalAs(UnmanagedType.Struct)] object varSettingValue);
 	}
+
+	/// <summary>
+	/// The coclass interface of <see cref="BootstrapContextClass"/>.
+	/// </summary>
+	[ComImport]
+	[Guid("7C8A2125-2744-4338-B559-4E64DCF6D425")]
+	[CoClass(typeof(BootstrapContextClass))]
+	internal interface BootstrapContext : IBootstrapContext
+	{
+	}
 }
