@@ -1,4 +1,3 @@
-using ZenraNix.ApplicationFramework;
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Logging;
 using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
@@ -11,9 +10,9 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 {
     class ChainSubscriptionPixl : SubscriptionPixl<IChainRequest, IChainDataLoadEventArgs>, IChainSubscriptionDataProvider
     {
-        private static readonly ILogger _logger = LoggerManager.CreateLogger<ChainSubscriptionPixl>();
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(ChainSubscriptionPixl));
         private readonly ISession _pixlSession;
-        IChainSubscription _subscription;
+        PIXL.IChainSubscription _subscription;
 
         public ChainSubscriptionPixl(ISession pixlSession)
         {
@@ -22,19 +21,19 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
         protected override void MakePixlRequest(IChainRequest request)
         {
-            if (_logger.IsDebug)
+            if (_logger.IsDebugEnabled)
             {
-                _logger.Debug("Making subscribe to Chain for: " + request.Ric);
+                _logger.Debug("Making subscribe to Chain for: " + request.Symbol);
             }
             using (var transaction = _logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
-                ChainSubscriptionRequest pixlSubRequest = new ChainSubscriptionRequest(Guid.NewGuid().ToString(), request.Ric, _pixlSession);
-                _subscription = _pixlSession.MakeSubscription(pixlSubRequest);
+                ChainSubscriptionRequest pixlSubRequest = new ChainSubscriptionRequest(Guid.NewGuid().ToString(), request.Symbol, _pixlSession);
+                _subscription = _pixlSession.CreateChainSubscription();
                 WireEvents(true);
-                _subscription.Subscribe();
-                if (_logger.IsDebug)
+                _subscription.Subscribe(Constants.SERVICE_NAME, pixlSubRequest);
+                if (_logger.IsDebugEnabled)
                 {
-                    _logger.Debug("Making request for: " + request.Ric + "- TransId: " + transaction);
+                    _logger.Debug("Making request for: " + request.Symbol + "- TransId: " + transaction);
                 }
             }
         }
@@ -43,14 +42,14 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
         {
             if (connecting)
             {
-                _subscription.ChainComplete += new EventHandler<EventArgs>(_subscription_ChainComplete);
+                _subscription.ChainComplete += new EventHandler(_subscription_ChainComplete);
                 _subscription.SubscriptionError += new EventHandler<ChainErrorEventArgs>(_subscription_SubscriptionError);
                 _subscription.SubscriptionStatus += new EventHandler<SubscriptionStatusEventArgs>(_subscription_SubscriptionStatus);
                 _subscription.ChainItemUpdated += new EventHandler<ChainItemEventArgs>(_subscription_ChainItemUpdated);
             }
             else
             {
-                _subscription.ChainComplete -= new EventHandler<EventArgs>(_subscription_ChainComplete);
+                _subscription.ChainComplete -= new EventHandler(_subscription_ChainComplete);
                 _subscription.SubscriptionError -= new EventHandler<ChainErrorEventArgs>(_subscription_SubscriptionError);
                 _subscription.SubscriptionStatus -= new EventHandler<SubscriptionStatusEventArgs>(_subscription_SubscriptionStatus);
                 _subscription.ChainItemUpdated -= new EventHandler<ChainItemEventArgs>(_subscription_ChainItemUpdated);
@@ -64,20 +63,20 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 ExecuteUnderLoggerContext(() => {
                     try
                     {
-                        ChainDataLoadEventArgs chainDataLoadEventArgs = ChainCreator.Create(Request, e.Chain);
-                        if (_logger.IsDebug)
+                        ChainDataLoadEventArgs chainDataLoadEventArgs = ChainCreator.Create(Request, e);
+                        if (_logger.IsDebugEnabled)
                         {
-                            _logger.Debug("Getting Chain: " + e.Chain);
+                            _logger.Debug("Getting Chain: " + e.Item.Symbol);
                         }
                         SendData(chainDataLoadEventArgs);
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
-                            _logger.Debug("Sending Chain: " + e.Chain);
+                            _logger.Debug("Sending Chain: " + e.Item.Symbol);
                         }
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error Processing Chain", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error Processing Chain", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -92,15 +91,15 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 ExecuteUnderLoggerContext(() => {
                     try
                     {
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
-                            _logger.Debug("Chain from service completed. Ric: " + Request.Ric);
+                            _logger.Debug("Chain from service completed. Ric: " + Request.Symbol);
                         }
-                        SetState(SubscriptionState.Subscribed);
+                        SetState(SubscriptionState.Connected);
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error Processing Chain", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error Processing Chain", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -115,21 +114,21 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 ExecuteUnderLoggerContext(() => {
                     try
                     {
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
-                            _logger.Debug("Pixl Error getting chain. Errors: "+e.Errors.SingleOrDefault()+ " - Ric: " + Request.Ric);
+                            _logger.Debug("Pixl Error getting chain. Errors: "+e.Message+ " - Ric: " + Request.Symbol);
                         }
 
-                        if (e.Errors.FirstOrDefault() != null && e.Errors.FirstOrDefault().ErrorText != null && e.Errors.FirstOrDefault().ErrorText.ErrorMessage != null && e.Errors.FirstOrDefault().ErrorText.ErrorMessage == "The requested Item is not available.")
+                        if (e.Message == "The requested Item is not available.")
                         {
-                            var dataAccessException = new DataAccessException(String.Format("Error Getting chain for Code: {0}", e.Errors.FirstOrDefault().ErrorText.ErrorMessage), null, DataAccessErrorType.ChainRequestFailed, string.Empty);
+                            var dataAccessException = new DataAccessException(String.Format("Error Getting chain for Code: {0}", e.Message), null, DataAccessErrorType.InvalidSymbol, string.Empty);
                             SetState((dataAccessException));
                             Close();
                         }
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error Getting chain", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error Getting chain", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -142,42 +141,42 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             {
                 ExecuteUnderLoggerContext(() => {
 
-                    if (_logger.IsDebug)
+                    if (_logger.IsDebugEnabled)
                     {
-                        _logger.Debug("Pixl Status getting chain. Status: " + e.Status.StatusDescription + " - Ric: " + Request.Ric);
+                        _logger.Debug("Pixl Status getting chain. Status: " + e.StatusText + " - Ric: " + Request.Symbol);
                     }
 
                     try
                     {
-                        switch (e.Status.State)
+                        switch (e.Status)
                         {
-                            case SubscriptionStatusInfo.Closed:
-                                if (State == SubscriptionState.Subscribed)
+                            case SubscriptionStatus.Closed:
+                                if (State == SubscriptionState.Connected)
                                 {
-                                    SetState(SubscriptionState.Finished);
+                                    SetState(SubscriptionState.Closed);
                                 }
                                 else
                                 {
-                                    var dataAccessException = new DataAccessException(String.Format("Error Getting chain for Code: {0}", e.Status.StatusDescription), null, DataAccessErrorType.ChainRequestFailed, e.Status.StatusDescription??string.Empty);
+                                    var dataAccessException = new DataAccessException(String.Format("Error Getting chain for Code: {0}", e.StatusText), null, DataAccessErrorType.InvalidSymbol, e.StatusText??string.Empty);
                                     SetState((dataAccessException));
                                     Close();
                                 }
                                 
                                 break;
-                            case SubscriptionStatusInfo.Down:
-                                SetStatus(DataStatus.Unavailable);
+                            case SubscriptionStatus.Stale:
+                                SetStatus(DataStatus.Stale);
                                 break;
 
-                            case SubscriptionStatusInfo.Up:
-                                SetStatus(DataStatus.Available);
+                            case SubscriptionStatus.Ok:
+                                SetStatus(DataStatus.Live);
                                 break;
                             default:
-                                throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", e.Status.State, Request.Ric));
+                                throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", e.Status, Request.Symbol));
                         }
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error subscription to chain", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error subscription to chain", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -190,7 +189,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             using (_logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
                 WireEvents(false);
-                _subscription.Close();
+                _subscription.Unsubscribe();
             }
         }
 

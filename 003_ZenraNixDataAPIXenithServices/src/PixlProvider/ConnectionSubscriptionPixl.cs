@@ -1,4 +1,3 @@
-using ZenraNix.ApplicationFramework;
 using ZenraNix.DataAPI.Common;
 using ZenraNix.DataAPI.Logging;
 using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
@@ -9,7 +8,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 {
     class ConnectionSubscriptionPixl : SubscriptionPixl<object, IConnectionDataLoadEventArgs>, IConnectionSubscriptionDataProvider
     {
-        private static readonly ILogger _logger = LoggerManager.CreateLogger<ConnectionSubscriptionPixl>();
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(ConnectionSubscriptionPixl));
         private IPixlClient _pixlClient;
         private ISession _pixlSession;
         private const string SESSION_NAME = "DataAPISession";
@@ -25,25 +24,24 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
             LoadPixlClient();
             _pixlSession = _pixlClient.CreateSession(SESSION_NAME, SESSION_TYPE);
-            if (_logger.IsDebug)
+            if (_logger.IsDebugEnabled)
             {
-                if (_pixlSession.PingSession())
+                if (_pixlSession != null)
                     _logger.Debug("Session Retrieved");
                 else
                     _logger.Debug("Session Connection failed");
             }
             WireEvents(true);
-            _pixlSession.Open();
             DataThreadDispatcher.Initialize();
             DataQueueingManager.Instance.ExceptionOccurred += new EventHandler<ThreadQueueExceptionEventArgs>(this.OnDataThreadExceptionOccurred);
-            _pixlSession.StartListening();
+            _pixlSession.Connect();
         }
 
         protected override void OnClose()
         {
             if (Session != null)
             {
-                Session.PixlClient.CloseSession(Session);
+                Session.Close();
             }
             DataQueueingManager.Instance.Reset(true);
 
@@ -51,7 +49,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
         internal void OnDataThreadExceptionOccurred(object sender, ThreadQueueExceptionEventArgs e)
         {
-            SetState(e.ExceptionThrown);
+            SetState(e.Exception);
         }
 
         public ISession Session
@@ -88,10 +86,11 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 switch (e.Info)
                 {
                     case SessionInfo.Down:
-                        SetStatus(DataStatus.Unavailable);
+                        SetStatus(DataStatus.Stale);
                         break;
                     case SessionInfo.Up:
-                        SetStatus(DataStatus.Available);
+                        SetStatus(DataStatus.Live);
+                        SetState(SubscriptionState.Connected);
                         break;
                 }
             });
@@ -110,7 +109,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             }
             else
             {
-                _pixlClient = PixlClient.Instance;
+                _pixlClient = Native.Pixl.PixlClient.Instance;
             }
         }
     }

@@ -1,4 +1,3 @@
-using ZenraNix.ApplicationFramework;
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Logging;
 using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
@@ -10,9 +9,9 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 {
     class QoSSubscriptionPixl : SubscriptionPixl<IQoSRequest, IQoSDataLoadEventArgs>, IQoSSubscriptionDataProvider
     {
-        private static readonly ILogger _logger = LoggerManager.CreateLogger<QoSSubscriptionPixl>();
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(QoSSubscriptionPixl));
         private readonly ISession _pixlSession;
-        IQoSSubscription _subscription;
+        PIXL.IQoSSubscription _subscription;
 
         public QoSSubscriptionPixl(ISession pixlSession)
         {
@@ -21,19 +20,19 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
         protected override void MakePixlRequest(IQoSRequest request)
         {
-            if (_logger.IsDebug)
+            if (_logger.IsDebugEnabled)
             {
-                _logger.Debug("Making subscribe to Qos for: " + request.Ric);
+                _logger.Debug("Making subscribe to Qos for: " + request.Symbol);
             }
             using (var transaction = _logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
-                QoSSubscriptionRequest pixlSubRequest = new QoSSubscriptionRequest(Guid.NewGuid().ToString(), request.Ric, _pixlSession);
-                _subscription = _pixlSession.MakeSubscription(pixlSubRequest);
+                QoSSubscriptionRequest pixlSubRequest = new QoSSubscriptionRequest(Guid.NewGuid().ToString(), request.Symbol, _pixlSession);
+                _subscription = _pixlSession.CreateQoSSubscription();
                 WireEvents(true);
-                _subscription.Subscribe();
-                if (_logger.IsDebug)
+                _subscription.Subscribe(pixlSubRequest);
+                if (_logger.IsDebugEnabled)
                 {
-                    _logger.Debug("Making request for Qos: " + request.Ric + "- TransId: " + transaction);
+                    _logger.Debug("Making request for Qos: " + request.Symbol + "- TransId: " + transaction);
                 }
             }
         }
@@ -43,7 +42,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             using (_logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
                 WireEvents(false);
-                _subscription.Close();
+                _subscription.Unsubscribe();
             }
         }
 
@@ -66,32 +65,32 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             using (var transaction = _logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
                 ExecuteUnderLoggerContext(() => {
-                    if (_logger.IsDebug)
+                    if (_logger.IsDebugEnabled)
                     {
-                        _logger.Debug("Pixl Status getting Qos. Status: " + e.Status.StatusDescription + " - Ric: " + Request.Ric);
+                        _logger.Debug("Pixl Status getting Qos. Status: " + e.StatusText + " - Ric: " + Request.Symbol);
                     }
 
                     try
                     {
-                        switch (e.Status.State)
+                        switch (e.Status)
                         {
-                            case SubscriptionStatusInfo.Closed:
-                                HandleClosedStatus(e.Status.State, e.Status.StatusDescription);
+                            case SubscriptionStatus.Closed:
+                                HandleClosedStatus(e.Status, e.StatusText);
                                 break;
-                            case SubscriptionStatusInfo.Down:
-                                SetStatus(DataStatus.Unavailable);
+                            case SubscriptionStatus.Stale:
+                                SetStatus(DataStatus.Stale);
                                 break;
 
-                            case SubscriptionStatusInfo.Up:
-                                SetStatus(DataStatus.Available);
+                            case SubscriptionStatus.Ok:
+                                SetStatus(DataStatus.Live);
                                 break;
                             default:
-                                throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", e.Status.State, Request.Ric));
+                                throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", e.Status, Request.Symbol));
                         }
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error subscription to Quote", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error subscription to Quote", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -99,20 +98,20 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 
         }
 
-        private void HandleClosedStatus(SubscriptionStatusInfo subscriptionStatusInfo, string statusText)
+        private void HandleClosedStatus(SubscriptionStatus subscriptionStatus, string statusText)
         {
             switch (State)
             {
-                case SubscriptionState.Subscribed:
-                    SetState(DataAPI.Common.SubscriptionState.Finished);
+                case SubscriptionState.Connected:
+                    SetState(SubscriptionState.Closed);
                     break;
-                case SubscriptionState.Subscribing:
-                    var dataAccessException = new DataAccessException(String.Format("Error Getting Qos for Code: {0}", statusText??string.Empty), null, DataAccessErrorType.QosRequestFailed, string.Empty);
+                case SubscriptionState.Requesting:
+                    var dataAccessException = new DataAccessException(String.Format("Error Getting Qos for Code: {0}", statusText??string.Empty), null, DataAccessErrorType.InvalidSymbol, string.Empty);
                     SetState(dataAccessException);
                     Close();
                     break;
                 default:
-                    throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", subscriptionStatusInfo, Request.Ric));
+                    throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", subscriptionStatus, Request.Symbol));
             }
         }
 
@@ -123,31 +122,31 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 ExecuteUnderLoggerContext(() => {
                     try
                     {
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
                             _logger.Debug("Receiving Qos from service: " + e.QoS.RIC);
                         }
                         QoSDataLoadEventArgs quoteDataLoadEventArgs = QoSCreator.Create(Request, e.QoS, Logger);
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
                             _logger.Debug("Sending Qos: " + e.QoS.RIC);
                         }
                         SendData(quoteDataLoadEventArgs);
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
                             _logger.Debug("Sending Qos: " + e.QoS.RIC);
                         }
                         // The following logic is for supporting interactivity when going through the IntroDemo
-                        if( quoteDataLoadEventArgs.Status == DataStatus.PendingClosure )
+                        if( quoteDataLoadEventArgs.Status == DataStatus.Closed )
                         {
-                            SetState(DataAPI.Common.SubscriptionState.Finished);
+                            SetState(SubscriptionState.Closed);
                         }
                         else
-                            SetState(SubscriptionState.Subscribed);
+                            SetState(SubscriptionState.Connected);
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error getting QoS details", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error getting QoS details", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -160,7 +159,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             using (_logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
                 WireEvents(false);
-                _subscription.Close();
+                _subscription.Unsubscribe();
             }
         }
 

@@ -1,4 +1,3 @@
-using ZenraNix.ApplicationFramework;
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Logging;
 using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
@@ -10,7 +9,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 {
     class QuoteSubscriptionPixl : SubscriptionPixl<IQuoteRequest, IQuoteDataLoadEventArgs>, IQuoteSubscriptionDataProvider
     {
-        private static readonly ILogger _logger = LoggerManager.CreateLogger<QuoteSubscriptionPixl>();
+        private static readonly ILogger _logger = LoggerFactory.Current.GetLogger(typeof(QuoteSubscriptionPixl));
         private readonly ISession _pixlSession;
         ISubscription _subscription;
 
@@ -23,18 +22,18 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
         {
             using (var transaction = _logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
-                if (_logger.IsDebug)
+                if (_logger.IsDebugEnabled)
                 {
-                    _logger.Debug("Making subscribe with PIXL to Quote for: " + request.Ric);
+                    _logger.Debug("Making subscribe with PIXL to Quote for: " + request.Symbol);
                 }
-                QuoteSubscriptionRequest pixlSubRequest = new QuoteSubscriptionRequest(Guid.NewGuid().ToString(), request.Ric, _pixlSession);
-                _subscription = _pixlSession.MakeSubscription(pixlSubRequest);
+                QuoteSubscriptionRequest pixlSubRequest = new QuoteSubscriptionRequest(Guid.NewGuid().ToString(), request.Symbol, _pixlSession);
+                _subscription = _pixlSession.CreateSubscription();
                 WireEvents(true);
 
-                _subscription.Subscribe();
-                if (_logger.IsDebug)
+                _subscription.Subscribe(pixlSubRequest);
+                if (_logger.IsDebugEnabled)
                 {
-                    _logger.Debug("Making request for Quote: " + request.Ric + "- TransId: " + transaction);
+                    _logger.Debug("Making request for Quote: " + request.Symbol + "- TransId: " + transaction);
                 }
             }
         }
@@ -44,7 +43,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             using (_logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
                 WireEvents(false);
-                _subscription.Close();
+                _subscription.Unsubscribe();
             }
         }
 
@@ -53,31 +52,31 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             using (var transaction = _logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
                 ExecuteUnderLoggerContext(() => {
-                    if (_logger.IsDebug)
+                    if (_logger.IsDebugEnabled)
                     {
-                        _logger.Debug("Pixl Status getting Quote. Status: " + e.Status.State + " - Ric: " + Request.Ric);
+                        _logger.Debug("Pixl Status getting Quote. Status: " + e.Status + " - Ric: " + Request.Symbol);
                     }
                     try
                     {
-                        switch (e.Status.State)
+                        switch (e.Status)
                         {
-                            case SubscriptionStatusInfo.Closed:
-                                HandleClosedStatus(e.Status.State, e.Status.StatusDescription);
+                            case SubscriptionStatus.Closed:
+                                HandleClosedStatus(e.Status, e.StatusText);
                                 break;
-                            case SubscriptionStatusInfo.Down:
-                                SetStatus(DataStatus.Unavailable);
+                            case SubscriptionStatus.Stale:
+                                SetStatus(DataStatus.Stale);
                                 break;
 
-                            case SubscriptionStatusInfo.Up:
-                                SetStatus(DataStatus.Available);
+                            case SubscriptionStatus.Ok:
+                                SetStatus(DataStatus.Live);
                                 break;
                             default:
-                                throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", e.Status.State, Request.Ric));
+                                throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", e.Status, Request.Symbol));
                         }
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error subscription to Quote", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error subscription to Quote", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -85,38 +84,38 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 
         }
 
-        private void HandleClosedStatus(SubscriptionStatusInfo subscriptionStatusInfo, string statusText)
+        private void HandleClosedStatus(SubscriptionStatus subscriptionStatus, string statusText)
         {
             switch (State)
             {
-                case SubscriptionState.Subscribed:
-                    SetState(DataAPI.Common.SubscriptionState.Finished);
+                case SubscriptionState.Connected:
+                    SetState(SubscriptionState.Closed);
                     break;
-                case SubscriptionState.Subscribing:
+                case SubscriptionState.Requesting:
                     // Check if is a fatal error or the subscription message is closed (should now be unavailable in real time)
                     var pixlFatalErrorText = "CLOSED: Status source: Component interface, status code: UserSubFatalStatus, state: Closed, severity: Error, code: DacsUnauthorizedUser, message: User lacks sufficient permission to access the data";
-                    if (!string.IsNullOrEmpty(statusText) && !string.IsNullOrEmpty(Request.Ric) && statusText.Contains(pixlFatalErrorText) && statusText.Contains(Request.Ric))
+                    if (!string.IsNullOrEmpty(statusText) && !string.IsNullOrEmpty(Request.Symbol) && statusText.Contains(pixlFatalErrorText) && statusText.Contains(Request.Symbol))
                     {
-                        var dataAccessException = new DataAccessException(String.Format("Error Getting Quote for Code: {0}", statusText), null, DataAccessErrorType.UnauthorizedUser, string.Empty);
+                        var dataAccessException = new DataAccessException(String.Format("Error Getting Quote for Code: {0}", statusText), null, DataAccessErrorType.InsufficientPermission, string.Empty);
                         SetState(dataAccessException);
                         Close();
                     }
-                    else if(!string.IsNullOrEmpty(statusText) && !string.IsNullOrEmpty(Request.Ric) && statusText.Contains("CLOSED:") && statusText.Contains("Error Text: DacsInternalError, Error details: Not Found") && statusText.Contains("TimedOut: Timed out waiting for response to RequestQuoteStatus"))
+                    else if(!string.IsNullOrEmpty(statusText) && !string.IsNullOrEmpty(Request.Symbol) && statusText.Contains("CLOSED:") && statusText.Contains("Error Text: DacsInternalError, Error details: Not Found") && statusText.Contains("TimedOut: Timed out waiting for response to RequestQuoteStatus"))
                     {
-                        var dataAccessException = new DataAccessException(String.Format("Error Getting Quote for Code: {0}", statusText), null, DataAccessErrorType.QuoteRequestFailed, string.Empty);
+                        var dataAccessException = new DataAccessException(String.Format("Error Getting Quote for Code: {0}", statusText), null, DataAccessErrorType.InvalidSymbol, string.Empty);
                         SetState(dataAccessException);
                         Close();
                     }
                     else
                     {
-                        SetState(DataAPI.Common.SubscriptionState.Finished);
+                        SetState(SubscriptionState.Closed);
                     }
                     break;
                 case SubscriptionState.Closed:
-                    SetState(DataAPI.Common.SubscriptionState.Finished);
+                    SetState(SubscriptionState.Closed);
                     break;
                 default:
-                    throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", subscriptionStatusInfo, Request.Ric));
+                    throw new Exception(String.Format("Subscription State: {0} not implemented for Symbol {1}", subscriptionStatus, Request.Symbol));
             }
         }
 
@@ -127,28 +126,28 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                 ExecuteUnderLoggerContext(() => {
                     try
                     {
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
-                            _logger.Debug("Receiving Quote from service: " + e.Quote.RIC);
+                            _logger.Debug("Receiving Quote from service: " + Request.Symbol);
                         }
                         // We need the PIXL Quote to generate an XELement in order to get access to the IMAGE fields. We cannot use the PixlQuote itslef as the access to the symbol is only granted in a
                         // fixed instant and not when another thread accesses the symbol's fields.
-                        QuoteDataLoadEventArgs quoteDataLoadEventArgs = QuoteCreator.Create(Request, e.Quote, Logger);
+                        QuoteDataLoadEventArgs quoteDataLoadEventArgs = QuoteCreator.Create(Request, e, Logger);
 
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
-                            _logger.Debug("Parsed Quote: " + e.Quote.RIC);
+                            _logger.Debug("Parsed Quote: " + Request.Symbol);
                         }
                         SendData(quoteDataLoadEventArgs);
-                        if (_logger.IsDebug)
+                        if (_logger.IsDebugEnabled)
                         {
-                            _logger.Debug("Sending Quote: " + e.Quote.RIC);
+                            _logger.Debug("Sending Quote: " + Request.Symbol);
                         }
-                        SetState(SubscriptionState.Subscribed);
+                        SetState(SubscriptionState.Connected);
                     }
                     catch (Exception x)
                     {
-                        SetState(new DataAccessException("Error getting Quote details", x, DataAccessErrorType.CreateSubscriptionFailed, x.Message));
+                        SetState(new DataAccessException("Error getting Quote details", x, DataAccessErrorType.UnexpectedError, x.Message));
                     }
                 });
 
@@ -161,7 +160,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             using (_logger.PushState(DataAccessTransactions.Instance.CreateNewTransaction()))
             {
                 WireEvents(false);
-                _subscription.Close();
+                _subscription.Unsubscribe();
             }
         }
 

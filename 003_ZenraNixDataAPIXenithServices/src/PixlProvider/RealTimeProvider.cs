@@ -1,4 +1,3 @@
-using ZenraNix.BusinessObject;
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.XenithServices.Common;
 using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
@@ -8,7 +7,7 @@ using ZenraNix.DataAPI.Common;
 
 namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 {
-    class RealTimeProvider : ISubscriptionCallback<IConnectionDataLoadEventArgs>, IRealTimeProvider
+    class RealTimeProvider : ISubscriptionCallback<IConnectionDataLoadEventArgs>, IRealTimeProvider, IDisposable
     {
         private volatile SubscriptionStateChangedEventArgs _subscriptionState;
         private volatile DataManagerStateChangedArgs _providerState;
@@ -16,20 +15,20 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
         public RealTimeProvider()
         {
-            _subscriptionState = new SubscriptionStateChangedEventArgs(SubscriptionState.Created);
-            _providerState = new DataManagerStateChangedArgs(DataManagerState.Disconnected);
+            _subscriptionState = new SubscriptionStateChangedEventArgs(SubscriptionState.Initial);
+            _providerState = new DataManagerStateChangedArgs(DataManagerState.Initial);
             _connectionSubscription = ServiceLocator.CreateConnectionSubscription();
             _connectionSubscription.SetCallback(this);
         }
 
         public void Connect()
         {
-
+            _connectionSubscription.Subscribe(null);
         }
 
         public void Close()
         {
-
+            Dispose(true);
         }
 
         public void Dispose()
@@ -40,6 +39,11 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
         protected void Dispose(bool disposing)
         {
+            if (disposing && _connectionSubscription != null)
+            {
+                _connectionSubscription.Close();
+                _connectionSubscription = null;
+            }
         }
 
         public IQuoteSubscriptionDataProvider CreateQuoteSubscription()
@@ -59,7 +63,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
         private T CreateSubscriptionImpl<T>(Func<T> Creator)
         {
-            if (_subscriptionState.State == SubscriptionState.Finished)
+            if (_subscriptionState.State == SubscriptionState.Connected)
             {
                 return Creator();
             }
@@ -78,14 +82,14 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
             _subscriptionState = e;
             switch (e.State)
             {
-                case SubscriptionState.Subscribed:
+                case SubscriptionState.Connected:
                     OnDataProviderStateChanged(new DataManagerStateChangedArgs(DataManagerState.Connected));
                     break;
 
                 case SubscriptionState.Error:
-                    if ((e != null) && (e.DataAccessException != null))
+                    if ((e != null) && (e.Exception != null))
                     {
-                        OnDataProviderStateChanged(new DataManagerStateChangedArgs(DataManagerState.Error, e.DataAccessException));
+                        OnDataProviderStateChanged(new DataManagerStateChangedArgs(DataManagerState.Error, e.Exception));
                     }
                     else
                     {
@@ -119,7 +123,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 
         public DataManagerState State { get { return _providerState.State; } }
 
-        public IDataAccessException Exception { get { return null; } }
+        public IDataAccessException Exception { get { return _providerState.Exception; } }
 
         public event DataManagerStateChangedEventHandler StateChanged;
     }

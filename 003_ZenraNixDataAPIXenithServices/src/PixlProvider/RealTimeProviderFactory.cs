@@ -1,5 +1,3 @@
-using ZenraNix.ApplicationFramework;
-using ZenraNix.BusinessObject;
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Logging;
 using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
@@ -7,7 +5,6 @@ using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
 
 namespace ZenraNix.DataAPI.XenithServices.PixlProvider
 {
-    [ServiceRegistration(typeof(RealTimeProviderFactory), Factory = typeof(ServiceLocatorFactory))]
     class RealTimeProviderFactory : IRealTimeProviderFactory
     {
         public IRealTimeProvider CreateRealtimeProvider()

@@ -1,6 +1,4 @@
 using System;
-using ZenraNix.BusinessObject;
-using ZenraNix.ApplicationFramework;
 using ZenraNix.DataAPI.Logging;
 using ZenraNix.DataAPI.DataProvider;
 using ZenraNix.DataAPI.Common;
@@ -18,8 +16,8 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 
         public SubscriptionBase()
         {
-            _currentState = new SubscriptionStateChangedEventArgs(SubscriptionState.Created);
-            _currentStatus = DataStatus.Unavailable;
+            _currentState = new SubscriptionStateChangedEventArgs(SubscriptionState.Initial);
+            _currentStatus = DataStatus.Stale;
         }
 
         public void SetCallback(ISubscriptionCallback<TDataLoadEventArgs> callback)
@@ -59,7 +57,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
 
         private void HandleException(Exception ex)
         {
-            SetState(new DataAccessException("Error Subscribing search subscription", ex, DataAccessErrorType.InvalidSubscription, ex.Message));
+            SetState(new DataAccessException("Error Subscribing search subscription", ex, DataAccessErrorType.InvalidRequest, ex.Message));
         }
 
         public SubscriptionState State

@@ -353,6 +353,8 @@ namespace ZenraNix.DataAPI
 
 		[DataMember]
 		public IQoSResponse Data { get; private set; }
+
+		public DataStatus Status { get; set; }
 	}
 
 	[ComVisible(true)]
