@@ -128,6 +128,12 @@ internal sealed class PixlData
         return true;
     }
 
+    /// <summary>Removes an item; false when there is no such item.</summary>
+    public bool RemoveRecord(string symbol)
+    {
+        return _records.Remove(symbol);
+    }
+
     /// <summary>The constituents of a chain by position, copied; null for an unknown chain.</summary>
     public SortedDictionary<int, string> GetChain(string chain)
     {

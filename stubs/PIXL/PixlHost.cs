@@ -1,11 +1,12 @@
 // STAND-IN, not the real thing: the desktop's native PIXL real-time client, which 001's Module1 links against.
 // It serves one service (IDN_RDF) from the data in stubs/data/pixl (PixlData): a session comes up and reports its
 // service; a record subscription gets its status, then the image of the item's stored fields, then an update for each
-// later change of the stored data (SetField); an unknown item is closed with its text; a chain adds each stored
-// constituent, completes, then adds, changes or removes as the data changes (SetChainItem); an unknown chain gives its
-// error; a QoS subscription gets the item's delay. Callbacks come one at a time on the client's own thread, through the
-// virtual tables the callback objects were given (Module1.SetVirtualTable); once a subscription is cancelled, no
-// callback of it is made, and cancelling waits for one in progress (unless it is cancelled from that callback).
+// later change of the stored data (SetField); an unknown item is closed with its text, and so are the subscriptions of
+// an item removed from the data (RemoveItem); a chain adds each stored constituent, completes, then adds, changes or
+// removes as the data changes (SetChainItem); an unknown chain gives its error; a QoS subscription gets the item's delay.
+// Callbacks come one at a time on the client's own thread, through the virtual tables the callback objects were given
+// (Module1.SetVirtualTable); once a subscription is cancelled, no callback of it is made, and cancelling waits for one
+// in progress (unless it is cancelled from that callback).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -79,6 +80,26 @@ internal sealed class PixlHost
                 if (!stream.IsQoS && !stream.Paused && string.Equals(stream.Symbol, symbol, StringComparison.OrdinalIgnoreCase))
                 {
                     host.PostRecord(stream, new List<PixlField> { changed }, false);
+                }
+            }
+        }
+    }
+
+    /// <summary>Removes an item from the stored data: each subscription of its record is closed.</summary>
+    public static void RemoveItem(string symbol)
+    {
+        PixlHost host = Start();
+        lock (s_sync)
+        {
+            if (!host._data.RemoveRecord(symbol))
+            {
+                return;
+            }
+            foreach (var stream in host.Streams<PixlRecordStream>())
+            {
+                if (!stream.IsQoS && string.Equals(stream.Symbol, symbol, StringComparison.OrdinalIgnoreCase))
+                {
+                    host.PostClosed(stream, PIXL_UStatusSubState.Code.None, "CLOSED: " + symbol + ": the item was removed");
                 }
             }
         }

@@ -13,61 +13,45 @@ using Snapshot = ZenraNix.DataAPI.SnapshotService.SnapshotService;
 namespace ZenraNix.DataAPI.Tests
 {
     /// <summary>
-    /// The PIXL provider from RealTimeProviderFactory (connected), serving from files (a copy of stubs/data/pixl),
-    /// handed to 002's SubscriptionService with SnapshotService over it: once for the class.
+    /// The PIXL provider from RealTimeProviderFactory (connected) over 001's native client (the stand-in of stubs/PIXL, on
+    /// stubs/data/pixl), handed to 002's SubscriptionService with SnapshotService over it: once for the class.
     /// </summary>
     public sealed class PixlProviderFixture : IDisposable
     {
         private readonly RealTimeProviderFactory _factory = new RealTimeProviderFactory();
-        internal readonly string Folder = Path.Combine(Path.GetTempPath(), "pixl-" + Guid.NewGuid().ToString("N"));
         internal readonly IRealTimeProvider Provider;
         internal readonly Service Subscriptions = new Service();
         internal readonly Snapshot Snapshots;
 
         public PixlProviderFixture()
         {
-            var directory = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(directory.FullName, "stubs", "data", "pixl")))
-            {
-                directory = directory.Parent;
-            }
-            Directory.CreateDirectory(Folder);
-            foreach (string file in Directory.GetFiles(Path.Combine(directory.FullName, "stubs", "data", "pixl")))
-            {
-                File.Copy(file, Path.Combine(Folder, Path.GetFileName(file)));
-            }
-            Environment.SetEnvironmentVariable(ZenraNix.DataAPI.Common.Configuration.FILE_SUBSCRIPTION_FOLDER, Folder);
-            Provider = _factory.CreateRealtimeProvider();
-            var connected = new ManualResetEventSlim();
-            Provider.StateChanged += (sender, e) => { if (e.State == DataManagerState.Connected) connected.Set(); };
-            Provider.Connect();
-            Assert.True(connected.Wait(10000), "provider state " + Provider.State + " " + Provider.Exception?.Message);
+            Provider = Connect(_factory);
             Subscriptions.SetRealtimeDataProvider(Provider);
             Subscriptions.SetRealtimeDataManagerState(DataManagerState.Connected);
             Snapshots = new Snapshot(Subscriptions, Subscriptions);
         }
 
-        /// <summary>
-        /// Replaces a data file by its edited text (written beside, then moved over it).
-        /// </summary>
-        internal void Edit(string file, Func<string, string> edit)
+        internal static IRealTimeProvider Connect(RealTimeProviderFactory factory)
         {
-            string path = Path.Combine(Folder, file);
-            File.WriteAllText(path + ".new", edit(File.ReadAllText(path)));
-            File.Move(path + ".new", path, true);
+            IRealTimeProvider provider = factory.CreateRealtimeProvider();
+            var connected = new ManualResetEventSlim();
+            provider.StateChanged += (sender, e) => { if (e.State == DataManagerState.Connected) connected.Set(); };
+            provider.Connect();
+            Assert.True(connected.Wait(10000), "provider state " + provider.State + " " + provider.Exception?.Message);
+            return provider;
         }
 
         public void Dispose()
         {
             ((IDisposable)Provider).Dispose();
             _factory.ReleaseRealtimeProvider(Provider);
-            Directory.Delete(Folder, true);
         }
     }
 
     /// <summary>
     /// Quotes, chains and QoS through the PIXL provider, and the rules they rest on, with values from stubs/data/pixl.
     /// </summary>
+    [Collection("Desktop")]
     public class PixlProviderTests : IClassFixture<PixlProviderFixture>
     {
         private readonly PixlProviderFixture _fixture;
@@ -100,7 +84,7 @@ namespace ZenraNix.DataAPI.Tests
             subscription.DataStatusChanged += (sender, e) => statuses.Enqueue(e.Status);
             subscription.Subscribe(new QuoteRequest { Symbol = "EUR=" });
             IQuoteResponse image = Next<IQuoteResponse>(events);
-            _fixture.Edit("quotes.csv", text => text.Replace("EUR=,BID,1.0489", "EUR=,BID,1.0501"));
+            PixlHost.SetField("EUR=", "BID", "1.0501");
             IQuoteResponse update = Next<IQuoteResponse>(events);
             subscription.Close();
 
@@ -133,7 +117,9 @@ namespace ZenraNix.DataAPI.Tests
             var loaded = new List<IChainDataLoadEventArgs>();
             for (object e; events.TryTake(out e, 10000) && !Equals(e, SubscriptionState.Connected);)
                 if (e is IChainDataLoadEventArgs item) loaded.Add(item);
-            _fixture.Edit("chains.csv", text => text.Replace("0#TECH.O,1,AAPL.O", "0#TECH.O,1,AMZN.O").Replace("0#TECH.O,3,GOOGL.O", "0#TECH.O,4,META.O"));
+            PixlHost.SetChainItem("0#TECH.O", 1, "AMZN.O");
+            PixlHost.SetChainItem("0#TECH.O", 4, "META.O");
+            PixlHost.SetChainItem("0#TECH.O", 3, null);
             var changes = new[] { Next<IChainDataLoadEventArgs>(events), Next<IChainDataLoadEventArgs>(events), Next<IChainDataLoadEventArgs>(events) };
             subscription.Close();
 
@@ -181,7 +167,7 @@ namespace ZenraNix.DataAPI.Tests
             subscription.StateChanged += (sender, e) => events.Add(e.State);
             subscription.Subscribe(new QuoteRequest { Symbol = "BARC.L" });
             Next<IQuoteResponse>(events);
-            _fixture.Edit("quotes.csv", text => string.Join("\n", text.Split('\n').Where(line => !line.StartsWith("BARC.L,"))));
+            PixlHost.RemoveItem("BARC.L");
             SubscriptionState state;
             do state = Next<SubscriptionState>(events); while (state == SubscriptionState.Connected);
             subscription.Close();
@@ -190,5 +176,46 @@ namespace ZenraNix.DataAPI.Tests
         }
 
         #endregion
+    }
+
+    /// <summary>
+    /// With the file-subscription setting on, the provider is served from the files of the folder it names.
+    /// </summary>
+    [Collection("Desktop")]
+    public class PixlClientFileTests
+    {
+        [Fact]
+        public void FileSubscription_ServesTheFolderTheSettingNames()
+        {
+            var directory = new DirectoryInfo(AppContext.BaseDirectory);
+            while (!Directory.Exists(Path.Combine(directory.FullName, "stubs", "data", "pixl")))
+            {
+                directory = directory.Parent;
+            }
+            string folder = Directory.CreateTempSubdirectory("pixl-").FullName;
+            foreach (string file in Directory.GetFiles(Path.Combine(directory.FullName, "stubs", "data", "pixl")))
+            {
+                File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("EUR=,BID,1.0489", "EUR=,BID,2.5"));
+            }
+            var factory = new RealTimeProviderFactory();
+            Environment.SetEnvironmentVariable(ZenraNix.DataAPI.Common.Configuration.FILE_SUBSCRIPTION_FOLDER, folder);
+            IRealTimeProvider provider = null;
+            try
+            {
+                provider = PixlProviderFixture.Connect(factory);
+                var service = new Service();
+                service.SetRealtimeDataProvider(provider);
+                service.SetRealtimeDataManagerState(DataManagerState.Connected);
+                SynchronizationContext.SetSynchronizationContext(null);
+
+                Assert.Equal(2.5, new Snapshot(service, service).GetQuote(new QuoteRequest { Symbol = "EUR=" })["BID"].Value);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable(ZenraNix.DataAPI.Common.Configuration.FILE_SUBSCRIPTION_FOLDER, null);
+                ((IDisposable)provider)?.Dispose();
+                Directory.Delete(folder, true);
+            }
+        }
     }
 }
