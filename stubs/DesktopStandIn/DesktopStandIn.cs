@@ -1,6 +1,8 @@
 // Stand-in for the desktop host's EikonBus services: the desktop runs the bus server and answers
-// EikonBusConsumer's requests for settings, version properties, XML settings and the entitlements
-// of the signed-in user. This one computes its answers from a settings file (stubs/data/desktop.settings).
+// EikonBusConsumer's requests for settings, version properties, XML settings, the status of its
+// sign-in (AAA) session and the entitlements of the signed-in user. This one computes its answers
+// from a settings file (stubs/data/desktop.settings); it stands in for the sign-in service too: the
+// session is "Refreshed" while the file names a signed-in user, else "LoginNeeded".
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +22,11 @@ namespace Stubs.Desktop
         /// </summary>
         public const string ServerName = "EikonBus";
         public const string RequestChannelName = "ZenraNix.Desktop.Requests";
+
+        /// <summary>
+        /// The setting that holds the status of the desktop's sign-in (AAA) session.
+        /// </summary>
+        public const string AAAStatusSettingName = "AAA.STATUS";
 
         private const int ConnectTimeoutMs = 5000;
 
@@ -68,7 +75,7 @@ namespace Stubs.Desktop
             switch (parts[0])
             {
                 case "GetSetting":
-                    value = Find("settings", name);
+                    value = name == AAAStatusSettingName ? (string.IsNullOrEmpty(Find("user", "signedin")) ? "LoginNeeded" : "Refreshed") : Find("settings", name);
                     break;
                 case "GetVersionProperty":
                     value = Find("versionproperties", name);

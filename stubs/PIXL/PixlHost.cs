@@ -51,6 +51,18 @@ internal sealed class PixlHost
         }
     }
 
+    /// <summary>The sessions open.</summary>
+    internal int SessionCount
+    {
+        get
+        {
+            lock (s_sync)
+            {
+                return _sessions.Count;
+            }
+        }
+    }
+
     /// <summary>Starts the client once, on the data of stubs/data/pixl.</summary>
     internal static PixlHost Start()
     {

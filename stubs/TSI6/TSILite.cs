@@ -81,7 +81,8 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
         }
 
         /// <summary>Requests a time series: GET_DATA (with ERR_NOSUCHFEED/RIC/VIEW/INTERVAL when it cannot be served), DATA_TSTYPE,
-        /// DATA_LOAD_START, DATA_LOAD tables (newest first), DATA_LOAD_END; with UPDATES on a real-time feed, STATUS_CHANGE LIVE and the updates.</summary>
+        /// DATA_LOAD_START, DATA_LOAD tables (newest first), DATA_LOAD_END; with UPDATES on a real-time feed, STATUS_CHANGE LIVE and the updates.
+        /// On a feed that is down (state 0) the request waits for it: GET_DATA, and nothing more.</summary>
         public TSI_RESULT GetData(uint connectionId, TSI_CALLBACK callback, out uint requestId, ref TSI_REQINFO requestInfo, uint tag)
         {
             requestId = 0;
@@ -94,7 +95,12 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
             lock (TSI6Module.Sync)
             {
                 Series series;
-                Dictionary<string, string> feed;
+                Dictionary<string, string> feed = Data.Feed(requestInfo.RicFeed.Feed);
+                if (feed != null && TSIData.Int(feed["state"]) == 0)
+                {
+                    request.Post(TSI_MSG.GET_DATA, TSI_RESULT.OK);
+                    return TSI_RESULT.OK;
+                }
                 TSI_RESULT result = Resolve(requestInfo, out series, out feed);
                 request.Post(TSI_MSG.GET_DATA, result);
                 if (result != TSI_RESULT.OK)

@@ -5,65 +5,26 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Xunit;
-using ZenraNix.DataAPI.DataProvider;
-using ZenraNix.DataAPI.XenithServices.PixlProvider;
 using Service = ZenraNix.DataAPI.SubscriptionService.SubscriptionService;
-using Snapshot = ZenraNix.DataAPI.SnapshotService.SnapshotService;
 
 namespace ZenraNix.DataAPI.Tests
 {
     /// <summary>
-    /// The PIXL provider from RealTimeProviderFactory (connected) over 001's native client (the stand-in of stubs/PIXL, on
-    /// stubs/data/pixl), handed to 002's SubscriptionService with SnapshotService over it: once for the class.
-    /// </summary>
-    public sealed class PixlProviderFixture : IDisposable
-    {
-        private readonly RealTimeProviderFactory _factory = new RealTimeProviderFactory();
-        internal readonly IRealTimeProvider Provider;
-        internal readonly Service Subscriptions = new Service();
-        internal readonly Snapshot Snapshots;
-
-        public PixlProviderFixture()
-        {
-            Provider = Connect(_factory);
-            Subscriptions.SetRealtimeDataProvider(Provider);
-            Subscriptions.SetRealtimeDataManagerState(DataManagerState.Connected);
-            Snapshots = new Snapshot(Subscriptions, Subscriptions);
-        }
-
-        internal static IRealTimeProvider Connect(RealTimeProviderFactory factory)
-        {
-            IRealTimeProvider provider = factory.CreateRealtimeProvider();
-            var connected = new ManualResetEventSlim();
-            provider.StateChanged += (sender, e) => { if (e.State == DataManagerState.Connected) connected.Set(); };
-            provider.Connect();
-            Assert.True(connected.Wait(10000), "provider state " + provider.State + " " + provider.Exception?.Message);
-            return provider;
-        }
-
-        public void Dispose()
-        {
-            ((IDisposable)Provider).Dispose();
-            _factory.ReleaseRealtimeProvider(Provider);
-        }
-    }
-
-    /// <summary>
-    /// Quotes, chains and QoS through the PIXL provider, and the rules they rest on, with values from stubs/data/pixl.
+    /// Quotes, chains and QoS through the PIXL provider of the connected TimeSeriesDataManager (001's native client over
+    /// the stand-in of stubs/PIXL), and the rules they rest on, with values from stubs/data/pixl.
     /// </summary>
     [Collection("Desktop")]
-    public class PixlProviderTests : IClassFixture<PixlProviderFixture>
+    public class PixlProviderTests
     {
-        private readonly PixlProviderFixture _fixture;
+        private readonly DataManagerFixture _fixture;
 
-        public PixlProviderTests(PixlProviderFixture fixture)
+        public PixlProviderTests(DataManagerFixture fixture)
         {
             _fixture = fixture;
         }
 
-        // A caller without a SynchronizationContext (not xunit's, whose few threads a blocked Get... would hold): events come on the pool.
-        private Snapshot Snapshots { get { SynchronizationContext.SetSynchronizationContext(null); return _fixture.Snapshots; } }
-        private Service Subscriptions { get { SynchronizationContext.SetSynchronizationContext(null); return _fixture.Subscriptions; } }
+        private ISnapshotService Snapshots { get { return _fixture.Snapshots; } }
+        private Service Subscriptions { get { return _fixture.Subscriptions; } }
 
         private static T Next<T>(BlockingCollection<object> events)
         {
@@ -179,11 +140,18 @@ namespace ZenraNix.DataAPI.Tests
     }
 
     /// <summary>
-    /// With the file-subscription setting on, the provider is served from the files of the folder it names.
+    /// With the file-subscription setting on, the real-time provider is served from the files of the folder it names.
     /// </summary>
     [Collection("Desktop")]
     public class PixlClientFileTests
     {
+        private readonly DataManagerFixture _fixture;
+
+        public PixlClientFileTests(DataManagerFixture fixture)
+        {
+            _fixture = fixture;
+        }
+
         [Fact]
         public void FileSubscription_ServesTheFolderTheSettingNames()
         {
@@ -195,25 +163,18 @@ namespace ZenraNix.DataAPI.Tests
             string folder = Directory.CreateTempSubdirectory("pixl-").FullName;
             foreach (string file in Directory.GetFiles(Path.Combine(directory.FullName, "stubs", "data", "pixl")))
             {
-                File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("EUR=,BID,1.0489", "EUR=,BID,2.5"));
+                File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("MSFT.O,ASK,397.61", "MSFT.O,ASK,2.5"));
             }
-            var factory = new RealTimeProviderFactory();
             Environment.SetEnvironmentVariable(ZenraNix.DataAPI.Common.Configuration.FILE_SUBSCRIPTION_FOLDER, folder);
-            IRealTimeProvider provider = null;
             try
             {
-                provider = PixlProviderFixture.Connect(factory);
-                var service = new Service();
-                service.SetRealtimeDataProvider(provider);
-                service.SetRealtimeDataManagerState(DataManagerState.Connected);
-                SynchronizationContext.SetSynchronizationContext(null);
-
-                Assert.Equal(2.5, new Snapshot(service, service).GetQuote(new QuoteRequest { Symbol = "EUR=" })["BID"].Value);
+                Assert.Equal(DataManagerState.Ready, DataManagerFixture.Take(_fixture.Reconnect(null, DataManagerFixture.Configuration())).State);
+                Assert.Equal(2.5, _fixture.Snapshots.GetQuote(new QuoteRequest { Symbol = "MSFT.O" })["ASK"].Value);
             }
             finally
             {
                 Environment.SetEnvironmentVariable(ZenraNix.DataAPI.Common.Configuration.FILE_SUBSCRIPTION_FOLDER, null);
-                ((IDisposable)provider)?.Dispose();
+                _fixture.Restore();
                 Directory.Delete(folder, true);
             }
         }

@@ -4,59 +4,18 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using Stubs.Desktop;
 using Stubs.Search;
 using Xunit;
-using ZenraNix.DataAPI.DataProvider;
-using ZenraNix.DataAPI.XenithServices.SearchProvider;
-using Service = ZenraNix.DataAPI.SubscriptionService.SubscriptionService;
-using Snapshot = ZenraNix.DataAPI.SnapshotService.SnapshotService;
 
 namespace ZenraNix.DataAPI.Tests
 {
     /// <summary>
-    /// The desktop and search service stand-ins, the search provider from SearchProviderFactory (connected),
-    /// handed to 002's SubscriptionService with SnapshotService over it: once for the class.
-    /// </summary>
-    public sealed class SearchProviderFixture : IDisposable
-    {
-        private readonly DesktopStandIn _desktop = new DesktopStandIn();
-        private readonly SearchStandIn _search = new SearchStandIn();
-        private readonly SearchProviderFactory _factory = new SearchProviderFactory();
-        internal readonly ISearchProvider Provider;
-        internal readonly Snapshot Snapshots;
-
-        public SearchProviderFixture()
-        {
-            _desktop.Start();
-            _search.Start();
-            Provider = _factory.CreateSearchProvider();
-            var connected = new ManualResetEventSlim();
-            Provider.StateChanged += (sender, e) => { if (e.State == DataManagerState.Connected) connected.Set(); };
-            Provider.Connect();
-            Assert.True(connected.Wait(10000), "provider state " + Provider.State + " " + Provider.Exception?.Message);
-            var subscriptions = new Service();
-            subscriptions.SetSearchProvider(Provider);
-            subscriptions.SetSearchDataManagerState(DataManagerState.Connected);
-            Snapshots = new Snapshot(subscriptions, subscriptions);
-        }
-
-        public void Dispose()
-        {
-            Provider.Close();
-            _factory.ReleaseSearchProvider(Provider);
-            _search.Stop();
-            _desktop.Stop();
-        }
-    }
-
-    /// <summary>
-    /// Option lists and expiry dates through the search provider, expected values computed from stubs/data/search/options.csv.
+    /// Option lists and expiry dates through the search provider of the connected TimeSeriesDataManager, expected values computed from stubs/data/search/options.csv.
     /// </summary>
     [Collection("Desktop")]
-    public class SearchProviderTests : IClassFixture<SearchProviderFixture>
+    public class SearchProviderTests
     {
-        private readonly SearchProviderFixture _fixture;
+        private readonly DataManagerFixture _fixture;
 
         // options.csv columns: UnderlyingQuoteRIC, RIC, CommonName, ExpiryDate, StrikePrice, CallPutOption, PeriodicityCode
         private static readonly List<string[]> Options = File.ReadLines(Path.Combine(SearchStandIn.FindFolder(), "search", "options.csv"))
@@ -66,13 +25,12 @@ namespace ZenraNix.DataAPI.Tests
             ["D"] = OptionPeriodicity.Daily, ["W"] = OptionPeriodicity.Weekly, ["M"] = OptionPeriodicity.Monthly, ["Q"] = OptionPeriodicity.Quarterly
         };
 
-        public SearchProviderTests(SearchProviderFixture fixture)
+        public SearchProviderTests(DataManagerFixture fixture)
         {
             _fixture = fixture;
         }
 
-        // A caller without a SynchronizationContext (not xunit's, whose few threads a blocked Get... would hold): events come on the pool.
-        private Snapshot Snapshots { get { SynchronizationContext.SetSynchronizationContext(null); return _fixture.Snapshots; } }
+        private ISnapshotService Snapshots { get { return _fixture.Snapshots; } }
 
         private static List<string[]> Of(string underlying) { return Options.Where(o => o[0] == underlying).ToList(); }
 

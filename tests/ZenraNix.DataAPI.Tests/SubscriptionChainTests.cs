@@ -271,7 +271,7 @@ namespace ZenraNix.DataAPI.Tests
         /// <summary>
         /// A caller's SynchronizationContext: one thread runs everything posted to it.
         /// </summary>
-        private sealed class SingleThreadContext : SynchronizationContext, IDisposable
+        internal sealed class SingleThreadContext : SynchronizationContext, IDisposable
         {
             private readonly BlockingCollection<Action> _queue = new BlockingCollection<Action>();
             private readonly ConcurrentQueue<Exception> _errors = new ConcurrentQueue<Exception>();

@@ -3,71 +3,30 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Stubs.Desktop;
 using Xunit;
-using ZenraNix.DataAPI.DataProvider;
-using ZenraNix.DataAPI.XenithServices.TSI6Provider;
 using ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6;
 using Service = ZenraNix.DataAPI.SubscriptionService.SubscriptionService;
-using Snapshot = ZenraNix.DataAPI.SnapshotService.SnapshotService;
 
 namespace ZenraNix.DataAPI.Tests
 {
     /// <summary>
-    /// The desktop stand-in on the default bus, the TSI6 provider from TimeSeriesProviderFactory over it (connected),
-    /// handed to 002's SubscriptionService with SnapshotService over it: once for the class.
-    /// </summary>
-    public sealed class TsiProviderFixture : IDisposable
-    {
-        internal const int ChunkSize = 10;
-        private readonly IDataAPIConfigurationInternal _configuration = DataAPIConfigurationSingleton.Current;
-        private readonly DesktopStandIn _desktop = new DesktopStandIn();
-        private readonly TimeSeriesProviderFactory _factory = new TimeSeriesProviderFactory();
-        internal readonly ITimeSeriesDataProvider Provider;
-        internal readonly Service Subscriptions = new Service();
-        internal readonly Snapshot Snapshots;
-
-        public TsiProviderFixture()
-        {
-            DataAPIConfigurationSingleton.Current = new DataAPIConfiguration { ChunkSize = ChunkSize };
-            _desktop.Start();
-            Provider = _factory.CreateTimeSeriesProvider("TimeSeriesProviderTests", false);
-            var connected = new ManualResetEventSlim();
-            Provider.StateChanged += (sender, e) => { if (e.State == DataManagerState.Connected) connected.Set(); };
-            Provider.Connect();
-            Assert.True(connected.Wait(10000), "provider state " + Provider.State + " " + Provider.Exception?.Message);
-            Subscriptions.SetTimeSeriesDataProvider(Provider);
-            Subscriptions.SetTimeSeriesDataManagerState(DataManagerState.Connected);
-            Snapshots = new Snapshot(Subscriptions, Subscriptions);
-        }
-
-        public void Dispose()
-        {
-            ((IDisposable)Provider).Dispose();
-            _factory.ReleaseTimeSeriesProvider(Provider);
-            _desktop.Stop();
-            DataAPIConfigurationSingleton.Current = _configuration;
-        }
-    }
-
-    /// <summary>
-    /// The seven kinds of the TSI6 provider and the rules they rest on, with values computed from stubs/data/tsi.
+    /// The seven kinds of the TSI6 provider, from the connected TimeSeriesDataManager, and the rules they rest on,
+    /// with values computed from stubs/data/tsi.
     /// </summary>
     [Collection("Desktop")]
-    public class TimeSeriesProviderTests : IClassFixture<TsiProviderFixture>
+    public class TimeSeriesProviderTests
     {
-        private readonly TsiProviderFixture _fixture;
+        private readonly DataManagerFixture _fixture;
 
-        public TimeSeriesProviderTests(TsiProviderFixture fixture)
+        public TimeSeriesProviderTests(DataManagerFixture fixture)
         {
             _fixture = fixture;
         }
 
-        // A caller without a SynchronizationContext (not xunit's, whose few threads a blocked Get... would hold): events come on the pool.
-        private Snapshot Snapshots { get { SynchronizationContext.SetSynchronizationContext(null); return _fixture.Snapshots; } }
-        private Service Subscriptions { get { SynchronizationContext.SetSynchronizationContext(null); return _fixture.Subscriptions; } }
+        private ISnapshotService Snapshots { get { return _fixture.Snapshots; } }
+        private Service Subscriptions { get { return _fixture.Subscriptions; } }
 
-        private sealed class Request : TimeSeriesRequest
+        internal sealed class Request : TimeSeriesRequest
         {
             public Request()
             {
@@ -220,8 +179,8 @@ namespace ZenraNix.DataAPI.Tests
 
             // 188 minute bars, of which 02:00-02:02 UTC on 14 February (21:00 New York) lie outside the sessions
             Assert.Equal(185, dates.Count);
-            Assert.Equal(Enumerable.Repeat(TsiProviderFixture.ChunkSize, 18).Concat(new[] { 5 }), chunks.Select(c => c.Count));
-            Assert.All(chunks, c => Assert.Equal(TsiProviderFixture.ChunkSize, c.Capacity));
+            Assert.Equal(Enumerable.Repeat(DataManagerFixture.ChunkSize, 18).Concat(new[] { 5 }), chunks.Select(c => c.Count));
+            Assert.All(chunks, c => Assert.Equal(DataManagerFixture.ChunkSize, c.Capacity));
             Assert.Equal(dates.OrderBy(d => d), dates);
             Assert.Equal(dates.Count, dates.Distinct().Count());
             Assert.Equal((new DateTime(2025, 2, 13, 14, 30, 0), new DateTime(2025, 2, 14, 15, 59, 0)), (dates[0], dates[dates.Count - 1]));

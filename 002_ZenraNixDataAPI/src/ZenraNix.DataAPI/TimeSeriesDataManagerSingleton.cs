@@ -4,6 +4,10 @@ namespace ZenraNix.DataAPI
     using ZenraNix.DataAPI.Logging;
     using ZenraNix.DataAPI.SnapshotService;
     using ZenraNix.DataAPI.SubscriptionService;
+    using ZenraNix.DataAPI.XenithServices.Authorization;
+    using ZenraNix.DataAPI.XenithServices.PixlProvider;
+    using ZenraNix.DataAPI.XenithServices.SearchProvider;
+    using ZenraNix.DataAPI.XenithServices.TSI6Provider;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -69,6 +73,7 @@ namespace ZenraNix.DataAPI
             _snapshotServiceActual = new ZenraNix.DataAPI.SnapshotService.SnapshotService(_subscriptionService, _subscriptionService);
             _snapshotServiceActual.Timeout = TimeSpan.FromMilliseconds(DataAPIConfigurationSingleton.Current.SnapshotTimeout);
             _snapshotServiceLogger = new SnapshotServiceLogger(_snapshotServiceActual);
+            _providerPlugin = new IDataProvider.TimeSeriesProviderPlugin(new AuthorizationProviderFactory(), new TimeSeriesProviderFactory(), new RealTimeProviderFactory(), new SearchProviderFactory());
         }
 
         internal IDataProvider.ITimeSeriesProviderPlugin ProviderPlugin
@@ -97,7 +102,10 @@ namespace ZenraNix.DataAPI
         public void Connect(IDataAPIConfiguration configuration)
         {
             #region Create ProviderPlugin
+            DataAPIConfigurationSingleton.Current = (configuration as IDataAPIConfigurationInternal) ?? DataAPIConfigurationSingleton.Current;
             ValidateConfiguration(configuration);
+            _snapshotServiceActual.Timeout = TimeSpan.FromMilliseconds(DataAPIConfigurationSingleton.Current.SnapshotTimeout);
+            _asyncOp = AsyncOperationManager.CreateOperation(null);
 
             DataCacheSingleton.EnsureInstanceSet();
             DataCacheSingleton.Instance.Start();
@@ -115,6 +123,17 @@ namespace ZenraNix.DataAPI
             _searchProvider = _providerPlugin.SearchProviderFactory.CreateSearchProvider();
             _searchProvider.StateChanged += _searchProvider_StateChanged;
             #endregion
+
+            _subscriptionService.SetTimeSeriesDataProvider(_timeSeriesDataProvider);
+            _subscriptionService.SetTimeSeriesDataManagerState(_timeSeriesDataProvider.State);
+            _subscriptionService.SetRealtimeDataProvider(_realTimeProvider);
+            _subscriptionService.SetRealtimeDataManagerState(_realTimeProvider.State);
+            _subscriptionService.SetSearchProvider(_searchProvider);
+            _subscriptionService.SetSearchDataManagerState(_searchProvider.State);
+            _timeSeriesDataProvider.Connect();
+            _realTimeProvider.Connect();
+            _searchProvider.Connect();
+            _authorizationProvider.Connect();
         }
 
         private void ValidateConfiguration(IDataAPIConfiguration configuration)
@@ -145,41 +164,55 @@ namespace ZenraNix.DataAPI
 
         public void Close()
         {
-            if (DataCacheSingleton.IsInstanceSet)
+            lock (_stateLock)
             {
-                DataCacheSingleton.Instance.Terminate();
-            }
+                if (DataCacheSingleton.IsInstanceSet)
+                {
+                    DataCacheSingleton.Instance.Terminate();
+                }
 
-            if (_timeSeriesDataProvider != null)
-            {
-                _timeSeriesDataProvider.StateChanged -= _timeSeriesDataProvider_StateChanged;
-                ((IDisposable)_timeSeriesDataProvider).Dispose();
-                _timeSeriesDataProvider = null;
-            }
+                if (_timeSeriesDataProvider != null)
+                {
+                    _timeSeriesDataProvider.StateChanged -= _timeSeriesDataProvider_StateChanged;
+                    ((IDisposable)_timeSeriesDataProvider).Dispose();
+                    _providerPlugin.TimeSeriesProviderFactory.ReleaseTimeSeriesProvider(_timeSeriesDataProvider);
+                    _timeSeriesDataProvider = null;
+                }
 
-            if (_searchProvider != null)
-            {
-                _searchProvider.StateChanged -= _searchProvider_StateChanged;
-                _searchProvider.Close();
-                ((IDisposable)_searchProvider).Dispose();
-                _searchProvider = null;
-            }
+                if (_searchProvider != null)
+                {
+                    _searchProvider.StateChanged -= _searchProvider_StateChanged;
+                    _searchProvider.Close();
+                    ((IDisposable)_searchProvider).Dispose();
+                    _providerPlugin.SearchProviderFactory.ReleaseSearchProvider(_searchProvider);
+                    _searchProvider = null;
+                }
 
-            if (_authorizationProvider != null)
-            {
-                _authorizationProvider.StateChanged -= _authorizationProvider_StateChanged;
-                _authorizationProvider.NetworkStateChanged -= _authorizationProvider_NetworkStateChanged;
-                _authorizationProvider.Close();
-                ((IDisposable)_authorizationProvider).Dispose();
-                _authorizationProvider = null;
-            }
+                if (_authorizationProvider != null)
+                {
+                    _authorizationProvider.StateChanged -= _authorizationProvider_StateChanged;
+                    _authorizationProvider.NetworkStateChanged -= _authorizationProvider_NetworkStateChanged;
+                    _authorizationProvider.Close();
+                    ((IDisposable)_authorizationProvider).Dispose();
+                    _providerPlugin.AuthorizationProviderFactory.ReleaseAuthorizationProvider(_authorizationProvider);
+                    _authorizationProvider = null;
+                }
 
-            if (_realTimeProvider != null)
-            {
-                _realTimeProvider.StateChanged -= _realTimeProvider_StateChanged;
-                _realTimeProvider.Close();
-                ((IDisposable)_realTimeProvider).Dispose();
-                _realTimeProvider = null;
+                if (_realTimeProvider != null)
+                {
+                    _realTimeProvider.StateChanged -= _realTimeProvider_StateChanged;
+                    _realTimeProvider.Close();
+                    ((IDisposable)_realTimeProvider).Dispose();
+                    _providerPlugin.RealTimeProviderFactory.ReleaseRealtimeProvider(_realTimeProvider);
+                    _realTimeProvider = null;
+                }
+
+                _subscriptionService.SetTimeSeriesDataManagerState(DataManagerState.Closed);
+                _subscriptionService.SetRealtimeDataManagerState(DataManagerState.Closed);
+                _subscriptionService.SetSearchDataManagerState(DataManagerState.Closed);
+                _currentDataProviderState = _currentRealTimeProviderState = _currentSearchProviderState = new DataManagerStateChangedArgs(DataManagerState.Initial);
+                _currentAuthorizationProviderState = new IDataProvider.AuthorizationStateChangedArgs(IDataProvider.AuthorizationState.Initial);
+                SetState(DataManagerState.Closed);
             }
         }
 
@@ -219,8 +252,6 @@ namespace ZenraNix.DataAPI
 
             if (Interlocked.CompareExchange(ref _isProcessingCallbacks, 1, 0) == 0)
             {
-                _asyncOp = AsyncOperationManager.CreateOperation(null);
-
                 var task = new Task(() => ProcessEvents(null));
                 task.ContinueWith(OnProcessEventsCompleted);
 
@@ -266,6 +297,7 @@ namespace ZenraNix.DataAPI
                     operations[(int)eventData.EventType](eventData.Data);
 
                     if (_dataProviderException != null)
+                    lock (_stateLock)
                     {
                         if (_timeSeriesDataProvider != null)
                         {
@@ -319,6 +351,7 @@ namespace ZenraNix.DataAPI
         private void OnDataProviderStateChanged(IDataManagerStateChangedArgs e)
         {
             Interlocked.Exchange(ref _currentDataProviderState, e);
+            _subscriptionService.SetTimeSeriesDataManagerState(e.State);
 
             ProgressState();
 
@@ -328,6 +361,7 @@ namespace ZenraNix.DataAPI
         private void OnRealTimeProviderStateChanged(IDataManagerStateChangedArgs e)
         {
             Interlocked.Exchange(ref _currentRealTimeProviderState, e);
+            _subscriptionService.SetRealtimeDataManagerState(e.State);
 
             ProgressState();
 
@@ -337,6 +371,7 @@ namespace ZenraNix.DataAPI
         private void OnSearchProviderStateChanged(IDataManagerStateChangedArgs e)
         {
             Interlocked.Exchange(ref _currentSearchProviderState, e);
+            _subscriptionService.SetSearchDataManagerState(e.State);
 
             ProgressState();
 
@@ -364,6 +399,7 @@ namespace ZenraNix.DataAPI
 
                         switch (realTimeProviderState)
                         {
+                            case DataManagerState.Connected:
                             case DataManagerState.Ready:
                                 SubscriptionState subscriptionServiceState = _subscriptionService.State;
                                 if (subscriptionServiceState != SubscriptionState.Initial)

@@ -34,9 +34,9 @@ namespace ZenraNix.DataAPI
 
         public void Connect(IDataAPIConfiguration configuration)
         {
-            TimeSeriesDataManagerSingleton.Instance.Connect(configuration);
-
             TimeSeriesDataManagerSingleton.Instance.StateChanged += new DataManagerStateChangedEventHandler(Instance_DataManagerStateChanged);
+
+            TimeSeriesDataManagerSingleton.Instance.Connect(configuration);
         }
 
         public void Close()
@@ -47,6 +47,7 @@ namespace ZenraNix.DataAPI
             }
 
             TimeSeriesDataManagerSingleton.Instance.StateChanged -= Instance_DataManagerStateChanged;
+            TimeSeriesDataManagerSingleton.Instance.Close();
         }
 
         #region StateChanged
