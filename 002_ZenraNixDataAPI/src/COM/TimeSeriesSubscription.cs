@@ -26,6 +26,10 @@ namespace ZenraNix.DataAPI.COM
 
         public TimeSeriesSubscription()
         {
+            _subscriptionInner = TimeSeriesDataManagerSingleton.Instance.SubscriptionService.CreateTimeSeriesSubscription();
+            _subscriptionInner.StateChanged += _subscriptionInner_StateChanged;
+            _subscriptionInner.DataLoaded += _subscriptionInner_DataLoaded;
+            _subscriptionInner.DataStatusChanged += _subscriptionInner_StatusChanged;
         }
 
         #region Methods

@@ -15,6 +15,10 @@ namespace ZenraNix.DataAPI.COM
 
         public ChainSubscription()
         {
+            _subscriptionInner = TimeSeriesDataManagerSingleton.Instance.SubscriptionService.CreateChainSubscription();
+            _subscriptionInner.StateChanged += _subscriptionInner_StateChanged;
+            _subscriptionInner.DataLoaded += _subscriptionInner_DataLoaded;
+            _subscriptionInner.DataStatusChanged += _subscriptionInner_StatusChanged;
         }
 
         public void Subscribe(IChainRequest request)

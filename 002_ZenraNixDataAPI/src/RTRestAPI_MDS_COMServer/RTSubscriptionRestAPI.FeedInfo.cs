@@ -16,6 +16,10 @@ namespace ZenraNix.DataAPI.COM
 
         public FeedSubscription()
         {
+            _feedSubscriptionInner = TimeSeriesDataManagerSingleton.Instance.SubscriptionService.CreateFeedSubscription();
+            _feedSubscriptionInner.StateChanged += _feedSubscriptionInner_StateChanged;
+            _feedSubscriptionInner.DataLoaded += _feedSubscriptionInner_DataLoaded;
+            _feedSubscriptionInner.DataStatusChanged += _feedSubscriptionInner_StatusChanged;
         }
 
         public void Subscribe()

@@ -17,7 +17,10 @@ namespace ZenraNix.DataAPI.COM
 
         public InstrumentSubscription()
         {
-        
+            _subscriptionInner = TimeSeriesDataManagerSingleton.Instance.SubscriptionService.CreateInstrumentSubscription();
+            _subscriptionInner.StateChanged += _subscriptionInner_StateChanged;
+            _subscriptionInner.DataLoaded += _subscriptionInner_DataLoaded;
+            _subscriptionInner.DataStatusChanged += _subscriptionInner_StatusChanged;
         }
 
         public void Subscribe(IInstrumentRequest request)

@@ -19,6 +19,6 @@ namespace ZenraNix.DataAPI {
 		/// <summary>
 		/// Data network status changed.
 		/// </summary>
-		void NetworkConnectivityStatusChanged([In]Object sender, [In]IDataManagerNetworkStateChangedArgs e);
+		void NetworkConnectivityStateChanged([In]Object sender, [In]IDataManagerNetworkStateChangedArgs e);
 	}
 }

@@ -11,10 +11,10 @@ namespace ZenraNix.DataAPI.COM
     {
         [DispId(1)]
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        void SubscriptionStateChanged([In] object sender, [In] ISubscriptionStateChangedEventArgs e);
+        void StateChanged([In] object sender, [In] ISubscriptionStateChangedEventArgs e);
         [DispId(2)]
         [MethodImpl(MethodImplOptions.PreserveSig)]
-        void FeedDataLoaded([In] object sender, [In] IFeedDataLoadEventArgs e);
+        void DataLoaded([In] object sender, [In] IFeedDataLoadEventArgs e);
         [DispId(3)]
         [MethodImpl(MethodImplOptions.PreserveSig)]
         void DataStatusChanged([In] object sender, [In] IDataStatusChangedEventArgs e);
