@@ -46,8 +46,13 @@ namespace Stubs.Search
         public static string FindFolder()
         {
             string root = Environment.GetEnvironmentVariable("ZENRANIX_STUBS_DATA");
-            for (var dir = new DirectoryInfo(AppContext.BaseDirectory); string.IsNullOrEmpty(root) && dir != null; dir = dir.Parent)
-                if (Directory.Exists(Path.Combine(dir.FullName, "stubs", "data"))) root = Path.Combine(dir.FullName, "stubs", "data");
+            for (var directory = new DirectoryInfo(AppContext.BaseDirectory); string.IsNullOrEmpty(root) && directory != null; directory = directory.Parent)
+            {
+                if (Directory.Exists(Path.Combine(directory.FullName, "stubs", "data")))
+                {
+                    root = Path.Combine(directory.FullName, "stubs", "data");
+                }
+            }
             return root;
         }
 
@@ -85,9 +90,13 @@ namespace Stubs.Search
                 try
                 {
                     if (context.Request.Url.AbsolutePath != _url.AbsolutePath)
+                    {
                         response.StatusCode = (int)HttpStatusCode.NotFound;
+                    }
                     else
+                    {
                         Answer(context.Request.QueryString, response);
+                    }
                 }
                 catch (Exception ex) when (ex is FormatException || ex is OverflowException)
                 {
@@ -132,7 +141,9 @@ namespace Stubs.Search
                 json.WriteEndArray();
 
                 if (query["$inlinecount"] == "allpages")
+                {
                     json.WriteNumber("InlineCount", hits.Count);
+                }
 
                 if (navigator != null)
                 {
@@ -164,22 +175,32 @@ namespace Stubs.Search
         {
             var match = Clause.Match(clause.Trim());
             if (!match.Success)
+            {
                 throw new FormatException("Not a clause: " + clause);
+            }
 
-            string field = Check(match.Groups[1].Value), op = match.Groups[2].Value, value = match.Groups[4].Value;
+            string field = Check(match.Groups[1].Value);
+            string comparer = match.Groups[2].Value;
+            string value = match.Groups[4].Value;
             bool isDate = match.Groups[3].Success;
             DateTime date = isDate ? DateTime.Parse(value, CultureInfo.InvariantCulture) : default(DateTime);
             return option =>
             {
-                int c = isDate ? Date(option[field]).CompareTo(date) : string.CompareOrdinal(option[field], value);
-                switch (op)
+                int comparison = isDate ? Date(option[field]).CompareTo(date) : string.CompareOrdinal(option[field], value);
+                switch (comparer)
                 {
-                    case "eq": return c == 0;
-                    case "ne": return c != 0;
-                    case "lt": return c < 0;
-                    case "le": return c <= 0;
-                    case "gt": return c > 0;
-                    default: return c >= 0;
+                    case "eq":
+                        return comparison == 0;
+                    case "ne":
+                        return comparison != 0;
+                    case "lt":
+                        return comparison < 0;
+                    case "le":
+                        return comparison <= 0;
+                    case "gt":
+                        return comparison > 0;
+                    default:
+                        return comparison >= 0;
                 }
             };
         }
@@ -187,7 +208,9 @@ namespace Stubs.Search
         private string Check(string field)
         {
             if (_options.Count > 0 && !_options[0].ContainsKey(field))
+            {
                 throw new FormatException("No such field: " + field);
+            }
             return field;
         }
 
@@ -204,10 +227,10 @@ namespace Stubs.Search
         // one option a line; the first line names the columns; "#" lines are comments
         private static List<Dictionary<string, string>> ReadOptions(string path)
         {
-            var lines = File.ReadAllLines(path).Where(l => l.Trim().Length > 0 && !l.StartsWith("#")).ToList();
+            var lines = File.ReadAllLines(path).Where(line => line.Trim().Length > 0 && !line.StartsWith("#")).ToList();
             string[] head = lines[0].Split(',');
-            return lines.Skip(1).Select(l => l.Split(','))
-                .Select(cells => head.Select((name, i) => new { name, value = cells[i].Trim() }).ToDictionary(c => c.name.Trim(), c => c.value))
+            return lines.Skip(1).Select(line => line.Split(','))
+                .Select(cells => head.Select((name, i) => new { Name = name.Trim(), Value = cells[i].Trim() }).ToDictionary(cell => cell.Name, cell => cell.Value))
                 .ToList();
         }
     }
