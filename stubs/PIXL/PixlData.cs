@@ -79,19 +79,10 @@ internal sealed class PixlData
         }
     }
 
-    /// <summary>The data folder: ZENRANIX_STUBS_DATA, else stubs/data found above the library's folder; then its "pixl" folder.</summary>
+    /// <summary>The "pixl" folder of the data folder of the stand-ins compiled into the library.</summary>
     public static string FindFolder()
     {
-        string root = Environment.GetEnvironmentVariable("ZENRANIX_STUBS_DATA");
-        var directory = new DirectoryInfo(Path.GetDirectoryName(typeof(PixlData).Assembly.Location) ?? AppContext.BaseDirectory);
-        while (string.IsNullOrEmpty(root) && directory != null)
-        {
-            if (Directory.Exists(Path.Combine(directory.FullName, "stubs", "data")))
-            {
-                root = Path.Combine(directory.FullName, "stubs", "data");
-            }
-            directory = directory.Parent;
-        }
+        string root = ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6.TSIData.FindRoot();
         return root == null ? null : Path.Combine(root, "pixl");
     }
 

@@ -123,8 +123,15 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
             }
         }
 
-        /// <summary>The data folder: ZENRANIX_STUBS_DATA, else stubs/data found above the library's folder; then its "tsi" folder.</summary>
+        /// <summary>The "tsi" folder of the data folder.</summary>
         public static string FindFolder()
+        {
+            string root = FindRoot();
+            return root == null ? null : Path.Combine(root, "tsi");
+        }
+
+        /// <summary>The data folder of the stand-ins compiled into the library: ZENRANIX_STUBS_DATA, else stubs/data found above the library's folder.</summary>
+        public static string FindRoot()
         {
             string root = Environment.GetEnvironmentVariable("ZENRANIX_STUBS_DATA");
             var start = new DirectoryInfo(Path.GetDirectoryName(typeof(TSIData).Assembly.Location) ?? AppContext.BaseDirectory);
@@ -135,7 +142,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
                     root = Path.Combine(directory.FullName, "stubs", "data");
                 }
             }
-            return root == null ? null : Path.Combine(root, "tsi");
+            return root;
         }
 
         private List<Dictionary<string, string>> Read(string file)

@@ -119,13 +119,8 @@ namespace ZenraNix.DataAPI.Tests
         /// </summary>
         internal static string EditedSettings(Func<string, string> edit)
         {
-            var directory = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!File.Exists(Path.Combine(directory.FullName, "stubs", "data", "desktop.settings")))
-            {
-                directory = directory.Parent;
-            }
             string path = Path.Combine(Path.GetTempPath(), "desktop-" + Guid.NewGuid().ToString("N") + ".settings");
-            File.WriteAllText(path, edit(File.ReadAllText(Path.Combine(directory.FullName, "stubs", "data", "desktop.settings"))));
+            File.WriteAllText(path, edit(File.ReadAllText(Path.Combine(SearchStandIn.FindFolder(), "desktop.settings"))));
             return path;
         }
 

@@ -155,13 +155,8 @@ namespace ZenraNix.DataAPI.Tests
         [Fact]
         public void FileSubscription_ServesTheFolderTheSettingNames()
         {
-            var directory = new DirectoryInfo(AppContext.BaseDirectory);
-            while (!Directory.Exists(Path.Combine(directory.FullName, "stubs", "data", "pixl")))
-            {
-                directory = directory.Parent;
-            }
             string folder = Directory.CreateTempSubdirectory("pixl-").FullName;
-            foreach (string file in Directory.GetFiles(Path.Combine(directory.FullName, "stubs", "data", "pixl")))
+            foreach (string file in Directory.GetFiles(PixlData.FindFolder()))
             {
                 File.WriteAllText(Path.Combine(folder, Path.GetFileName(file)), File.ReadAllText(file).Replace("MSFT.O,ASK,397.61", "MSFT.O,ASK,2.5"));
             }
