@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
 using Xunit;
+using ZenraNix.DataAPI.COM;
 
 namespace ZenraNix.DataAPI.Tests
 {
@@ -32,6 +33,46 @@ namespace ZenraNix.DataAPI.Tests
             for (object e; events.TryTake(out e, 10000);)
                 if (e is T found) return found;
             throw new TimeoutException("no " + typeof(T).Name);
+        }
+
+        [Fact]
+        public void Subscriptions_DeliverToAClientThatHandlesOnlyTheirData()
+        {
+            var events = Events();
+            var quote = new COM.QuoteSubscription();
+            var chain = new COM.ChainSubscription();
+            var feeds = new COM.FeedSubscription();
+            var instrument = new COM.InstrumentSubscription();
+            quote.DataLoaded += (sender, e) => events.Add(e.Data);
+            chain.DataLoaded += (sender, e) => events.Add(e.Data);
+            feeds.DataLoaded += (sender, e) => events.Add(e.Data);
+            instrument.DataLoaded += (sender, e) => events.Add(e.Data);
+            quote.Subscribe(new QuoteRequest { Symbol = "VOD.L" });
+            chain.Subscribe(new ChainRequest { Symbol = "0#UKX.L" });
+            feeds.Subscribe();
+            instrument.Subscribe(new InstrumentRequest("VOD.L") { Feed = "IDN" });
+
+            Assert.NotNull(Next<IQuoteResponse>(events));
+            Assert.NotNull(Next<IChainItem>(events));
+            Assert.NotNull(Next<IFeedCollection>(events));
+            Assert.NotNull(Next<IInstrument>(events));
+            foreach (dynamic subscription in new object[] { quote, chain, feeds, instrument })
+            {
+                subscription.Close();
+            }
+        }
+
+        [Fact]
+        public void ObjectSafety_ClaimsNoSafetyForUntrustedScripts()
+        {
+            IObjectSafety safety = new COM.QuoteSubscription();
+            Guid dispatch = new Guid("00020400-0000-0000-C000-000000000046");
+            int supported;
+            int enabled;
+            safety.GetInterfaceSafetyOptions(ref dispatch, out supported, out enabled);
+
+            Assert.Equal((0, 0), (supported, enabled));
+            Assert.NotEqual(0, safety.SetInterfaceSafetyOptions(ref dispatch, 1, 1));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Threading.Tasks;
 using Xunit;
 using ZenraNix.DataAPI;
@@ -18,6 +19,11 @@ namespace ZenraNix.DataAPI.Tests
             var range = new RequestRange();
             Assert.Throws<ArgumentOutOfRangeException>(() => range.MaxPoints = 0);
             Assert.Throws<ArgumentOutOfRangeException>(() => range.MaxPointsMode = (MaxPointsType)99);
+            var serializer = new DataContractSerializer(typeof(RequestRange));
+            var stream = new MemoryStream();
+            serializer.WriteObject(stream, range);
+            stream.Position = 0;
+            Assert.Equal(0, ((RequestRange)serializer.ReadObject(stream)).MaxPoints);
             range.MaxPoints = 5;
             Assert.Equal(5, range.Clone().MaxPoints);
         }

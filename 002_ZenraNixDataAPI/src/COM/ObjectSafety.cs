@@ -4,14 +4,15 @@ using System.Runtime.InteropServices;
 namespace ZenraNix.DataAPI.COM
 {
     /// <summary>
-    /// This needs to be implemented by any com object which will be safely used when something like jscript requests so.
+    /// Implemented by the com objects that something like jscript may request: they claim no safety for untrusted callers or data,
+    /// so a script host asks its user before a page drives them.
     /// </summary>
     [Serializable]
     public class ObjectSafety : IObjectSafety
     {
         public int GetInterfaceSafetyOptions(ref Guid riid, out int pdwSupportedOptions, out int pdwEnabledOptions)
         {
-            int supportedOption = (int)(ObjectSafetyOptions.INTERFACESAFE_FOR_UNTRUSTED_CALLER | ObjectSafetyOptions.INTERFACESAFE_FOR_UNTRUSTED_DATA);
+            int supportedOption = 0;
             pdwSupportedOptions = supportedOption;
             pdwEnabledOptions = supportedOption;
             return 0;
@@ -19,7 +20,7 @@ namespace ZenraNix.DataAPI.COM
 
         public int SetInterfaceSafetyOptions(ref Guid riid, int dwOptionSetMask, int dwEnabledOptions)
         {
-            return 0;
+            return (dwOptionSetMask & dwEnabledOptions) == 0 ? 0 : unchecked((int)0x80004005); // E_FAIL
         }
     }
 }

@@ -50,7 +50,7 @@ namespace ZenraNix.DataAPI.Logging
                     logger.ErrorFormat("{0}: There was a problem processing the request. Message -> {1}  Detailed Message - > {2} ", methodName, serviceEx.Message, serviceEx.Details);
                 }
                 logger.Error(String.Format("{0}: An error occurred", methodName), dataAccessEx);            
-                logger.FatalFormat("{0}: There was an unexpected error getting data. Exception ->", methodName, dataAccessEx);
+                logger.FatalFormat("{0}: There was an unexpected error getting data. Exception -> {1}", methodName, dataAccessEx);
             }
         }
     }

@@ -43,17 +43,17 @@ namespace ZenraNix.DataAPI.COM
 
         private void _feedSubscriptionInner_StateChanged(object sender, ISubscriptionStateChangedEventArgs e)
         {
-            StateChanged(sender, e);
+            StateChanged?.Invoke(sender, e);
         }
 
         private void _feedSubscriptionInner_DataLoaded(object sender, IFeedDataLoadEventArgs e)
         {
-            DataLoaded(sender, e);
+            DataLoaded?.Invoke(sender, e);
         }
 
         private void _feedSubscriptionInner_StatusChanged(object sender, IDataStatusChangedEventArgs e)
         {
-            DataStatusChanged(sender, e);
+            DataStatusChanged?.Invoke(sender, e);
         }
     }
 }

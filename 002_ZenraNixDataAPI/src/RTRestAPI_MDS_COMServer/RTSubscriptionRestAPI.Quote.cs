@@ -28,17 +28,17 @@ namespace ZenraNix.DataAPI.COM
 
         private void _subscriptionInner_StateChanged(object sender, ISubscriptionStateChangedEventArgs e)
         {
-            StateChanged(sender, e);
+            StateChanged?.Invoke(sender, e);
         }
 
         private void _subscriptionInner_DataLoaded(object sender, IQuoteDataLoadEventArgs e)
         {
-            DataLoaded(sender, e);
+            DataLoaded?.Invoke(sender, e);
         }
 
         private void _subscriptionInner_StatusChanged(object sender, IDataStatusChangedEventArgs e)
         {
-            DataStatusChanged(sender, e);
+            DataStatusChanged?.Invoke(sender, e);
         }
 
         public void Close()

@@ -160,7 +160,7 @@ namespace ZenraNix.DataAPI
 
         object ICollection.SyncRoot
         {
-            get { return _syncRoot; }
+            get { return _syncRoot ?? System.Threading.Interlocked.CompareExchange(ref _syncRoot, new Object(), null) ?? _syncRoot; }
         }
 	}
 }

@@ -30,6 +30,7 @@ namespace ZenraNix.DataAPI
 		private MaxPointsType _maxPointsMode;
 		private IRequestDateTime _startRequestDateTime;
 		private IRequestDateTime _endRequestDateTime;
+		[DataMember(Name = "MaxPoints")]
 		private int _maxPoints;
 
 		public RequestRange()
@@ -69,7 +70,6 @@ namespace ZenraNix.DataAPI
 		}
 
 		/// <inheritdoc cref="IRequestRange.MaxPoints" />
-		[DataMember]
 		public int MaxPoints
 		{
 			get { return _maxPoints; }
