@@ -2794,7 +2794,7 @@ internal static partial class Module1
                         }
                         catch (OutOfMemoryException)
                         {
-                            IntPtr newSize = new IntPtr((int)(*__pexit_list_size * 4u + 8u));
+                            IntPtr newSize = new IntPtr((int)(*__pexit_list_size * 4u + 16u));
                             IntPtr newBlock = Marshal.ReAllocHGlobal(new IntPtr(begin), newSize);
                             end = (delegate*<void>*)((byte*)newBlock.ToPointer() + ((byte*)end - (byte*)begin));
                             begin = (delegate*<void>*)newBlock.ToPointer();
