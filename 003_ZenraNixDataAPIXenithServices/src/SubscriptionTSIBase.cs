@@ -154,18 +154,20 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected void SetState(DataAccessException ex)
         {
             LoggerHelper.LogDataAccessException(Logger, "TSI Error", ex);
+            _currentState = new SubscriptionStateChangedEventArgs(ex);
             if (_subscriptionCallback != null)
             {
-                _subscriptionCallback.OnSubscriptionStateChanged(new SubscriptionStateChangedEventArgs(ex));
+                _subscriptionCallback.OnSubscriptionStateChanged(_currentState);
             }
         }
 
         protected void SetState(SubscriptionState subscriptionStateOption)
         {
             Logger.InfoFormat("SetState {0}", subscriptionStateOption);
+            _currentState = new SubscriptionStateChangedEventArgs(subscriptionStateOption);
             if (_subscriptionCallback != null)
             {
-                _subscriptionCallback.OnSubscriptionStateChanged(new SubscriptionStateChangedEventArgs(subscriptionStateOption));
+                _subscriptionCallback.OnSubscriptionStateChanged(_currentState);
             }
         }
 

@@ -38,28 +38,28 @@ namespace ZenraNix.DataAPI.Tests
         [Fact]
         public void Subscriptions_DeliverToAClientThatHandlesOnlyTheirData()
         {
-            var events = Events();
+            BlockingCollection<object>[] events = { Events(), Events(), Events(), Events() };
             var quote = new COM.QuoteSubscription();
             var chain = new COM.ChainSubscription();
             var feeds = new COM.FeedSubscription();
             var instrument = new COM.InstrumentSubscription();
-            quote.DataLoaded += (sender, e) => events.Add(e.Data);
-            chain.DataLoaded += (sender, e) => events.Add(e.Data);
-            feeds.DataLoaded += (sender, e) => events.Add(e.Data);
-            instrument.DataLoaded += (sender, e) => events.Add(e.Data);
+            quote.DataLoaded += (sender, e) => events[0].Add(e.Data);
+            chain.DataLoaded += (sender, e) => events[1].Add(e.Data);
+            feeds.DataLoaded += (sender, e) => events[2].Add(e.Data);
+            instrument.DataLoaded += (sender, e) => events[3].Add(e.Data);
             quote.Subscribe(new QuoteRequest { Symbol = "VOD.L" });
             chain.Subscribe(new ChainRequest { Symbol = "0#UKX.L" });
             feeds.Subscribe();
             instrument.Subscribe(new InstrumentRequest("VOD.L") { Feed = "IDN" });
 
-            Assert.NotNull(Next<IQuoteResponse>(events));
-            Assert.NotNull(Next<IChainItem>(events));
-            Assert.NotNull(Next<IFeedCollection>(events));
-            Assert.NotNull(Next<IInstrument>(events));
-            foreach (dynamic subscription in new object[] { quote, chain, feeds, instrument })
-            {
-                subscription.Close();
-            }
+            Assert.NotNull(Next<IQuoteResponse>(events[0]));
+            Assert.NotNull(Next<IChainItem>(events[1]));
+            Assert.NotNull(Next<IFeedCollection>(events[2]));
+            Assert.NotNull(Next<IInstrument>(events[3]));
+            quote.Close();
+            chain.Close();
+            feeds.Close();
+            instrument.Close();
         }
 
         [Fact]

@@ -3,6 +3,8 @@ using System.Diagnostics;
 using System.Linq;
 using System.Threading;
 using Xunit;
+using ZenraNix.DataAPI.XenithServices.Authorization.EikonBus;
+using ZenraNix.DataAPI.XenithServices.TSI6Provider;
 using ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6;
 using SingleThreadContext = ZenraNix.DataAPI.Tests.SubscriptionChainTests.SingleThreadContext;
 
@@ -90,6 +92,30 @@ namespace ZenraNix.DataAPI.Tests
 
                 Assert.True(SpinWait.SpinUntil(() => _fixture.Manager.State == DataManagerState.Error, 10000), "state " + _fixture.Manager.State);
                 Assert.Equal("The signed-in user is not entitled to the Data API.", _fixture.Manager.DataProviderException.Message);
+            }
+            finally
+            {
+                _fixture.Restore();
+            }
+        }
+
+        [Fact]
+        public void Connect_WithoutTheDesktopsTSIConfiguration_EndsInTheTSIError()
+        {
+            try
+            {
+                _fixture.Reconnect(DataManagerFixture.EditedSettings(text => text.Replace("/TSI6/CONFIGURATION=", "#")), DataManagerFixture.Configuration());
+                Assert.True(SpinWait.SpinUntil(() => _fixture.Manager.State == DataManagerState.Error, 10000), "state " + _fixture.Manager.State);
+                using (var wrapper = new EikonBusWrapper())
+                {
+                    var consumer = new EikonBusConsumer(wrapper);
+                    consumer.Connect();
+                    var connection = new ConnectionSubscriptionTSI("ZenraNix.DataAPI.Tests", false, consumer);
+                    connection.Subscribe(null);
+                    consumer.Disconnect();
+
+                    Assert.Equal(SubscriptionState.Error, connection.State);
+                }
             }
             finally
             {

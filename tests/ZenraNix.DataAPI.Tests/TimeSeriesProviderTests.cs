@@ -94,6 +94,25 @@ namespace ZenraNix.DataAPI.Tests
         }
 
         [Fact]
+        public void FeedSubscription_StateFollowsItsRequest()
+        {
+            uint connection;
+            lock (TSI6Module.Sync)
+            {
+                connection = TSI6Module.Requests.Values.First(r => r.Kind == "connection").Id;
+            }
+            var feeds = new XenithServices.TSI6Provider.FeedSubscriptionTSI(new XenithServices.Common.ConnectionData(connection));
+            var unknownConnection = new XenithServices.TSI6Provider.FeedSubscriptionTSI(new XenithServices.Common.ConnectionData(0u));
+            feeds.Subscribe(null);
+            SubscriptionState subscribed = feeds.State;
+            feeds.Close();
+            unknownConnection.Subscribe(null);
+
+            Assert.NotEqual(SubscriptionState.Initial, subscribed);
+            Assert.Equal((SubscriptionState.Closed, SubscriptionState.Error), (feeds.State, unknownConnection.State));
+        }
+
+        [Fact]
         public void Units_AreTheUnitList()
         {
             var units = Snapshots.GetUnits().Cast<IUnit>().ToList();

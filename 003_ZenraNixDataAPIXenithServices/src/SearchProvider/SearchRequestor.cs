@@ -33,7 +33,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
             _requestorCallback.ExecuteUnderContext(() =>
             {
                 HttpWebRequest webRequest = (HttpWebRequest)WebRequest.Create(requestUrl);
-                webRequest.UserAgent = "User-Agent: Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
+                webRequest.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
                 webRequest.CookieContainer = _requestorCallback.CookieRepository.CookieContainer;
                 webRequest.AllowReadStreamBuffering = true; // DebugTraceResponse reads the stream's Length and seeks it
 
@@ -49,6 +49,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
                 catch (Exception e)
                 {
                     _logger.Error("Exception caught in  BeginRequest, Exception: " + e);
+                    throw;
                 }
             });
             });

@@ -41,8 +41,8 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     tSI_CONNECTINFOXML.ClientId = "";
                     tSI_CONNECTINFOXML.Configuration = UpdateConfiguration(_configuration.TSIXml);
                 }
-                _logger.InfoFormat("Connecting to TSI6. Client={0}", tSI_CONNECTINFOXML.Client);
-                _logger.DebugFormat("Configuration{0}{1}", Environment.NewLine, tSI_CONNECTINFOXML.Configuration);
+                _logger.InfoFormat("Connecting to TSI6. Client={0}", tSI_CONNECTINFOXML?.Client);
+                _logger.DebugFormat("Configuration{0}{1}", Environment.NewLine, tSI_CONNECTINFOXML?.Configuration);
 
                 TSI_ICONNECTXML iConnect;
                 TSI6Module.QueryInterface(out iConnect);
