@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using CyvaVio.EikonBus.Client;
 using CyvaVio.EikonBus.Messages;
 using CyvaVio.EikonBus.Server;
@@ -82,6 +83,59 @@ namespace CyvaVio.EikonBus.Tests
                     byte[] response;
                     Assert.True(requester.SendDataMessage(client, new DataMessage { Data = new byte[] { 1, 2 } }, out response, TimeoutMs));
                     Assert.Equal(new byte[] { 2, 1 }, response);
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        [Fact]
+        public void ChannelList_OfAServerNotConnected_ReturnsNothing()
+        {
+            using (var gateway = new LocalGateway())
+            {
+                var list = Task.Run(() => gateway.GetChannelsList("BusTest" + Guid.NewGuid().ToString("N")));
+
+                Assert.True(list.Wait(TimeoutMs), "GetChannelsList did not return");
+                Assert.Null(list.Result);
+            }
+        }
+
+        [Fact]
+        public void Subscribe_WhilePostsArriveOnAnotherChannel_Completes()
+        {
+            var serverName = "BusTest" + Guid.NewGuid().ToString("N");
+            var server = new Server.Server(serverName);
+            server.Start();
+            try
+            {
+                using (var subscriber = new LocalGateway())
+                using (var poster = new LocalGateway())
+                {
+                    var quotes = new Channel(serverName, "quotes");
+                    var received = new ManualResetEventSlim();
+                    quotes.AsyncMessageReceived += (sender, args) => received.Set();
+                    Assert.True(subscriber.Connect(quotes, TimeoutMs));
+                    subscriber.Subscribe(quotes);
+                    var source = new Channel(serverName, "quotes");
+                    Assert.True(poster.Connect(source, TimeoutMs));
+                    var posting = new CancellationTokenSource();
+                    var posts = Task.Run(() =>
+                    {
+                        while (!posting.IsCancellationRequested)
+                        {
+                            poster.PostDataMessage(source, new DataMessage { Data = new byte[] { 1 } });
+                        }
+                    });
+                    Assert.True(received.Wait(TimeoutMs));
+
+                    bool subscribed = Enumerable.Range(0, 20).All(i => Task.Run(() => subscriber.Subscribe(new Channel(serverName, "news" + i))).Wait(TimeoutMs));
+                    posting.Cancel();
+                    posts.Wait(TimeoutMs);
+
+                    Assert.True(subscribed, "Subscribe did not complete");
                 }
             }
             finally

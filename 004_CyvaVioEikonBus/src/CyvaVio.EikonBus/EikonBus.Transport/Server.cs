@@ -158,7 +158,10 @@ namespace CyvaVio.EikonBus.Server
                     var pipe = new Pipe(server.Name, pipeServerStream);
                     pipe.MessageReceived += server.OnMessageReceived;
                     pipe.PipeClosed += server.OnPipeClosed;
-                    server.unsyncedPipes.Add(pipe);
+                    lock (server.subSync)
+                    {
+                        server.unsyncedPipes.Add(pipe);
+                    }
                     pipe.Start(null);
 
                     //Pulse Run
@@ -166,6 +169,10 @@ namespace CyvaVio.EikonBus.Server
                     {
                         Monitor.Pulse(server.sync);
                     }
+                }
+                else
+                {
+                    pipeServerStream.Dispose();
                 }
             }
         }
@@ -226,9 +233,12 @@ namespace CyvaVio.EikonBus.Server
                                 };
                             call.ChannelName = "|*";
 
-                            foreach (var p in backdoorPipes)
+                            lock (subSync)
                             {
-                                p.WriteCall(call);
+                                foreach (var p in backdoorPipes)
+                                {
+                                    p.WriteCall(call);
+                                }
                             }
                         }
 
@@ -270,6 +280,13 @@ namespace CyvaVio.EikonBus.Server
                 foreach(var kvp in routingTable)
                 {
                     kvp.Value.Remove(pipe);
+                }
+                foreach (var kvp in pipesByGatewayId)
+                {
+                    if (kvp.Value == pipe)
+                    {
+                        pipesByGatewayId.TryRemove(kvp);
+                    }
                 }
             }
         }

@@ -64,11 +64,11 @@ namespace CyvaVio.EikonBus.Client
 
                     channelslist.Add(channel);
                 }
+            }
 
-                if (needsSubscribeToServer)
-                {
-                    SendSubscription(channel);
-                }
+            if (needsSubscribeToServer)
+            {
+                SendSubscription(channel);
             }
         }
 
@@ -105,8 +105,11 @@ namespace CyvaVio.EikonBus.Client
         {
             lock (getChannelsLock)
             {
+                getChannelsResult = null;
                 PostControlMessage(serverName, new GetChannelsListRequest());
-                Monitor.Wait(getChannelsLock);
+                while (!Monitor.Wait(getChannelsLock, ConnectionCheckMs) && IsConnectedToServer(serverName))
+                {
+                }
 
                 return getChannelsResult;
             }
@@ -182,6 +185,11 @@ namespace CyvaVio.EikonBus.Client
                     syncLocks.TryRemove(callId, out tmpor);
                 }
             }
+            else
+            {
+                object tmpor;
+                syncLocks.TryRemove(callId, out tmpor);
+            }
 
             return false;
         }
@@ -218,7 +226,11 @@ namespace CyvaVio.EikonBus.Client
 
                     if (ret)
                     {
-                        var channelslist = channels.Where(kvp => kvp.Key.Item1 == serverName).Select(kvp => kvp.Value);
+                        List<List<Channel>> channelslist;
+                        lock (subscribeLock)
+                        {
+                            channelslist = channels.Where(kvp => kvp.Key.Item1 == serverName).Select(kvp => new List<Channel>(kvp.Value)).ToList();
+                        }
                         foreach (var channellist in channelslist)
                         {
                             foreach (var channelitem in channellist)
@@ -296,7 +308,7 @@ namespace CyvaVio.EikonBus.Client
             cnxRefCountPerServer.Clear();
             if (getChannelsResult != null)
             {
-                getChannelsResult.Clear();
+                getChannelsResult = null;
             }
 
             gatewayIdFromServerName.Clear();
@@ -312,7 +324,9 @@ namespace CyvaVio.EikonBus.Client
                 lock (subscriptionWaitLock)
                 {
                     PostControlMessage(channel.ServerName, new SubscribeGatewayRequest() { ChannelName = channel.ChannelName });
-                    Monitor.Wait(subscriptionWaitLock);
+                    while (!Monitor.Wait(subscriptionWaitLock, ConnectionCheckMs) && IsConnectedToServer(channel.ServerName))
+                    {
+                    }
                 }
             }
         }
@@ -508,6 +522,7 @@ namespace CyvaVio.EikonBus.Client
         }
         
 		public const string BackdoorChannel = "|*";
+        private const int ConnectionCheckMs = 100;
         private readonly object connectLock;
         private readonly object idWaitLock;
         private readonly object subscribeLock;
