@@ -306,10 +306,7 @@ namespace CyvaVio.EikonBus.Client
 
             pipesFromServerName.Clear();
             cnxRefCountPerServer.Clear();
-            if (getChannelsResult != null)
-            {
-                getChannelsResult = null;
-            }
+            getChannelsResult = null;
 
             gatewayIdFromServerName.Clear();
             channels.Clear();
