@@ -1,0 +1,299 @@
+namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
+{
+    using System;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+    using msclr.interop;
+    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+
+    public class ChainSubscription : ns0.IChainSubscription, IDisposable
+    {
+        // Fields
+        internal IChainRequest m_request;
+        private EventHandler<ns0.SubscriptionStatusEventArgs> m_subscriptionStatusEvent;
+        private EventHandler<ns0.ChainErrorEventArgs> m_subscriptionErrorEvent;
+        private EventHandler m_chainCompleteEvent;
+        private EventHandler<ns0.ChainItemEventArgs> m_chainItemEvent;
+        private unsafe PIXL_UChainManager* m_pNativeManager;
+        private unsafe ChainSubscriptionHandler* m_pChainHandler;
+        private unsafe PIXL_UChainHandle* m_pChainHandle;
+        private bool m_isSubscribed;
+
+        // Methods
+        internal unsafe ChainSubscription(PIXL_UChainManager* pNativeManager)
+            : base()
+        {
+            this.m_pNativeManager = pNativeManager;
+            ChainSubscriptionHandler* num1;
+            PIXL_UChainHandle* num2;
+            PIXL_UChainHandle* num3
+              = (PIXL_UChainHandle*)Module1.@new(4u);
+            bool flag1 = false;
+            try
+            {
+                if (num3 != null)
+                {
+                    num2 = Module1.ConstructChainHandle(num3);
+                    flag1 = true;
+                }
+                else
+                {
+                    num2 = null;
+                    flag1 = true;
+                }
+            }
+            finally
+            {
+                if (!flag1)
+                {
+                    Module1.delete(num3);
+                }
+            }
+            this.m_pChainHandle = num2;
+            ChainSubscriptionHandler* num4
+              = (ChainSubscriptionHandler*)Module1.@new(8u);
+            bool flag2 = false;
+            try
+            {
+                if (num4 != null)
+                {
+                    num1 = Module1.ConstructChainSubscriptionHandler(num4, this);
+                    flag2 = true;
+                }
+                else
+                {
+                    num1 = null;
+                    flag2 = true;
+                }
+            }
+            finally
+            {
+                if (!flag2)
+                {
+                    Module1.delete(num4);
+                }
+            }
+            this.m_pChainHandler = num1;
+            this.m_subscriptionStatusEvent = null;
+            this.m_subscriptionErrorEvent = null;
+            this.m_chainCompleteEvent = null;
+            this.m_chainItemEvent = null;
+            this.m_isSubscribed = false;
+            this.m_request = null;
+        }
+
+        private void Destroy()
+        {
+            this.ReleaseResources();
+        }
+
+        ~ChainSubscription()
+        {
+            this.Dispose(false);
+        }
+
+        private unsafe void ReleaseResources()
+        {
+            this.Unsubscribe();
+            if (this.m_pChainHandle != null)
+            {
+                PIXL_UChainHandle* num1 = this.m_pChainHandle;
+                Module1.DestroyChainHandle(num1);
+                Module1.delete(num1);
+                this.m_pChainHandle = null;
+            }
+            if (this.m_pChainHandler != null)
+            {
+                ChainSubscriptionHandler* num2 = this.m_pChainHandler;
+                Module1.DestroyChainSubscriptionHandler(num2);
+                Module1.delete(num2);
+                this.m_pChainHandler = null;
+            }
+        }
+
+        public virtual event EventHandler<ns0.SubscriptionStatusEventArgs>
+          SubscriptionStatus
+        {
+            add
+            {
+                this.m_subscriptionStatusEvent
+                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  Delegate.Combine(
+                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
+                  value));
+            }
+            remove
+            {
+                this.m_subscriptionStatusEvent
+                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  Delegate.Remove(
+                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
+                  value));
+            }
+        }
+
+        public virtual event EventHandler<ns0.ChainErrorEventArgs>
+          SubscriptionError
+        {
+            add
+            {
+                this.m_subscriptionErrorEvent
+                  = ((EventHandler<ns0.ChainErrorEventArgs>)
+                  Delegate.Combine(
+                  (Delegate)this.m_subscriptionErrorEvent, (Delegate)
+                  value));
+            }
+            remove
+            {
+                this.m_subscriptionErrorEvent
+                  = ((EventHandler<ns0.ChainErrorEventArgs>)
+                  Delegate.Remove(
+                  (Delegate)this.m_subscriptionErrorEvent, (Delegate)
+                  value));
+            }
+        }
+
+        public virtual event EventHandler<ns0.ChainItemEventArgs>
+          ChainItemUpdated
+        {
+            add
+            {
+                this.m_chainItemEvent
+                  = ((EventHandler<ns0.ChainItemEventArgs>)
+                  Delegate.Combine(
+                  (Delegate)this.m_chainItemEvent, (Delegate)value
+                  ));
+            }
+            remove
+            {
+                this.m_chainItemEvent
+                  = ((EventHandler<ns0.ChainItemEventArgs>)
+                  Delegate.Remove(
+                  (Delegate)this.m_chainItemEvent, (Delegate)value
+                  ));
+            }
+        }
+
+        public virtual event EventHandler ChainComplete
+        {
+            add
+            {
+                this.m_chainCompleteEvent
+                  = (EventHandler)
+                  Delegate.Combine(
+                  (Delegate)this.m_chainCompleteEvent, (Delegate)
+                  value);
+            }
+            remove
+            {
+                this.m_chainCompleteEvent
+                  = (EventHandler)
+                  Delegate.Remove(
+                  (Delegate)this.m_chainCompleteEvent, (Delegate)
+                  value);
+            }
+        }
+
+        public virtual bool IsSubscribed
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                return this.m_isSubscribed;
+            }
+        }
+
+        internal void OnSubscriptionStatus(ns0.SubscriptionStatusEventArgs e)
+        {
+            if (this.m_subscriptionStatusEvent != null)
+            {
+                this.m_subscriptionStatusEvent(this, e);
+            }
+        }
+
+        internal void OnSubscriptionError(ns0.ChainErrorEventArgs e)
+        {
+            if (this.m_subscriptionErrorEvent != null)
+            {
+                this.m_subscriptionErrorEvent(this, e);
+            }
+        }
+
+        internal void OnChainComplete()
+        {
+            if (this.m_chainCompleteEvent != null)
+            {
+                this.m_chainCompleteEvent(this, EventArgs.Empty);
+            }
+        }
+
+        internal void OnChainItemUpdated(ns0.ChainItemEventArgs e)
+        {
+            if (this.m_chainItemEvent != null)
+            {
+                this.m_chainItemEvent(this, e);
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]  bool A_0)
+        {
+            if (A_0)
+            {
+                this.Destroy();
+            }
+            else
+            {
+                this.ReleaseResources();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        public virtual unsafe void Subscribe(string service, IChainRequest request)
+        {
+            this.m_request = request;
+            string symbol = request.Symbol;
+            PIXL_Result result;
+            Module1.ConstructResult(&result);
+            using (marshal_context context = new marshal_context())
+            {
+                PIXL_UTopic topic;
+                Module1.ConstructTopic(&topic, context.MarshalString(ref service), context.MarshalString(ref symbol));
+                PIXL_UChainMode chainMode;
+                Module1.ConstructChainMode(&chainMode, true);
+                PIXL_UChainRequest chainRequest;
+                Module1.ConstructChainRequest(&chainRequest, &topic, PIXL_PSOpenMode.OpenMode.ImageAndUpdates, &chainMode, (PIXL_UChainArticleCallback*)this.m_pChainHandler);
+                try
+                {
+                    Module1.SubscribeChain(this.m_pNativeManager, &chainRequest, this.m_pChainHandle, &result);
+                    if (!Module1.IsResultOk(&result))
+                    {
+                        throw new InvalidOperationException(Module1.GetResultMessage(&result));
+                    }
+                    this.m_isSubscribed = true;
+                }
+                finally
+                {
+                    Module1.DestroyResult(&result);
+                    Module1.DestroyChainRequest(&chainRequest);
+                    Module1.DestroyChainMode(&chainMode);
+                    Module1.DestroyTopic(&topic);
+                }
+            }
+        }
+
+        public virtual unsafe void Unsubscribe()
+        {
+            if (this.m_isSubscribed)
+            {
+                this.m_isSubscribed = false;
+                Module1.UnsubscribeChain(this.m_pChainHandle);
+            }
+        }
+    }
+}

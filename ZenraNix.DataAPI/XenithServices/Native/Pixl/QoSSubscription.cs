@@ -1,0 +1,212 @@
+namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
+{
+    using System;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+
+    internal class QoSSubscription : ns0.IQoSSubscription, IDisposable
+    {
+        // Fields
+        internal EventHandler<ns0.QoSDataEventArgs> m_subscriptionDataEvent;
+        internal EventHandler<ns0.SubscriptionStatusEventArgs>
+          m_subscriptionStatusEvent;
+        private unsafe PIXL_USessionSub* m_pSessionSub;
+        private unsafe QoSSubscriptionHandler* m_pSubscriptionHandler;
+        private unsafe PIXL_SubscribeHandle* m_pSubscribeHandle;
+
+        // Methods
+        public unsafe QoSSubscription(PIXL_USessionSub* pSessionSub)
+            : base()
+        {
+            this.m_pSessionSub = pSessionSub;
+            QoSSubscriptionHandler* num1;
+            PIXL_SubscribeHandle* num2;
+            QoSSubscriptionHandler* num4
+              = (QoSSubscriptionHandler*)Module1.@new(16u);
+            bool flag1 = false;
+            try
+            {
+                if (num4 != null)
+                {
+                    num1 = Module1.ConstructQoSSubscriptionHandler(num4, this);
+                    flag1 = true;
+                }
+                else
+                {
+                    num1 = null;
+                    flag1 = true;
+                }
+            }
+            finally
+            {
+                if (!flag1)
+                {
+                    Module1.delete(num4);
+                }
+            }
+            this.m_pSubscriptionHandler = num1;
+            PIXL_SubscribeHandle* num5
+              = (PIXL_SubscribeHandle*)Module1.@new(4u);
+            bool flag2 = false;
+            try
+            {
+                if (num5 != null)
+                {
+                    num2 = Module1.ConstructSubscribeHandle(num5);
+                    flag2 = true;
+                }
+                else
+                {
+                    num2 = null;
+                    flag2 = true;
+                }
+            }
+            finally
+            {
+                if (!flag2)
+                {
+                    Module1.delete(num5);
+                }
+            }
+            this.m_pSubscribeHandle = num2;
+        }
+
+        private void Destroy()
+        {
+            this.ReleaseResources();
+        }
+
+        ~QoSSubscription()
+        {
+            this.Dispose(false);
+        }
+
+        private unsafe void ReleaseResources()
+        {
+            this.Unsubscribe();
+            if (this.m_pSubscriptionHandler != null)
+            {
+                QoSSubscriptionHandler* num3 = this.m_pSubscriptionHandler;
+                Module1.DestroyQoSSubscriptionHandler(num3);
+                Module1.delete(num3);
+            }
+            this.m_pSubscriptionHandler = null;
+            if (this.m_pSubscribeHandle != null)
+            {
+                PIXL_SubscribeHandle* num4 = this.m_pSubscribeHandle;
+                Module1.DestroySubscribeHandle(num4);
+                Module1.delete(num4);
+            }
+            this.m_pSubscribeHandle = null;
+            this.m_pSessionSub = null;
+        }
+
+        public virtual event EventHandler<ns0.QoSDataEventArgs> SubscriptionData
+        {
+            add
+            {
+                this.m_subscriptionDataEvent
+                  = ((EventHandler<ns0.QoSDataEventArgs>)
+                  Delegate.Combine(
+                  (Delegate)this.m_subscriptionDataEvent, (Delegate)value
+                  ));
+            }
+            remove
+            {
+                this.m_subscriptionDataEvent
+                  = ((EventHandler<ns0.QoSDataEventArgs>)
+                  Delegate.Remove(
+                  (Delegate)this.m_subscriptionDataEvent, (Delegate)
+                  value));
+            }
+        }
+
+        public virtual event EventHandler<ns0.SubscriptionStatusEventArgs>
+          SubscriptionStatus
+        {
+            add
+            {
+                this.m_subscriptionStatusEvent
+                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  Delegate.Combine(
+                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
+                  value));
+            }
+            remove
+            {
+                this.m_subscriptionStatusEvent
+                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  Delegate.Remove(
+                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
+                  value));
+            }
+        }
+
+        public virtual unsafe int Id
+        {
+            get
+            {
+                return Module1.GetSubscribeHandleId(this.m_pSubscribeHandle);
+            }
+        }
+
+        public virtual unsafe bool IsSubscribed
+        {
+            [return: MarshalAs(UnmanagedType.U1)]
+            get
+            {
+                if (this.m_pSubscribeHandle == null)
+                {
+                    return false;
+                }
+                return Module1.IsSubscribeHandleSubscribed(this.m_pSubscribeHandle);
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]  bool A_0)
+        {
+            if (A_0)
+            {
+                this.ReleaseResources();
+            }
+            else
+            {
+                this.ReleaseResources();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        public virtual unsafe void Subscribe(QoSRequest request)
+        {
+            Module1.SubscribeItem(this.m_pSessionSub, this.m_pSubscribeHandle, global::ZenraNix.DataAPI.XenithServices.PixlProvider.Constants.SERVICE_NAME, request.Symbol,
+                PIXL_PSOpenMode.OpenMode.ImageAndUpdates, PIXL_PSSubDataModel.DataModel.Combined, true,
+                PIXL_CallbackInfoSub.Status, (byte*)this.m_pSubscriptionHandler + 4,
+                PIXL_CallbackInfoSub.QoS, (byte*)this.m_pSubscriptionHandler + 8);
+        }
+
+        public virtual unsafe void Unsubscribe()
+        {
+            if (this.m_pSubscribeHandle != null)
+            {
+                Module1.UnsubscribeRequest(this.m_pSubscribeHandle);
+            }
+        }
+
+        public virtual unsafe void Pause()
+        {
+            Module1.PauseRequest(this.m_pSubscribeHandle);
+        }
+
+        public virtual unsafe void Resume()
+        {
+            Module1.ResumeRequest(this.m_pSubscribeHandle);
+        }
+    }
+}

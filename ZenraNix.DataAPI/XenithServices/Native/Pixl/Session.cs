@@ -1,0 +1,228 @@
+namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
+{
+    using System;
+    using System.Runtime.ExceptionServices;
+    using System.Runtime.InteropServices;
+    using msclr.interop;
+    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+
+    internal class Session : ns0.ISession, IDisposable
+    {
+        // Fields
+        internal EventHandler<ns0.ServiceInfoEventArgs> m_serviceInfoEvent;
+        internal EventHandler<ns0.SessionInfoEventArgs> m_sessionInfoEvent;
+        private unsafe SessionHandler* m_pSessionHandler;
+        private unsafe SessionData* m_pSessionData;
+        private string m_pName;
+        private string m_pType;
+        private bool m_isConnected;
+
+        // Methods
+        internal Session(string sessionName, string sessionType)
+            : base()
+        {
+            this.m_pName = sessionName;
+            this.m_pType = sessionType;
+            this.m_isConnected = false;
+        }
+
+        private void Destroy()
+        {
+            this.ReleaseResources();
+        }
+
+        ~Session()
+        {
+            this.Dispose(false);
+        }
+
+        public virtual string Name
+        {
+            get
+            {
+                return this.m_pName;
+            }
+            set
+            {
+                this.m_pName = value;
+            }
+        }
+
+        public virtual string Type
+        {
+            get
+            {
+                return this.m_pType;
+            }
+            set
+            {
+                this.m_pType = value;
+            }
+        }
+
+        public virtual event EventHandler<ns0.ServiceInfoEventArgs> ServiceInfo
+        {
+            add
+            {
+                this.m_serviceInfoEvent
+                  = ((EventHandler<ns0.ServiceInfoEventArgs>)Delegate
+                  .Combine(
+                  (Delegate)this.m_serviceInfoEvent, (Delegate)value));
+            }
+            remove
+            {
+                this.m_serviceInfoEvent
+                  = ((EventHandler<ns0.ServiceInfoEventArgs>)Delegate
+                  .Remove(
+                  (Delegate)this.m_serviceInfoEvent, (Delegate)value));
+            }
+        }
+
+        public virtual event EventHandler<ns0.SessionInfoEventArgs>
+          SessionInfo
+        {
+            add
+            {
+                this.m_sessionInfoEvent
+                  = ((EventHandler<ns0.SessionInfoEventArgs>)Delegate
+                  .Combine(
+                  (Delegate)this.m_sessionInfoEvent, (Delegate)value));
+            }
+            remove
+            {
+                this.m_sessionInfoEvent
+                  = ((EventHandler<ns0.SessionInfoEventArgs>)Delegate
+                  .Remove(
+                  (Delegate)this.m_sessionInfoEvent, (Delegate)value));
+            }
+        }
+
+        public virtual unsafe int Id
+        {
+            get
+            {
+                int* num1;
+                num1 = (int*)(((nint)this.m_pSessionData + (((nint)2)
+                  * 4)));
+                return *num1;
+            }
+        }
+
+        public virtual unsafe ns0.ISubscription CreateSubscription()
+        {
+            if (!this.m_isConnected)
+            {
+                throw new InvalidOperationException("Session not connected"
+                  );
+            }
+            return new Subscription(*(PIXL_USessionSub**)this.m_pSessionData);
+        }
+
+        public virtual unsafe ns0.IChainSubscription CreateChainSubscription(
+          )
+        {
+            if (!this.m_isConnected)
+            {
+                throw new InvalidOperationException("Session not connected"
+                  );
+            }
+            return new ChainSubscription(*(PIXL_UChainManager**)((nint)this.m_pSessionData
+              + (((nint)3) * 4)));
+        }
+
+        public virtual unsafe ns0.IQoSSubscription CreateQoSSubscription()
+        {
+            if (!this.m_isConnected)
+            {
+                throw new InvalidOperationException("Session not connected"
+                  );
+            }
+            return new QoSSubscription(*(PIXL_USessionSub**)this.m_pSessionData);
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]  bool A_0)
+        {
+            if (A_0)
+            {
+                this.Destroy();
+            }
+            else
+            {
+                this.ReleaseResources();
+            }
+        }
+
+        public void Dispose()
+        {
+            this.Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        /// <summary>
+        /// Opens the session and its chain manager, then starts its events (session and service info).
+        /// </summary>
+        public virtual unsafe void Connect()
+        {
+            if (this.m_isConnected)
+            {
+                return;
+            }
+            if (this.m_pSessionHandler == null)
+            {
+                this.m_pSessionHandler = Module1.ConstructSessionHandler((SessionHandler*)Module1.@new(8u), this);
+            }
+            PIXL_Result result;
+            Module1.ConstructResult(&result);
+            try
+            {
+                PIXL_USessionSub* pSessionSub;
+                using (marshal_context context = new marshal_context())
+                {
+                    pSessionSub = Module1.OpenSessionSub(context.MarshalString(ref this.m_pName), context.MarshalString(ref this.m_pType), (PIXL_SessionSubCallback*)this.m_pSessionHandler, &result);
+                }
+                if (!Module1.IsResultOk(&result))
+                {
+                    throw new InvalidOperationException(Module1.GetResultMessage(&result));
+                }
+                SessionData* pSessionData = (SessionData*)Module1.@new(16u);
+                *(PIXL_USessionSub**)pSessionData = pSessionSub;
+                *(int*)((nint)pSessionData + 8) = Module1.GetSessionSubId(pSessionSub);
+                *(PIXL_UChainManager**)((nint)pSessionData + 12) = Module1.OpenChainManager(pSessionSub, &result);
+                this.m_pSessionData = pSessionData;
+            }
+            finally
+            {
+                Module1.DestroyResult(&result);
+            }
+            this.m_isConnected = true;
+            Module1.DispatchSessionEvents(*(PIXL_USessionSub**)this.m_pSessionData);
+        }
+
+        /// <summary>
+        /// Closes the chain manager and the session: their subscriptions get no more data.
+        /// </summary>
+        public virtual unsafe void Close()
+        {
+            if (!this.m_isConnected)
+            {
+                return;
+            }
+            this.m_isConnected = false;
+            Module1.CloseChainManager(*(PIXL_UChainManager**)((nint)this.m_pSessionData + 12));
+            Module1.CloseSessionSub(*(PIXL_USessionSub**)this.m_pSessionData);
+            Module1.delete(this.m_pSessionData);
+            this.m_pSessionData = null;
+        }
+
+        private unsafe void ReleaseResources()
+        {
+            this.Close();
+            if (this.m_pSessionHandler != null)
+            {
+                Module1.ReleaseSessionHandle(this.m_pSessionHandler, 1u);
+                this.m_pSessionHandler = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace msclr.interop
+{
+    internal class context_node_base
+    {
+        public context_node_base()
+            : base()
+        {
+        }
+
+        public static bool _Needs_Context = true;
+    }
+}
