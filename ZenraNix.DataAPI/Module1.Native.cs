@@ -8,37 +8,6 @@ using msclr.interop;
 using ZenraNix.DataAPI;
 using ZenraNix.DataAPI.XenithServices.Native.Pixl;
 
-namespace ZenraNix.DataAPI.XenithServices.Native
-{
-    /// <summary>
-    /// Stands where Module1's decompiled DllImport attributes stand: the functions are linked into this assembly (C# partial methods).
-    /// </summary>
-    [AttributeUsage(AttributeTargets.Method)]
-    internal sealed class LinkedImportAttribute : Attribute
-    {
-        public LinkedImportAttribute(string dllName)
-        {
-        }
-
-        public string EntryPoint { get; set; }
-
-        public bool SetLastError { get; set; }
-
-        public CallingConvention CallingConvention { get; set; }
-    }
-
-    /// <summary>
-    /// Stands where Module1's decompiled MethodImpl(Unmanaged) attributes stand: the functions are managed code here.
-    /// </summary>
-    [AttributeUsage(AttributeTargets.Method)]
-    internal sealed class LinkedImplAttribute : Attribute
-    {
-        public LinkedImplAttribute(System.Runtime.CompilerServices.MethodImplOptions options)
-        {
-        }
-    }
-}
-
 /// <summary>The callbacks of a level 1 subscription: article +0, permission +4, record +8, status +12, QoS +16; the owner (a weak reference) at +20.</summary>
 internal struct SubscriptionHandler { }
 
