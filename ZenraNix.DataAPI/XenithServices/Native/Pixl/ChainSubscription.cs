@@ -4,16 +4,16 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices;
     using msclr.interop;
-    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+    using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
 
-    public class ChainSubscription : ns0.IChainSubscription, IDisposable
+    public class ChainSubscription : IChainSubscription, IDisposable
     {
         // Fields
         internal IChainRequest m_request;
-        private EventHandler<ns0.SubscriptionStatusEventArgs> m_subscriptionStatusEvent;
-        private EventHandler<ns0.ChainErrorEventArgs> m_subscriptionErrorEvent;
+        private EventHandler<SubscriptionStatusEventArgs> m_subscriptionStatusEvent;
+        private EventHandler<ChainErrorEventArgs> m_subscriptionErrorEvent;
         private EventHandler m_chainCompleteEvent;
-        private EventHandler<ns0.ChainItemEventArgs> m_chainItemEvent;
+        private EventHandler<ChainItemEventArgs> m_chainItemEvent;
         private unsafe PIXL_UChainManager* m_pNativeManager;
         private unsafe ChainSubscriptionHandler* m_pChainHandler;
         private unsafe PIXL_UChainHandle* m_pChainHandle;
@@ -111,13 +111,13 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             }
         }
 
-        public virtual event EventHandler<ns0.SubscriptionStatusEventArgs>
+        public virtual event EventHandler<SubscriptionStatusEventArgs>
           SubscriptionStatus
         {
             add
             {
                 this.m_subscriptionStatusEvent
-                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Combine(
                   (Delegate)this.m_subscriptionStatusEvent, (Delegate)
                   value));
@@ -125,20 +125,20 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             remove
             {
                 this.m_subscriptionStatusEvent
-                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Remove(
                   (Delegate)this.m_subscriptionStatusEvent, (Delegate)
                   value));
             }
         }
 
-        public virtual event EventHandler<ns0.ChainErrorEventArgs>
+        public virtual event EventHandler<ChainErrorEventArgs>
           SubscriptionError
         {
             add
             {
                 this.m_subscriptionErrorEvent
-                  = ((EventHandler<ns0.ChainErrorEventArgs>)
+                  = ((EventHandler<ChainErrorEventArgs>)
                   Delegate.Combine(
                   (Delegate)this.m_subscriptionErrorEvent, (Delegate)
                   value));
@@ -146,20 +146,20 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             remove
             {
                 this.m_subscriptionErrorEvent
-                  = ((EventHandler<ns0.ChainErrorEventArgs>)
+                  = ((EventHandler<ChainErrorEventArgs>)
                   Delegate.Remove(
                   (Delegate)this.m_subscriptionErrorEvent, (Delegate)
                   value));
             }
         }
 
-        public virtual event EventHandler<ns0.ChainItemEventArgs>
+        public virtual event EventHandler<ChainItemEventArgs>
           ChainItemUpdated
         {
             add
             {
                 this.m_chainItemEvent
-                  = ((EventHandler<ns0.ChainItemEventArgs>)
+                  = ((EventHandler<ChainItemEventArgs>)
                   Delegate.Combine(
                   (Delegate)this.m_chainItemEvent, (Delegate)value
                   ));
@@ -167,7 +167,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             remove
             {
                 this.m_chainItemEvent
-                  = ((EventHandler<ns0.ChainItemEventArgs>)
+                  = ((EventHandler<ChainItemEventArgs>)
                   Delegate.Remove(
                   (Delegate)this.m_chainItemEvent, (Delegate)value
                   ));
@@ -203,7 +203,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             }
         }
 
-        internal void OnSubscriptionStatus(ns0.SubscriptionStatusEventArgs e)
+        internal void OnSubscriptionStatus(SubscriptionStatusEventArgs e)
         {
             if (this.m_subscriptionStatusEvent != null)
             {
@@ -211,7 +211,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             }
         }
 
-        internal void OnSubscriptionError(ns0.ChainErrorEventArgs e)
+        internal void OnSubscriptionError(ChainErrorEventArgs e)
         {
             if (this.m_subscriptionErrorEvent != null)
             {
@@ -227,7 +227,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             }
         }
 
-        internal void OnChainItemUpdated(ns0.ChainItemEventArgs e)
+        internal void OnChainItemUpdated(ChainItemEventArgs e)
         {
             if (this.m_chainItemEvent != null)
             {

@@ -4,10 +4,10 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
     using System.Reflection;
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices;
-    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+    using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
 
     [Obfuscation(Exclude = true)]
-    public class PixlClient : ns0.IPixlClient, IDisposable
+    public class PixlClient : IPixlClient, IDisposable
     {
         // Fields
         private bool m_isInitialized;
@@ -36,7 +36,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             this.Terminate();
         }
 
-        public virtual ns0.ISession CreateSession(string sessionName,
+        public virtual ISession CreateSession(string sessionName,
           string sessionType)
         {
             if (!this.m_isInitialized)

@@ -3,13 +3,13 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
     using System;
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices;
-    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+    using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
 
-    internal class QoSSubscription : ns0.IQoSSubscription, IDisposable
+    internal class QoSSubscription : IQoSSubscription, IDisposable
     {
         // Fields
-        internal EventHandler<ns0.QoSDataEventArgs> m_subscriptionDataEvent;
-        internal EventHandler<ns0.SubscriptionStatusEventArgs>
+        internal EventHandler<QoSDataEventArgs> m_subscriptionDataEvent;
+        internal EventHandler<SubscriptionStatusEventArgs>
           m_subscriptionStatusEvent;
         private unsafe PIXL_USessionSub* m_pSessionSub;
         private unsafe QoSSubscriptionHandler* m_pSubscriptionHandler;
@@ -102,12 +102,12 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             this.m_pSessionSub = null;
         }
 
-        public virtual event EventHandler<ns0.QoSDataEventArgs> SubscriptionData
+        public virtual event EventHandler<QoSDataEventArgs> SubscriptionData
         {
             add
             {
                 this.m_subscriptionDataEvent
-                  = ((EventHandler<ns0.QoSDataEventArgs>)
+                  = ((EventHandler<QoSDataEventArgs>)
                   Delegate.Combine(
                   (Delegate)this.m_subscriptionDataEvent, (Delegate)value
                   ));
@@ -115,20 +115,20 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             remove
             {
                 this.m_subscriptionDataEvent
-                  = ((EventHandler<ns0.QoSDataEventArgs>)
+                  = ((EventHandler<QoSDataEventArgs>)
                   Delegate.Remove(
                   (Delegate)this.m_subscriptionDataEvent, (Delegate)
                   value));
             }
         }
 
-        public virtual event EventHandler<ns0.SubscriptionStatusEventArgs>
+        public virtual event EventHandler<SubscriptionStatusEventArgs>
           SubscriptionStatus
         {
             add
             {
                 this.m_subscriptionStatusEvent
-                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Combine(
                   (Delegate)this.m_subscriptionStatusEvent, (Delegate)
                   value));
@@ -136,7 +136,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             remove
             {
                 this.m_subscriptionStatusEvent
-                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Remove(
                   (Delegate)this.m_subscriptionStatusEvent, (Delegate)
                   value));

@@ -4,13 +4,13 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices;
     using msclr.interop;
-    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+    using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
 
-    internal class Session : ns0.ISession, IDisposable
+    internal class Session : ISession, IDisposable
     {
         // Fields
-        internal EventHandler<ns0.ServiceInfoEventArgs> m_serviceInfoEvent;
-        internal EventHandler<ns0.SessionInfoEventArgs> m_sessionInfoEvent;
+        internal EventHandler<ServiceInfoEventArgs> m_serviceInfoEvent;
+        internal EventHandler<SessionInfoEventArgs> m_sessionInfoEvent;
         private unsafe SessionHandler* m_pSessionHandler;
         private unsafe SessionData* m_pSessionData;
         private string m_pName;
@@ -60,38 +60,38 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             }
         }
 
-        public virtual event EventHandler<ns0.ServiceInfoEventArgs> ServiceInfo
+        public virtual event EventHandler<ServiceInfoEventArgs> ServiceInfo
         {
             add
             {
                 this.m_serviceInfoEvent
-                  = ((EventHandler<ns0.ServiceInfoEventArgs>)Delegate
+                  = ((EventHandler<ServiceInfoEventArgs>)Delegate
                   .Combine(
                   (Delegate)this.m_serviceInfoEvent, (Delegate)value));
             }
             remove
             {
                 this.m_serviceInfoEvent
-                  = ((EventHandler<ns0.ServiceInfoEventArgs>)Delegate
+                  = ((EventHandler<ServiceInfoEventArgs>)Delegate
                   .Remove(
                   (Delegate)this.m_serviceInfoEvent, (Delegate)value));
             }
         }
 
-        public virtual event EventHandler<ns0.SessionInfoEventArgs>
+        public virtual event EventHandler<SessionInfoEventArgs>
           SessionInfo
         {
             add
             {
                 this.m_sessionInfoEvent
-                  = ((EventHandler<ns0.SessionInfoEventArgs>)Delegate
+                  = ((EventHandler<SessionInfoEventArgs>)Delegate
                   .Combine(
                   (Delegate)this.m_sessionInfoEvent, (Delegate)value));
             }
             remove
             {
                 this.m_sessionInfoEvent
-                  = ((EventHandler<ns0.SessionInfoEventArgs>)Delegate
+                  = ((EventHandler<SessionInfoEventArgs>)Delegate
                   .Remove(
                   (Delegate)this.m_sessionInfoEvent, (Delegate)value));
             }
@@ -108,7 +108,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             }
         }
 
-        public virtual unsafe ns0.ISubscription CreateSubscription()
+        public virtual unsafe ISubscription CreateSubscription()
         {
             if (!this.m_isConnected)
             {
@@ -118,7 +118,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             return new Subscription(*(PIXL_USessionSub**)this.m_pSessionData);
         }
 
-        public virtual unsafe ns0.IChainSubscription CreateChainSubscription(
+        public virtual unsafe IChainSubscription CreateChainSubscription(
           )
         {
             if (!this.m_isConnected)
@@ -130,7 +130,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
               + (((nint)3) * 4)));
         }
 
-        public virtual unsafe ns0.IQoSSubscription CreateQoSSubscription()
+        public virtual unsafe IQoSSubscription CreateQoSSubscription()
         {
             if (!this.m_isConnected)
             {

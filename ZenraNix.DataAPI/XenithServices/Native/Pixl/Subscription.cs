@@ -3,14 +3,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
     using System;
     using System.Runtime.ExceptionServices;
     using System.Runtime.InteropServices;
-    using ns0 = global::ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
+    using ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
 
-    internal class Subscription : ns0.ISubscription, IDisposable
+    internal class Subscription : ISubscription, IDisposable
     {
         // Fields
-        internal EventHandler<ns0.SubscriptionDataEventArgs>
+        internal EventHandler<SubscriptionDataEventArgs>
           m_subscriptionDataEvent;
-        internal EventHandler<ns0.SubscriptionStatusEventArgs>
+        internal EventHandler<SubscriptionStatusEventArgs>
           m_subscriptionStatusEvent;
         private unsafe PIXL_USessionSub* m_pSessionSub;
         private unsafe SubscriptionHandler* m_pSubscriptionHandler;
@@ -83,13 +83,13 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             this.Dispose(false);
         }
 
-        public virtual event EventHandler<ns0.SubscriptionDataEventArgs>
+        public virtual event EventHandler<SubscriptionDataEventArgs>
           SubscriptionData
         {
             add
             {
                 this.m_subscriptionDataEvent
-                  = ((EventHandler<ns0.SubscriptionDataEventArgs>)
+                  = ((EventHandler<SubscriptionDataEventArgs>)
                   Delegate.Combine(
                   (Delegate)this.m_subscriptionDataEvent, (Delegate)
                   value));
@@ -97,20 +97,20 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             remove
             {
                 this.m_subscriptionDataEvent
-                  = ((EventHandler<ns0.SubscriptionDataEventArgs>)
+                  = ((EventHandler<SubscriptionDataEventArgs>)
                   Delegate.Remove(
                   (Delegate)this.m_subscriptionDataEvent, (Delegate)
                   value));
             }
         }
 
-        public virtual event EventHandler<ns0.SubscriptionStatusEventArgs>
+        public virtual event EventHandler<SubscriptionStatusEventArgs>
           SubscriptionStatus
         {
             add
             {
                 this.m_subscriptionStatusEvent
-                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Combine(
                   (Delegate)this.m_subscriptionStatusEvent, (Delegate)
                   value));
@@ -118,7 +118,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             remove
             {
                 this.m_subscriptionStatusEvent
-                  = ((EventHandler<ns0.SubscriptionStatusEventArgs>)
+                  = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Remove(
                   (Delegate)this.m_subscriptionStatusEvent, (Delegate)
                   value));
@@ -165,7 +165,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             GC.SuppressFinalize(this);
         }
 
-        public virtual unsafe void Subscribe(ns0.SubscriptionRequest request)
+        public virtual unsafe void Subscribe(SubscriptionRequest request)
         {
             Module1.SubscribeItem(this.m_pSessionSub, this.m_pSubscribeHandle, request.Service, request.Symbol,
                 Module1.ToPixlOpenMode(request.Mode), Module1.ToPixlDataModel(request.DataModel), false,

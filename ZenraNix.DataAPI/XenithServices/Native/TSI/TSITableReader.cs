@@ -2,10 +2,10 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
 {
     using System;
     using System.Reflection;
-    using ns0 = global::ZenraNix.DataAPI.XenithServices.TSI6Provider;
+    using ZenraNix.DataAPI.XenithServices.TSI6Provider;
 
     [Obfuscation(Exclude = true)]
-    internal partial class TSITableReader : ns0.ITSITableReader
+    internal partial class TSITableReader : ITSITableReader
     {
         // Fields
         private int minYear;
