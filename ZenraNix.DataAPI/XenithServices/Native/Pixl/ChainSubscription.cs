@@ -119,16 +119,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_subscriptionStatusEvent
                   = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Combine(
-                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
-                  value));
+                  this.m_subscriptionStatusEvent, value));
             }
             remove
             {
                 this.m_subscriptionStatusEvent
                   = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Remove(
-                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
-                  value));
+                  this.m_subscriptionStatusEvent, value));
             }
         }
 
@@ -140,16 +138,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_subscriptionErrorEvent
                   = ((EventHandler<ChainErrorEventArgs>)
                   Delegate.Combine(
-                  (Delegate)this.m_subscriptionErrorEvent, (Delegate)
-                  value));
+                  this.m_subscriptionErrorEvent, value));
             }
             remove
             {
                 this.m_subscriptionErrorEvent
                   = ((EventHandler<ChainErrorEventArgs>)
                   Delegate.Remove(
-                  (Delegate)this.m_subscriptionErrorEvent, (Delegate)
-                  value));
+                  this.m_subscriptionErrorEvent, value));
             }
         }
 
@@ -161,16 +157,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_chainItemEvent
                   = ((EventHandler<ChainItemEventArgs>)
                   Delegate.Combine(
-                  (Delegate)this.m_chainItemEvent, (Delegate)value
-                  ));
+                  this.m_chainItemEvent, value));
             }
             remove
             {
                 this.m_chainItemEvent
                   = ((EventHandler<ChainItemEventArgs>)
                   Delegate.Remove(
-                  (Delegate)this.m_chainItemEvent, (Delegate)value
-                  ));
+                  this.m_chainItemEvent, value));
             }
         }
 
@@ -181,16 +175,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_chainCompleteEvent
                   = (EventHandler)
                   Delegate.Combine(
-                  (Delegate)this.m_chainCompleteEvent, (Delegate)
-                  value);
+                  this.m_chainCompleteEvent, value);
             }
             remove
             {
                 this.m_chainCompleteEvent
                   = (EventHandler)
                   Delegate.Remove(
-                  (Delegate)this.m_chainCompleteEvent, (Delegate)
-                  value);
+                  this.m_chainCompleteEvent, value);
             }
         }
 

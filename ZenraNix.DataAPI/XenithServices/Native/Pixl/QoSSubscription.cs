@@ -109,16 +109,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_subscriptionDataEvent
                   = ((EventHandler<QoSDataEventArgs>)
                   Delegate.Combine(
-                  (Delegate)this.m_subscriptionDataEvent, (Delegate)value
-                  ));
+                  this.m_subscriptionDataEvent, value));
             }
             remove
             {
                 this.m_subscriptionDataEvent
                   = ((EventHandler<QoSDataEventArgs>)
                   Delegate.Remove(
-                  (Delegate)this.m_subscriptionDataEvent, (Delegate)
-                  value));
+                  this.m_subscriptionDataEvent, value));
             }
         }
 
@@ -130,16 +128,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_subscriptionStatusEvent
                   = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Combine(
-                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
-                  value));
+                  this.m_subscriptionStatusEvent, value));
             }
             remove
             {
                 this.m_subscriptionStatusEvent
                   = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Remove(
-                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
-                  value));
+                  this.m_subscriptionStatusEvent, value));
             }
         }
 

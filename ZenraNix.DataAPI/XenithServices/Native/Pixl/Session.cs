@@ -67,14 +67,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_serviceInfoEvent
                   = ((EventHandler<ServiceInfoEventArgs>)Delegate
                   .Combine(
-                  (Delegate)this.m_serviceInfoEvent, (Delegate)value));
+                  this.m_serviceInfoEvent, value));
             }
             remove
             {
                 this.m_serviceInfoEvent
                   = ((EventHandler<ServiceInfoEventArgs>)Delegate
                   .Remove(
-                  (Delegate)this.m_serviceInfoEvent, (Delegate)value));
+                  this.m_serviceInfoEvent, value));
             }
         }
 
@@ -86,14 +86,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_sessionInfoEvent
                   = ((EventHandler<SessionInfoEventArgs>)Delegate
                   .Combine(
-                  (Delegate)this.m_sessionInfoEvent, (Delegate)value));
+                  this.m_sessionInfoEvent, value));
             }
             remove
             {
                 this.m_sessionInfoEvent
                   = ((EventHandler<SessionInfoEventArgs>)Delegate
                   .Remove(
-                  (Delegate)this.m_sessionInfoEvent, (Delegate)value));
+                  this.m_sessionInfoEvent, value));
             }
         }
 

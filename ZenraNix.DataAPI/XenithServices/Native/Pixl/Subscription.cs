@@ -91,16 +91,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_subscriptionDataEvent
                   = ((EventHandler<SubscriptionDataEventArgs>)
                   Delegate.Combine(
-                  (Delegate)this.m_subscriptionDataEvent, (Delegate)
-                  value));
+                  this.m_subscriptionDataEvent, value));
             }
             remove
             {
                 this.m_subscriptionDataEvent
                   = ((EventHandler<SubscriptionDataEventArgs>)
                   Delegate.Remove(
-                  (Delegate)this.m_subscriptionDataEvent, (Delegate)
-                  value));
+                  this.m_subscriptionDataEvent, value));
             }
         }
 
@@ -112,16 +110,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                 this.m_subscriptionStatusEvent
                   = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Combine(
-                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
-                  value));
+                  this.m_subscriptionStatusEvent, value));
             }
             remove
             {
                 this.m_subscriptionStatusEvent
                   = ((EventHandler<SubscriptionStatusEventArgs>)
                   Delegate.Remove(
-                  (Delegate)this.m_subscriptionStatusEvent, (Delegate)
-                  value));
+                  this.m_subscriptionStatusEvent, value));
             }
         }
 
