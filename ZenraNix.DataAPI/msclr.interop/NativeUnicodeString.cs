@@ -11,7 +11,6 @@ namespace msclr.interop
 
         // Methods
         public unsafe NativeUnicodeString(char** _to_object, string _from_object)
-            : base()
         {
             nint num1 = Marshal.StringToHGlobalUni(_from_object);
             this._ip = num1;

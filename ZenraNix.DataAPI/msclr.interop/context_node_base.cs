@@ -3,7 +3,6 @@ namespace msclr.interop
     internal class context_node_base
     {
         public context_node_base()
-            : base()
         {
         }
 

@@ -11,7 +11,6 @@ namespace msclr.interop
 
         // Methods
         public marshal_context()
-            : base()
         {
         }
 
@@ -56,7 +55,6 @@ namespace msclr.interop
         {
             // Methods
             public MarshalHelper()
-                : base()
             {
             }
         }

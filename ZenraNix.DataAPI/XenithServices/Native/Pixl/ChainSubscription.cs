@@ -21,7 +21,6 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
 
         // Methods
         internal unsafe ChainSubscription(PIXL_UChainManager* pNativeManager)
-            : base()
         {
             this.m_pNativeManager = pNativeManager;
             ChainSubscriptionHandler* num1;

@@ -16,7 +16,6 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
 
         // Methods
         public PixlClient()
-            : base()
         {
             this.m_isInitialized = false;
         }

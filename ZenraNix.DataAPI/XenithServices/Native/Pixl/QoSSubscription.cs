@@ -17,7 +17,6 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
 
         // Methods
         public unsafe QoSSubscription(PIXL_USessionSub* pSessionSub)
-            : base()
         {
             this.m_pSessionSub = pSessionSub;
             QoSSubscriptionHandler* num1;

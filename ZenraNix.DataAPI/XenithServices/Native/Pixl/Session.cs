@@ -19,7 +19,6 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
 
         // Methods
         internal Session(string sessionName, string sessionType)
-            : base()
         {
             this.m_pName = sessionName;
             this.m_pType = sessionType;

@@ -18,7 +18,6 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
 
         // Methods
         public unsafe Subscription(PIXL_USessionSub* pSessionSub)
-            : base()
         {
             this.m_pSessionSub = pSessionSub;
             SubscriptionHandler* num1;

@@ -25,7 +25,6 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
 
         // Methods
         public TSITableReader()
-            : base()
         {
             DateTime minValue = DateTime.MinValue;
             this.minYear = minValue.Year;
