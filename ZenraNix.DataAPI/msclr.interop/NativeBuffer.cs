@@ -26,9 +26,9 @@ namespace msclr.interop
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)]  bool A_0)
+        protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Module1.FreeRaw((void*)this._ptr);
             }

@@ -31,9 +31,9 @@ namespace msclr.interop
             }
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)]  bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 this.DisposeCleanupList();
             }

@@ -10,18 +10,18 @@ namespace std
     {
         // Methods
         [SpecialName]
-        public static unsafe void MoveAssign(NativeVectorBuffer* A_0, NativeVectorBuffer* A_1)
+        public static unsafe void MoveAssign(NativeVectorBuffer* str, NativeVectorBuffer* right)
         {
-            *(int*)((nint)A_0 + 16) = 0;
-            *(int*)((nint)A_0 + 20) = 0;
-            Module1.TidyString(A_0, false, 0u);
-            Module1.AssignString(A_0, A_1, 0u, uint.MaxValue);
+            *(int*)((nint)str + 16) = 0;
+            *(int*)((nint)str + 20) = 0;
+            Module1.TidyString(str, false, 0u);
+            Module1.AssignString(str, right, 0u, uint.MaxValue);
         }
 
         [SpecialName]
-        public unsafe static void Destroy(NativeVectorBuffer* A_0)
+        public unsafe static void Destroy(NativeVectorBuffer* str)
         {
-            Module1.TidyString(A_0, true, 0u);
+            Module1.TidyString(str, true, 0u);
         }
     }
 }
