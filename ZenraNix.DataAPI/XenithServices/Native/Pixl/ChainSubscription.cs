@@ -23,56 +23,56 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
         internal unsafe ChainSubscription(PIXL_UChainManager* pNativeManager)
         {
             this.m_pNativeManager = pNativeManager;
-            ChainSubscriptionHandler* num1;
-            PIXL_UChainHandle* num2;
-            PIXL_UChainHandle* num3
+            ChainSubscriptionHandler* handler;
+            PIXL_UChainHandle* handle;
+            PIXL_UChainHandle* handleBlock
               = (PIXL_UChainHandle*)Module1.@new(4u);
-            bool flag1 = false;
+            bool handleConstructed = false;
             try
             {
-                if (num3 != null)
+                if (handleBlock != null)
                 {
-                    num2 = Module1.ConstructChainHandle(num3);
-                    flag1 = true;
+                    handle = Module1.ConstructChainHandle(handleBlock);
+                    handleConstructed = true;
                 }
                 else
                 {
-                    num2 = null;
-                    flag1 = true;
+                    handle = null;
+                    handleConstructed = true;
                 }
             }
             finally
             {
-                if (!flag1)
+                if (!handleConstructed)
                 {
-                    Module1.delete(num3);
+                    Module1.delete(handleBlock);
                 }
             }
-            this.m_pChainHandle = num2;
-            ChainSubscriptionHandler* num4
+            this.m_pChainHandle = handle;
+            ChainSubscriptionHandler* handlerBlock
               = (ChainSubscriptionHandler*)Module1.@new(8u);
-            bool flag2 = false;
+            bool handlerConstructed = false;
             try
             {
-                if (num4 != null)
+                if (handlerBlock != null)
                 {
-                    num1 = Module1.ConstructChainSubscriptionHandler(num4, this);
-                    flag2 = true;
+                    handler = Module1.ConstructChainSubscriptionHandler(handlerBlock, this);
+                    handlerConstructed = true;
                 }
                 else
                 {
-                    num1 = null;
-                    flag2 = true;
+                    handler = null;
+                    handlerConstructed = true;
                 }
             }
             finally
             {
-                if (!flag2)
+                if (!handlerConstructed)
                 {
-                    Module1.delete(num4);
+                    Module1.delete(handlerBlock);
                 }
             }
-            this.m_pChainHandler = num1;
+            this.m_pChainHandler = handler;
             this.m_subscriptionStatusEvent = null;
             this.m_subscriptionErrorEvent = null;
             this.m_chainCompleteEvent = null;
@@ -96,16 +96,16 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             this.Unsubscribe();
             if (this.m_pChainHandle != null)
             {
-                PIXL_UChainHandle* num1 = this.m_pChainHandle;
-                Module1.DestroyChainHandle(num1);
-                Module1.delete(num1);
+                PIXL_UChainHandle* handle = this.m_pChainHandle;
+                Module1.DestroyChainHandle(handle);
+                Module1.delete(handle);
                 this.m_pChainHandle = null;
             }
             if (this.m_pChainHandler != null)
             {
-                ChainSubscriptionHandler* num2 = this.m_pChainHandler;
-                Module1.DestroyChainSubscriptionHandler(num2);
-                Module1.delete(num2);
+                ChainSubscriptionHandler* handler = this.m_pChainHandler;
+                Module1.DestroyChainSubscriptionHandler(handler);
+                Module1.delete(handler);
                 this.m_pChainHandler = null;
             }
         }

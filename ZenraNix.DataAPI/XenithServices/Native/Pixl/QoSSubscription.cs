@@ -19,56 +19,56 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
         public unsafe QoSSubscription(PIXL_USessionSub* pSessionSub)
         {
             this.m_pSessionSub = pSessionSub;
-            QoSSubscriptionHandler* num1;
-            PIXL_SubscribeHandle* num2;
-            QoSSubscriptionHandler* num4
+            QoSSubscriptionHandler* handler;
+            PIXL_SubscribeHandle* handle;
+            QoSSubscriptionHandler* handlerBlock
               = (QoSSubscriptionHandler*)Module1.@new(16u);
-            bool flag1 = false;
+            bool handlerConstructed = false;
             try
             {
-                if (num4 != null)
+                if (handlerBlock != null)
                 {
-                    num1 = Module1.ConstructQoSSubscriptionHandler(num4, this);
-                    flag1 = true;
+                    handler = Module1.ConstructQoSSubscriptionHandler(handlerBlock, this);
+                    handlerConstructed = true;
                 }
                 else
                 {
-                    num1 = null;
-                    flag1 = true;
+                    handler = null;
+                    handlerConstructed = true;
                 }
             }
             finally
             {
-                if (!flag1)
+                if (!handlerConstructed)
                 {
-                    Module1.delete(num4);
+                    Module1.delete(handlerBlock);
                 }
             }
-            this.m_pSubscriptionHandler = num1;
-            PIXL_SubscribeHandle* num5
+            this.m_pSubscriptionHandler = handler;
+            PIXL_SubscribeHandle* handleBlock
               = (PIXL_SubscribeHandle*)Module1.@new(4u);
-            bool flag2 = false;
+            bool handleConstructed = false;
             try
             {
-                if (num5 != null)
+                if (handleBlock != null)
                 {
-                    num2 = Module1.ConstructSubscribeHandle(num5);
-                    flag2 = true;
+                    handle = Module1.ConstructSubscribeHandle(handleBlock);
+                    handleConstructed = true;
                 }
                 else
                 {
-                    num2 = null;
-                    flag2 = true;
+                    handle = null;
+                    handleConstructed = true;
                 }
             }
             finally
             {
-                if (!flag2)
+                if (!handleConstructed)
                 {
-                    Module1.delete(num5);
+                    Module1.delete(handleBlock);
                 }
             }
-            this.m_pSubscribeHandle = num2;
+            this.m_pSubscribeHandle = handle;
         }
 
         private void Destroy()
@@ -86,16 +86,16 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             this.Unsubscribe();
             if (this.m_pSubscriptionHandler != null)
             {
-                QoSSubscriptionHandler* num3 = this.m_pSubscriptionHandler;
-                Module1.DestroyQoSSubscriptionHandler(num3);
-                Module1.delete(num3);
+                QoSSubscriptionHandler* handler = this.m_pSubscriptionHandler;
+                Module1.DestroyQoSSubscriptionHandler(handler);
+                Module1.delete(handler);
             }
             this.m_pSubscriptionHandler = null;
             if (this.m_pSubscribeHandle != null)
             {
-                PIXL_SubscribeHandle* num4 = this.m_pSubscribeHandle;
-                Module1.DestroySubscribeHandle(num4);
-                Module1.delete(num4);
+                PIXL_SubscribeHandle* handle = this.m_pSubscribeHandle;
+                Module1.DestroySubscribeHandle(handle);
+                Module1.delete(handle);
             }
             this.m_pSubscribeHandle = null;
             this.m_pSessionSub = null;

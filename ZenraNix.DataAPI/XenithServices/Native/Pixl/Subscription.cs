@@ -20,56 +20,56 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
         public unsafe Subscription(PIXL_USessionSub* pSessionSub)
         {
             this.m_pSessionSub = pSessionSub;
-            SubscriptionHandler* num1;
-            PIXL_SubscribeHandle* num2;
-            SubscriptionHandler* num4
+            SubscriptionHandler* handler;
+            PIXL_SubscribeHandle* handle;
+            SubscriptionHandler* handlerBlock
               = (SubscriptionHandler*)Module1.@new(24u);
-            bool flag1 = false;
+            bool handlerConstructed = false;
             try
             {
-                if (num4 != null)
+                if (handlerBlock != null)
                 {
-                    num1 = Module1.ConstructSubscriptionHandler(num4, this);
-                    flag1 = true;
+                    handler = Module1.ConstructSubscriptionHandler(handlerBlock, this);
+                    handlerConstructed = true;
                 }
                 else
                 {
-                    num1 = null;
-                    flag1 = true;
+                    handler = null;
+                    handlerConstructed = true;
                 }
             }
             finally
             {
-                if (!flag1)
+                if (!handlerConstructed)
                 {
-                    Module1.delete(num4);
+                    Module1.delete(handlerBlock);
                 }
             }
-            this.m_pSubscriptionHandler = num1;
-            PIXL_SubscribeHandle* num5
+            this.m_pSubscriptionHandler = handler;
+            PIXL_SubscribeHandle* handleBlock
               = (PIXL_SubscribeHandle*)Module1.@new(4u);
-            bool flag2 = false;
+            bool handleConstructed = false;
             try
             {
-                if (num5 != null)
+                if (handleBlock != null)
                 {
-                    num2 = Module1.ConstructSubscribeHandle(num5);
-                    flag2 = true;
+                    handle = Module1.ConstructSubscribeHandle(handleBlock);
+                    handleConstructed = true;
                 }
                 else
                 {
-                    num2 = null;
-                    flag2 = true;
+                    handle = null;
+                    handleConstructed = true;
                 }
             }
             finally
             {
-                if (!flag2)
+                if (!handleConstructed)
                 {
-                    Module1.delete(num5);
+                    Module1.delete(handleBlock);
                 }
             }
-            this.m_pSubscribeHandle = num2;
+            this.m_pSubscribeHandle = handle;
         }
 
         private void Destroy()
@@ -191,16 +191,16 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
             this.Unsubscribe();
             if (this.m_pSubscriptionHandler != null)
             {
-                SubscriptionHandler* num1 = this.m_pSubscriptionHandler;
-                Module1.DestroySubscriptionHandler(num1);
-                Module1.delete(num1);
+                SubscriptionHandler* handler = this.m_pSubscriptionHandler;
+                Module1.DestroySubscriptionHandler(handler);
+                Module1.delete(handler);
             }
             this.m_pSubscriptionHandler = null;
             if (this.m_pSubscribeHandle != null)
             {
-                PIXL_SubscribeHandle* num2 = this.m_pSubscribeHandle;
-                Module1.DestroySubscribeHandle(num2);
-                Module1.delete(num2);
+                PIXL_SubscribeHandle* handle = this.m_pSubscribeHandle;
+                Module1.DestroySubscribeHandle(handle);
+                Module1.delete(handle);
             }
             this.m_pSubscribeHandle = null;
             this.m_pSessionSub = null;
