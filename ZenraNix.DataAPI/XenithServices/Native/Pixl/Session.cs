@@ -100,10 +100,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
         {
             get
             {
-                int* num1;
-                num1 = (int*)(((nint)this.m_pSessionData + (((nint)2)
-                  * 4)));
-                return *num1;
+                return *(int*)((nint)this.m_pSessionData + 8);
             }
         }
 
@@ -126,7 +123,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
                   );
             }
             return new ChainSubscription(*(PIXL_UChainManager**)((nint)this.m_pSessionData
-              + (((nint)3) * 4)));
+              + 12));
         }
 
         public virtual unsafe IQoSSubscription CreateQoSSubscription()
