@@ -34,14 +34,14 @@ namespace ZenraNix.DataAPI.XenithServices.Native.TSI
             this.minMinute = minValue.Minute;
             this.minSecond = minValue.Second;
             this.minMillisecond = minValue.Millisecond;
-            minValue = DateTime.MaxValue;
-            this.maxYear = minValue.Year;
-            this.maxMonth = minValue.Month;
-            this.maxDay = minValue.Day;
-            this.maxHour = minValue.Hour;
-            this.maxMinute = minValue.Minute;
-            this.maxSecond = minValue.Second;
-            this.maxMillisecond = minValue.Millisecond;
+            DateTime maxValue = DateTime.MaxValue;
+            this.maxYear = maxValue.Year;
+            this.maxMonth = maxValue.Month;
+            this.maxDay = maxValue.Day;
+            this.maxHour = maxValue.Hour;
+            this.maxMinute = maxValue.Minute;
+            this.maxSecond = maxValue.Second;
+            this.maxMillisecond = maxValue.Millisecond;
         }
 
         private unsafe DateTime GetDate(_TSI_DATETIME* tsiDateTime)
