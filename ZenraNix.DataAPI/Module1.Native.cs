@@ -143,19 +143,17 @@ internal static partial class Module1
         if (GetSession(handler) is Session session)
         {
             PIXL.ServiceInfoEventArgs e = MakeServiceInfoArgs(serviceState, serviceName);
-            EventHandler<PIXL.ServiceInfoEventArgs> serviceInfoEvent = session.m_serviceInfoEvent;
-            serviceInfoEvent?.Invoke(session, e);
+            session.m_serviceInfoEvent?.Invoke(session, e);
         }
     }
 
     internal static unsafe void OnQoSNative(QoSSubscriptionHandler* handler, PIXL_SubscribeHandle* subscribeHandle, PIXL_UQoSSub* qosSub)
     {
-        if (GetQoSSubscription(handler) is QoSSubscription qoSSubscription)
+        if (GetQoSSubscription(handler) is QoSSubscription qosSubscription)
         {
             sbyte* name = GetQoSName(qosSub);
             PIXL.QoSDataEventArgs e = new PIXL.QoSDataEventArgs(GetSubscribeHandleId(subscribeHandle), new PIXL.QoS(ConvertToManagedString(name, GetCharsLength(name)), GetQoSDelay(qosSub)));
-            EventHandler<PIXL.QoSDataEventArgs> subscriptionDataEvent = qoSSubscription.m_subscriptionDataEvent;
-            subscriptionDataEvent?.Invoke(qoSSubscription, e);
+            qosSubscription.m_subscriptionDataEvent?.Invoke(qosSubscription, e);
         }
     }
 

@@ -1041,11 +1041,10 @@ internal static partial class Module1
 
     internal static unsafe void OnQoSStatusNative(QoSSubscriptionHandler* handler, PIXL_SubscribeHandle* subscribeHandle, PIXL_UStatusSub* statusSub)
     {
-        if (GetQoSSubscription(handler) is QoSSubscription qoSSubscription)
+        if (GetQoSSubscription(handler) is QoSSubscription qosSubscription)
         {
             PIXL.SubscriptionStatusEventArgs e = MakeSubscriptionStatusArgs(GetSubscribeHandleId(subscribeHandle), statusSub);
-            EventHandler<PIXL.SubscriptionStatusEventArgs> subscriptionStatusEvent = qoSSubscription.m_subscriptionStatusEvent;
-            subscriptionStatusEvent?.Invoke(qoSSubscription, e);
+            qosSubscription.m_subscriptionStatusEvent?.Invoke(qosSubscription, e);
         }
     }
 
@@ -1181,8 +1180,7 @@ internal static partial class Module1
         if (GetSession(handler) is Session session)
         {
             PIXL.SessionInfoEventArgs e = new PIXL.SessionInfoEventArgs(new string(pszTitle), new string(pszData));
-            EventHandler<PIXL.SessionInfoEventArgs> sessionInfoEvent = session.m_sessionInfoEvent;
-            sessionInfoEvent?.Invoke(session, e);
+            session.m_sessionInfoEvent?.Invoke(session, e);
         }
     }
 
@@ -1203,8 +1201,7 @@ internal static partial class Module1
         {
             IQuoteItemDictionary quoteItemDictionary = ToQuoteItemDictionary(pRecSub);
             PIXL.SubscriptionDataEventArgs e = new PIXL.SubscriptionDataEventArgs(GetSubscribeHandleId(subscribeHandle), isImage, quoteItemDictionary);
-            EventHandler<PIXL.SubscriptionDataEventArgs> subscriptionDataEvent = subscription.m_subscriptionDataEvent;
-            subscriptionDataEvent?.Invoke(subscription, e);
+            subscription.m_subscriptionDataEvent?.Invoke(subscription, e);
         }
     }
 
@@ -1213,8 +1210,7 @@ internal static partial class Module1
         if (GetSubscription(handler) is Subscription subscription)
         {
             PIXL.SubscriptionStatusEventArgs e = MakeSubscriptionStatusArgs(GetSubscribeHandleId(subscribeHandle), statusSub);
-            EventHandler<PIXL.SubscriptionStatusEventArgs> subscriptionStatusEvent = subscription.m_subscriptionStatusEvent;
-            subscriptionStatusEvent?.Invoke(subscription, e);
+            subscription.m_subscriptionStatusEvent?.Invoke(subscription, e);
         }
     }
 
