@@ -1158,21 +1158,21 @@ internal static partial class Module1
 
     internal static unsafe PIXL.ServiceInfoEventArgs MakeServiceInfoArgs(PIXL_ServiceDesc.ServiceState serviceState, sbyte* serviceName)
     {
-        PIXL.ServiceState serviceState2 = default;
+        PIXL.ServiceState state = default;
         string name = new string(serviceName);
         switch (serviceState)
         {
             case PIXL_ServiceDesc.ServiceState.Down:
-                serviceState2 = PIXL.ServiceState.Down;
+                state = PIXL.ServiceState.Down;
                 break;
             case PIXL_ServiceDesc.ServiceState.Up:
-                serviceState2 = PIXL.ServiceState.Up;
+                state = PIXL.ServiceState.Up;
                 break;
             case PIXL_ServiceDesc.ServiceState.Reconnecting:
-                serviceState2 = PIXL.ServiceState.Reconnecting;
+                state = PIXL.ServiceState.Reconnecting;
                 break;
         }
-        return new PIXL.ServiceInfoEventArgs(name, serviceState2);
+        return new PIXL.ServiceInfoEventArgs(name, state);
     }
 
     internal static unsafe void OnSessionInfoNative(SessionHandler* handler, PIXL_USessionSub* sessionSub, int subscribeInfoHandle, sbyte* pszTitle, sbyte* pszData)
