@@ -12,9 +12,8 @@ namespace msclr.interop
         // Methods
         public unsafe NativeUnicodeString(char** _to_object, string _from_object)
         {
-            nint num1 = Marshal.StringToHGlobalUni(_from_object);
-            this._ip = num1;
-            *_to_object = (char*)((IntPtr)this._ip).ToPointer();
+            this._ip = Marshal.StringToHGlobalUni(_from_object);
+            *_to_object = (char*)this._ip.ToPointer();
         }
 
         ~NativeUnicodeString()
