@@ -695,13 +695,7 @@ internal static partial class Module1
 
     internal static unsafe ChainSubscription GetChainSubscription(ChainSubscriptionHandler* handler)
     {
-        ChainSubscription result = null;
-        object obj = GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 4)).Target;
-        if (obj != null)
-        {
-            result = (ChainSubscription)obj;
-        }
-        return result;
+        return (ChainSubscription)GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 4)).Target;
     }
 
     [DebuggerStepThrough]
@@ -1059,13 +1053,7 @@ internal static partial class Module1
 
     internal static unsafe QoSSubscription GetQoSSubscription(QoSSubscriptionHandler* handler)
     {
-        QoSSubscription result = null;
-        object obj = GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 12)).Target;
-        if (obj != null)
-        {
-            result = (QoSSubscription)obj;
-        }
-        return result;
+        return (QoSSubscription)GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 12)).Target;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1186,13 +1174,7 @@ internal static partial class Module1
 
     internal static unsafe Session GetSession(SessionHandler* handler)
     {
-        Session result = null;
-        object obj = GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 4)).Target;
-        if (obj != null)
-        {
-            result = (Session)obj;
-        }
-        return result;
+        return (Session)GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 4)).Target;
     }
 
     internal static unsafe void OnSubscriptionDataNative(SubscriptionHandler* handler, PIXL_SubscribeHandle* subscribeHandle, [MarshalAs(UnmanagedType.U1)] bool isImage, PIXL_URecSub* pRecSub)
@@ -1243,13 +1225,7 @@ internal static partial class Module1
 
     internal static unsafe Subscription GetSubscription(SubscriptionHandler* handler)
     {
-        Subscription result = null;
-        object obj = GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 20)).Target;
-        if (obj != null)
-        {
-            result = (Subscription)obj;
-        }
-        return result;
+        return (Subscription)GetGcHandleTarget((WeakReferenceRoot*)((byte*)handler + 20)).Target;
     }
 
     internal static unsafe void* ReleaseChainHandle(PIXL_UChainHandle* handle, uint flags)
