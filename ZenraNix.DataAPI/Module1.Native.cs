@@ -1,5 +1,5 @@
-// The native half of the mixed-mode PIXL assembly, written in C#: the C++ classes and functions of XenithSharp that
-// Module1's decompiled code calls but the decompilation does not hold. The PIXL client and the MSVC runtime they call
+// The native half of the mixed-mode PIXL assembly, written in C#: the C++ classes and functions of the PIXL wrappers
+// that Module1's other functions call. The PIXL client and the MSVC runtime they call
 // are the desktop's (stand-ins in stubs/PIXL and stubs/MSVC). Pointers are 64-bit: Module1.@new allocates twice the
 // size the 32-bit code asks for, so a GCHandle fits where the 32-bit code kept a gcroot.
 using System;

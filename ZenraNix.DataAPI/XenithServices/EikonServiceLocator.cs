@@ -105,7 +105,7 @@ namespace ZenraNix.DataAPI.XenithServices
         static int s_eikonUpdate = 0;
         static string[] s_nativeAssemblyNames = new string[] {
                 "ZenraNix.DataAPI.Xenith.Eikon." + s_eikonMajor + "." + s_eikonMinor + "." + s_eikonUpdate,
-                typeof(EikonServiceLocator).Assembly.FullName }; // the native half (001) is compiled into this library
+                typeof(EikonServiceLocator).Assembly.FullName }; // the native TSI table reader is compiled into this library
         #endregion Private static fields
 
     }

@@ -1,5 +1,5 @@
-// STAND-IN, not the real thing: the C++/CLI runtime support (<CrtImplementationDetails>) that the decompiled module
-// startup and shutdown code of Module1 (001) names. That code has no module initializer in this assembly, so it never runs;
+// STAND-IN, not the real thing: the C++/CLI runtime support (<CrtImplementationDetails>) that the module
+// startup and shutdown code of Module1 names. That code has no module initializer in this assembly, so it never runs;
 // these types keep it whole.
 using System;
 using System.Collections.Generic;

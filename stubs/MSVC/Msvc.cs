@@ -1,6 +1,6 @@
 // STAND-IN, not the real thing: the Microsoft C++ runtime functions (CRT, STL, msclr, C++ exception support, the Win32
-// calls of the CRT) that Module1 (001) calls, written over .NET. Memory comes from NativeMemory; @new gives twice the
-// size asked for, because the decompiled code computes its sizes for 32-bit pointers and this process has 64-bit ones.
+// calls of the CRT) that Module1 calls, written over .NET. Memory comes from NativeMemory; @new gives twice the
+// size asked for, because Module1 computes its sizes for 32-bit pointers and this process has 64-bit ones.
 // The C++ exception machinery, RTTI and std::set (whose tree nodes are laid out for 32-bit pointers) have no .NET
 // counterpart: nothing in the wrappers reaches them, and they throw PlatformNotSupportedException if anything does.
 using System;

@@ -1,5 +1,5 @@
-// STAND-IN, not the real thing: the types of the Microsoft C++ runtime (MSVC STL, CRT, msclr) that Module1 (001), the
-// decompiled native half of the mixed-mode PIXL assembly, uses. They were linked into that assembly as native code;
+// STAND-IN, not the real thing: the types of the Microsoft C++ runtime (MSVC STL, CRT, msclr) that Module1, the
+// native half of the mixed-mode PIXL assembly, uses. They were linked into that assembly as native code;
 // here they are C# structs that Module1 reaches only through pointers, at the byte offsets its code computes.
 global using NativeVectorBuffer = std.NativeVectorBuffer;
 global using PIXL = ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
@@ -10,7 +10,7 @@ using System.Runtime.InteropServices;
 
 namespace std
 {
-    // std::basic_string is NativeVectorBuffer (001); the rest of the STL, as Module1 sees it.
+    // std::basic_string is NativeVectorBuffer (ZenraNix.DataAPI/std); the rest of the STL, as Module1 sees it.
     internal struct CharAllocator { }
     internal struct StringAllocator { }
     internal struct StringIterator { }

@@ -1,6 +1,6 @@
-// STAND-IN, not the real thing: the functions of the desktop's native PIXL real-time client that 001's Module1 calls
-// (its decompiled externs and the client calls of the wrapper halves), over the stand-in client of PixlHost.cs.
-// An object 001 constructs in its own memory holds one GCHandle to its state here.
+// STAND-IN, not the real thing: the functions of the desktop's native PIXL real-time client that Module1 calls
+// (its partial methods and the client calls of the PIXL wrappers), over the stand-in client of PixlHost.cs.
+// An object Module1 constructs in its own memory holds one GCHandle to its state here.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

@@ -1,4 +1,4 @@
-// STAND-IN, not the real thing: the desktop's native PIXL real-time client, which 001's Module1 links against.
+// STAND-IN, not the real thing: the desktop's native PIXL real-time client, which Module1 links against.
 // It serves one service (IDN_RDF) from the data in stubs/data/pixl (PixlData): a session comes up and reports its
 // service; a record subscription gets its status, then the image of the item's stored fields, then an update for each
 // later change of the stored data (SetField); an unknown item is closed with its text, and so are the subscriptions of

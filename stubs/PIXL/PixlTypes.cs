@@ -1,7 +1,7 @@
-// STAND-IN, not the real thing: the types of the desktop's native PIXL real-time client that Module1 (001) uses.
-// Objects that 001 constructs in its own memory (topics, requests, handles, results, iterators, strings) hold one
+// STAND-IN, not the real thing: the types of the desktop's native PIXL real-time client that Module1 uses.
+// Objects that Module1 constructs in its own memory (topics, requests, handles, results, iterators, strings) hold one
 // GCHandle to the stand-in's state; objects the client hands out (sessions, chain managers, records, statuses, QoS,
-// field descriptions, values) are GCHandles themselves. 001 never reads inside either kind.
+// field descriptions, values) are GCHandles themselves. Module1 never reads inside either kind.
 using System;
 using System.Runtime.InteropServices;
 
@@ -59,7 +59,7 @@ internal struct PIXL_URecSubIterator { internal IntPtr State; }
 /// <summary>A string of the client.</summary>
 internal struct PIXL_String { internal IntPtr State; }
 
-// Callback objects: the bases the handlers of 001 derive from; their virtual functions are set with Module1.SetVirtualTable.
+// Callback objects: the bases the handlers of the PIXL wrappers derive from; their virtual functions are set with Module1.SetVirtualTable.
 internal struct PIXL_URecSubCallback { }
 internal struct PIXL_UStatusSubCallback { }
 internal struct PIXL_UQoSSubCallback { }

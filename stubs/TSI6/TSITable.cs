@@ -1,5 +1,5 @@
 // STAND-IN, not the real thing: the table interface of the interop facade of the desktop's native
-// TSI6 library (TSI_ITABLE), with its native function table (TableUnmanaged) for 001's reader.
+// TSI6 library (TSI_ITABLE), with its native function table (TableUnmanaged) for the native TSI table reader.
 using System;
 using System.Collections.Concurrent;
 using System.Runtime.InteropServices;
@@ -93,7 +93,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6
             return IsValid(table, row, column) && data.Type(column) != TSI_TYPE.DATETIME ? (long)data.Cell(row, column) : NAValues.Instance.Int64;
         }
 
-        /// <summary>The native function table, for a reader that calls the table as native code (001's TSITableReader). Each takes the table pointer:
+        /// <summary>The native function table, for a reader that calls the table as native code (the native TSITableReader). Each takes the table pointer:
         /// uint GetRows(t), uint GetColumns(t), int GetColumnForFact(t, byte* ansiFact, int* column), byte* GetFactForColumn(t, uint column),
         /// uint GetTypeForColumn(t, uint column) (TSI_TYPE), uint GetStatus(t, uint row, uint column) (TSI_STATUS.VALID or 0),
         /// int GetReal(t, row, column, double*), int GetInteger(t, row, column, long*), int GetString(t, row, column, byte**), int GetTimestamp(t, row, column, _TSI_DATETIME*);

@@ -10,7 +10,7 @@ using Service = ZenraNix.DataAPI.SubscriptionService.SubscriptionService;
 namespace ZenraNix.DataAPI.Tests
 {
     /// <summary>
-    /// Quotes, chains and QoS through the PIXL provider of the connected TimeSeriesDataManager (001's native client over
+    /// Quotes, chains and QoS through the PIXL provider of the connected TimeSeriesDataManager (the PIXL wrappers' native client over
     /// the stand-in of stubs/PIXL), and the rules they rest on, with values from stubs/data/pixl.
     /// </summary>
     [Collection("Desktop")]

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 namespace ZenraNix.DataAPI.XenithServices.Native
 {
     /// <summary>
-    /// Stands where Module1's decompiled DllImport attributes stand: the functions are linked into this assembly (C# partial methods).
+    /// Stands where Module1's DllImport attributes stand: the functions are linked into this assembly (C# partial methods).
     /// </summary>
     [AttributeUsage(AttributeTargets.Method)]
     internal sealed class LinkedImportAttribute : Attribute
