@@ -1,10 +1,6 @@
 // STAND-IN, not the real thing: the types of the Microsoft C++ runtime (MSVC STL, CRT, msclr) that Module1, the
 // native half of the mixed-mode PIXL assembly, uses. They were linked into that assembly as native code;
 // here they are C# structs that Module1 reaches only through pointers, at the byte offsets its code computes.
-global using NativeVectorBuffer = std.NativeVectorBuffer;
-global using PIXL = ZenraNix.DataAPI.XenithServices.PixlProvider.PIXL;
-global using TSI6 = ZenraNix.DataAPI.XenithServices.TSI6Provider.TSI6;
-
 using System;
 using System.Runtime.InteropServices;
 
