@@ -180,7 +180,7 @@ namespace ZenraNix.DataAPI.XenithServices.Native.Pixl
 
         public virtual unsafe void Subscribe(QoSRequest request)
         {
-            Module1.SubscribeItem(this.m_pSessionSub, this.m_pSubscribeHandle, global::ZenraNix.DataAPI.XenithServices.PixlProvider.Constants.SERVICE_NAME, request.Symbol,
+            Module1.SubscribeItem(this.m_pSessionSub, this.m_pSubscribeHandle, PixlProvider.Constants.SERVICE_NAME, request.Symbol,
                 PIXL_PSOpenMode.OpenMode.ImageAndUpdates, PIXL_PSSubDataModel.DataModel.Combined, true,
                 PIXL_CallbackInfoSub.Status, (byte*)this.m_pSubscriptionHandler + 4,
                 PIXL_CallbackInfoSub.QoS, (byte*)this.m_pSubscriptionHandler + 8);
