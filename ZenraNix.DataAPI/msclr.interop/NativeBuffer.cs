@@ -17,12 +17,12 @@ namespace msclr.interop
 
         private unsafe void Destroy()
         {
-            Module1.FreeRaw((void*)this._ptr);
+            Module1.FreeRaw(this._ptr);
         }
 
         private unsafe void ReleaseResources()
         {
-            Module1.FreeRaw((void*)this._ptr);
+            Module1.FreeRaw(this._ptr);
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -30,7 +30,7 @@ namespace msclr.interop
         {
             if (disposing)
             {
-                Module1.FreeRaw((void*)this._ptr);
+                Module1.FreeRaw(this._ptr);
             }
             else
             {
