@@ -1,0 +1,4 @@
+namespace ZenraNix.DataAPI
+{
+    internal delegate void CurrencyDataLoadEventHandler(object sender, ICurrencyDataLoadEventArgs e);
+}

@@ -1,0 +1,4 @@
+namespace ZenraNix.DataAPI
+{
+    public delegate void DataManagerNetworkStateChangedEventHandler(object sender, IDataManagerNetworkStateChangedArgs e);
+}

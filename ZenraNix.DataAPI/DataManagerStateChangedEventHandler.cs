@@ -1,0 +1,4 @@
+namespace ZenraNix.DataAPI
+{
+    public delegate void DataManagerStateChangedEventHandler(object sender, IDataManagerStateChangedArgs e);
+}

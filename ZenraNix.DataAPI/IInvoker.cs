@@ -1,0 +1,4 @@
+internal interface IInvoker
+{
+    object Invoke(object target, object[] arguments);
+}

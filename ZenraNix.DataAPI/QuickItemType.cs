@@ -1,0 +1,5 @@
+internal enum QuickItemType
+{
+    Numeric = 1,
+    String = 2
+}

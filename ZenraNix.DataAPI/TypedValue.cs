@@ -1,0 +1,5 @@
+internal struct TypedValue
+{
+    public ValueKind Kind;
+    public object Value;
+}
