@@ -89,7 +89,7 @@ internal sealed class Decompressor
             else if (this.blockType == FixedBlock)
             {
                 this.storedRemaining = 0;
-                this.trees = cu.adq;
+                this.trees = DeflateTables.FixedTrees;
                 this.endOfBlock = false;
             }
             else if (this.blockType == DynamicBlock)
@@ -98,7 +98,7 @@ internal sealed class Decompressor
                 HuffmanCode[] distanceCodes;
                 this.ReadDynamicCodes(this.input, out literalCodes, out distanceCodes);
                 this.storedRemaining = 0;
-                this.trees = cu.aea(literalCodes, distanceCodes);
+                this.trees = DeflateTables.BuildTrees(literalCodes, distanceCodes);
                 this.endOfBlock = false;
             }
             this.blockEnd = this.input.Position;
@@ -208,7 +208,7 @@ internal sealed class Decompressor
         {
             int baseLength;
             int extraBits;
-            cu.aed(p, out baseLength, out extraBits);
+            DeflateTables.GetLengthBase(p, out baseLength, out extraBits);
             if (extraBits > 0)
             {
                 return baseLength + e.ReadBits(extraBits);
@@ -218,8 +218,8 @@ internal sealed class Decompressor
         private static int ReadDistance(Decompressor.BitReader e, HuffmanNode p)
         {
             int num = Decompressor.Inflater.DecodeSymbol(e, p);
-            int baseDistance = cu.adu[num];
-            int extraBits = cu.adv[num];
+            int baseDistance = DeflateTables.DistanceBase[num];
+            int extraBits = DeflateTables.DistanceExtraBits[num];
             if (extraBits > 0)
             {
                 return baseDistance + e.ReadBits(extraBits);
@@ -231,26 +231,26 @@ internal sealed class Decompressor
             int literalCount = e.ReadBits(5) + 257;
             int distanceCount = e.ReadBits(5) + 1;
             int codeLengthCount = e.ReadBits(4) + 4;
-            int[] order = cu.adr;
+            int[] order = DeflateTables.CodeLengthOrder;
             int[] codeLengths = new int[19];
             for (int i = 0; i < codeLengthCount; i++)
             {
                 codeLengths[order[i]] = e.ReadBits(3);
             }
-            HuffmanNode codeLengthTree = cu.aeb(cu.ady(codeLengths));
+            HuffmanNode codeLengthTree = DeflateTables.BuildTree(DeflateTables.CanonicalCodes(codeLengths));
             int[] lengths = Decompressor.Inflater.ReadCodeLengths(e, codeLengthTree, literalCount + distanceCount);
             p = new HuffmanCode[literalCount];
             for (int i = 0; i < literalCount; i++)
             {
                 p[i].Length = lengths[i];
             }
-            cu.adz(p);
+            DeflateTables.AssignCanonicalCodes(p);
             ar = new HuffmanCode[distanceCount];
             for (int i = 0; i < distanceCount; i++)
             {
                 ar[i].Length = lengths[i + literalCount];
             }
-            cu.adz(ar);
+            DeflateTables.AssignCanonicalCodes(ar);
         }
         private static int[] ReadCodeLengths(Decompressor.BitReader e, HuffmanNode p, int ar)
         {
