@@ -36,18 +36,18 @@ internal sealed class Decompressor
         private Decompressor.SlidingWindow window = new Decompressor.SlidingWindow(32769);
         private int blockType = -1;
         private int pendingDistance = -1;
-        public Inflater(Stream e)
+        public Inflater(Stream stream)
         {
-            this.input = new Decompressor.BitReader(e);
+            this.input = new Decompressor.BitReader(stream);
         }
-        public int Read(byte[] e, int p, int ar)
+        public int Read(byte[] buffer, int offset, int count)
         {
-            if (ar == 0 || this.finished)
+            if (count == 0 || this.finished)
             {
                 return 0;
             }
             int total = 0;
-            while (total < ar)
+            while (total < count)
             {
                 while (this.blockType < 0 && !this.finished)
                 {
@@ -57,7 +57,7 @@ internal sealed class Decompressor
                 {
                     break;
                 }
-                int read = this.InflateBlock(e, p + total, ar - total);
+                int read = this.InflateBlock(buffer, offset + total, count - total);
                 if (read > 0)
                 {
                     total += read;
@@ -104,168 +104,168 @@ internal sealed class Decompressor
             this.blockEnd = this.input.Position;
             return true;
         }
-        private int InflateBlock(byte[] e, int p, int ar)
+        private int InflateBlock(byte[] buffer, int offset, int count)
         {
-            int start = p;
+            int start = offset;
             if (this.blockType == StoredBlock)
             {
                 if (this.storedRemaining > 0)
                 {
-                    int by = Math.Min(ar, this.storedRemaining);
-                    this.input.ReadBytes(e, p, by);
-                    this.window.Write(e, p, by);
-                    p += by;
-                    this.storedRemaining -= by;
-                    ar -= by;
+                    int copied = Math.Min(count, this.storedRemaining);
+                    this.input.ReadBytes(buffer, offset, copied);
+                    this.window.Write(buffer, offset, copied);
+                    offset += copied;
+                    this.storedRemaining -= copied;
+                    count -= copied;
                 }
             }
             else if (!this.endOfBlock)
             {
                 if (this.pendingLength > 0)
                 {
-                    this.CopyMatch(e, ref p, ref ar);
+                    this.CopyMatch(buffer, ref offset, ref count);
                 }
-                while (ar > 0)
+                while (count > 0)
                 {
-                    int num = Decompressor.Inflater.DecodeSymbol(this.input, this.trees.Literals);
-                    this.endOfBlock = num == 256;
+                    int symbol = Decompressor.Inflater.DecodeSymbol(this.input, this.trees.Literals);
+                    this.endOfBlock = symbol == 256;
                     if (this.endOfBlock)
                     {
                         break;
                     }
-                    if (num < 256)
+                    if (symbol < 256)
                     {
-                        e[p++] = (byte)num;
-                        this.window.WriteByte((byte)num);
-                        ar--;
+                        buffer[offset++] = (byte)symbol;
+                        this.window.WriteByte((byte)symbol);
+                        count--;
                     }
-                    else if (num <= 285)
+                    else if (symbol <= 285)
                     {
-                        int length = Decompressor.Inflater.ReadLength(this.input, num);
+                        int length = Decompressor.Inflater.ReadLength(this.input, symbol);
                         this.pendingDistance = Decompressor.Inflater.ReadDistance(this.input, this.trees.Distances);
                         this.pendingLength = length;
-                        this.CopyMatch(e, ref p, ref ar);
+                        this.CopyMatch(buffer, ref offset, ref count);
                     }
                 }
             }
             this.blockEnd = this.input.Position;
-            return p - start;
+            return offset - start;
         }
-        private void CopyMatch(byte[] e, ref int p, ref int ar)
+        private void CopyMatch(byte[] buffer, ref int offset, ref int count)
         {
-            int length = Math.Min(this.pendingLength, ar);
-            byte[] array = this.window.GetBytes(this.pendingDistance, Math.Min(length, this.pendingDistance));
-            ar -= length;
+            int length = Math.Min(this.pendingLength, count);
+            byte[] match = this.window.GetBytes(this.pendingDistance, Math.Min(length, this.pendingDistance));
+            count -= length;
             this.pendingLength -= length;
-            while (length > array.Length)
+            while (length > match.Length)
             {
-                Array.Copy(array, 0, e, p, array.Length);
-                p += array.Length;
-                length -= array.Length;
-                this.window.Write(array, 0, array.Length);
+                Array.Copy(match, 0, buffer, offset, match.Length);
+                offset += match.Length;
+                length -= match.Length;
+                this.window.Write(match, 0, match.Length);
             }
-            Array.Copy(array, 0, e, p, length);
-            p += length;
-            this.window.Write(array, 0, length);
+            Array.Copy(match, 0, buffer, offset, length);
+            offset += length;
+            this.window.Write(match, 0, length);
         }
-        public bool Skip(int e)
+        public bool Skip(int count)
         {
-            byte[] array = new byte[1024];
-            while (e > 0)
+            byte[] buffer = new byte[1024];
+            while (count > 0)
             {
-                int read = this.Read(array, 0, Math.Min(1024, e));
+                int read = this.Read(buffer, 0, Math.Min(1024, count));
                 if (read <= 0)
                 {
                     break;
                 }
-                e -= read;
+                count -= read;
             }
-            return e <= 0;
+            return count <= 0;
         }
         public void SkipToEnd()
         {
-            byte[] array = new byte[1024];
-            while (this.Read(array, 0, 1024) > 0)
+            byte[] buffer = new byte[1024];
+            while (this.Read(buffer, 0, 1024) > 0)
             {
             }
         }
-        private static int DecodeSymbol(Decompressor.BitReader e, HuffmanNode p)
+        private static int DecodeSymbol(Decompressor.BitReader reader, HuffmanNode node)
         {
-            while (p != null && !p.IsLeaf)
+            while (node != null && !node.IsLeaf)
             {
-                if (e.ReadBits(1) > 0)
+                if (reader.ReadBits(1) > 0)
                 {
-                    p = p.One;
+                    node = node.One;
                 }
                 else
                 {
-                    p = p.Zero;
+                    node = node.Zero;
                 }
             }
-            return (int)p.Symbol;
+            return (int)node.Symbol;
         }
-        private static int ReadLength(Decompressor.BitReader e, int p)
+        private static int ReadLength(Decompressor.BitReader reader, int symbol)
         {
             int baseLength;
             int extraBits;
-            DeflateTables.GetLengthBase(p, out baseLength, out extraBits);
+            DeflateTables.GetLengthBase(symbol, out baseLength, out extraBits);
             if (extraBits > 0)
             {
-                return baseLength + e.ReadBits(extraBits);
+                return baseLength + reader.ReadBits(extraBits);
             }
             return baseLength;
         }
-        private static int ReadDistance(Decompressor.BitReader e, HuffmanNode p)
+        private static int ReadDistance(Decompressor.BitReader reader, HuffmanNode tree)
         {
-            int num = Decompressor.Inflater.DecodeSymbol(e, p);
-            int baseDistance = DeflateTables.DistanceBase[num];
-            int extraBits = DeflateTables.DistanceExtraBits[num];
+            int symbol = Decompressor.Inflater.DecodeSymbol(reader, tree);
+            int baseDistance = DeflateTables.DistanceBase[symbol];
+            int extraBits = DeflateTables.DistanceExtraBits[symbol];
             if (extraBits > 0)
             {
-                return baseDistance + e.ReadBits(extraBits);
+                return baseDistance + reader.ReadBits(extraBits);
             }
             return baseDistance;
         }
-        private void ReadDynamicCodes(Decompressor.BitReader e, out HuffmanCode[] p, out HuffmanCode[] ar)
+        private void ReadDynamicCodes(Decompressor.BitReader reader, out HuffmanCode[] literalCodes, out HuffmanCode[] distanceCodes)
         {
-            int literalCount = e.ReadBits(5) + 257;
-            int distanceCount = e.ReadBits(5) + 1;
-            int codeLengthCount = e.ReadBits(4) + 4;
+            int literalCount = reader.ReadBits(5) + 257;
+            int distanceCount = reader.ReadBits(5) + 1;
+            int codeLengthCount = reader.ReadBits(4) + 4;
             int[] order = DeflateTables.CodeLengthOrder;
             int[] codeLengths = new int[19];
             for (int i = 0; i < codeLengthCount; i++)
             {
-                codeLengths[order[i]] = e.ReadBits(3);
+                codeLengths[order[i]] = reader.ReadBits(3);
             }
             HuffmanNode codeLengthTree = DeflateTables.BuildTree(DeflateTables.CanonicalCodes(codeLengths));
-            int[] lengths = Decompressor.Inflater.ReadCodeLengths(e, codeLengthTree, literalCount + distanceCount);
-            p = new HuffmanCode[literalCount];
+            int[] lengths = Decompressor.Inflater.ReadCodeLengths(reader, codeLengthTree, literalCount + distanceCount);
+            literalCodes = new HuffmanCode[literalCount];
             for (int i = 0; i < literalCount; i++)
             {
-                p[i].Length = lengths[i];
+                literalCodes[i].Length = lengths[i];
             }
-            DeflateTables.AssignCanonicalCodes(p);
-            ar = new HuffmanCode[distanceCount];
+            DeflateTables.AssignCanonicalCodes(literalCodes);
+            distanceCodes = new HuffmanCode[distanceCount];
             for (int i = 0; i < distanceCount; i++)
             {
-                ar[i].Length = lengths[i + literalCount];
+                distanceCodes[i].Length = lengths[i + literalCount];
             }
-            DeflateTables.AssignCanonicalCodes(ar);
+            DeflateTables.AssignCanonicalCodes(distanceCodes);
         }
-        private static int[] ReadCodeLengths(Decompressor.BitReader e, HuffmanNode p, int ar)
+        private static int[] ReadCodeLengths(Decompressor.BitReader reader, HuffmanNode tree, int count)
         {
-            int[] result = new int[ar];
+            int[] result = new int[count];
             int index = 0;
-            while (index < ar)
+            while (index < count)
             {
-                int symbol = Decompressor.Inflater.DecodeSymbol(e, p);
+                int symbol = Decompressor.Inflater.DecodeSymbol(reader, tree);
                 if (symbol < 16)
                 {
                     result[index] = symbol;
                 }
                 else if (symbol == 16)
                 {
-                    int repeat = e.ReadBits(2) + 3;
+                    int repeat = reader.ReadBits(2) + 3;
                     for (int i = 0; i < repeat; i++)
                     {
                         result[index + i] = result[index - 1];
@@ -274,12 +274,12 @@ internal sealed class Decompressor
                 }
                 else if (symbol == 17)
                 {
-                    int zeros = e.ReadBits(3) + 3;
+                    int zeros = reader.ReadBits(3) + 3;
                     index += zeros - 1;
                 }
                 else if (symbol == 18)
                 {
-                    int zeros = e.ReadBits(7) + 11;
+                    int zeros = reader.ReadBits(7) + 11;
                     index += zeros - 1;
                 }
                 index++;
@@ -294,22 +294,22 @@ internal sealed class Decompressor
         private int bitsLoaded;
         private Stream stream;
         internal long Position;
-        internal BitReader(Stream e)
+        internal BitReader(Stream stream)
         {
-            this.stream = e;
+            this.stream = stream;
         }
-        internal int ReadBits(int e)
+        internal int ReadBits(int count)
         {
-            this.Position += e;
-            int needed = e - (this.bitsLoaded - this.bitsUsed);
+            this.Position += count;
+            int needed = count - (this.bitsLoaded - this.bitsUsed);
             while (needed > 0)
             {
                 this.bitBuffer |= checked((uint)this.stream.ReadByte()) << this.bitsLoaded;
                 this.bitsLoaded += 8;
                 needed -= 8;
             }
-            int result = (int)(this.bitBuffer >> this.bitsUsed) & ((1 << e) - 1);
-            this.bitsUsed += e;
+            int result = (int)(this.bitBuffer >> this.bitsUsed) & ((1 << count) - 1);
+            this.bitsUsed += count;
             if (this.bitsLoaded == this.bitsUsed)
             {
                 this.bitsLoaded = this.bitsUsed = 0;
@@ -333,9 +333,9 @@ internal sealed class Decompressor
             this.bitsLoaded = this.bitsUsed = 0;
             this.bitBuffer = 0u;
         }
-        internal void ReadBytes(byte[] e, int p, int ar)
+        internal void ReadBytes(byte[] buffer, int offset, int count)
         {
-            int read = this.stream.Read(e, p, ar);
+            int read = this.stream.Read(buffer, offset, count);
             this.Position += read << 3;
         }
     }
@@ -345,63 +345,63 @@ internal sealed class Decompressor
         private int position;
         internal int Size;
         internal long TotalWritten;
-        internal SlidingWindow(int e)
+        internal SlidingWindow(int size)
         {
-            this.Size = e;
-            this.buffer = new byte[e];
+            this.Size = size;
+            this.buffer = new byte[size];
         }
-        internal void WriteByte(byte e)
+        internal void WriteByte(byte value)
         {
-            this.buffer[this.position++] = e;
+            this.buffer[this.position++] = value;
             if (this.position >= this.Size)
             {
                 this.position = 0;
             }
             this.TotalWritten++;
         }
-        internal void Write(byte[] e, int p, int ar)
+        internal void Write(byte[] buffer, int offset, int count)
         {
-            this.TotalWritten += ar;
-            if (ar >= this.Size)
+            this.TotalWritten += count;
+            if (count >= this.Size)
             {
-                Array.Copy(e, p + ar - this.Size, this.buffer, 0, this.Size);
+                Array.Copy(buffer, offset + count - this.Size, this.buffer, 0, this.Size);
                 this.position = 0;
                 return;
             }
-            if (this.position + ar > this.Size)
+            if (this.position + count > this.Size)
             {
                 int first = this.Size - this.position;
-                int second = this.position + ar - this.Size;
-                Array.Copy(e, p, this.buffer, this.position, first);
-                Array.Copy(e, p + first, this.buffer, 0, second);
+                int second = this.position + count - this.Size;
+                Array.Copy(buffer, offset, this.buffer, this.position, first);
+                Array.Copy(buffer, offset + first, this.buffer, 0, second);
                 this.position = second;
                 return;
             }
-            Array.Copy(e, p, this.buffer, this.position, ar);
-            this.position += ar;
+            Array.Copy(buffer, offset, this.buffer, this.position, count);
+            this.position += count;
             if (this.position == this.Size)
             {
                 this.position = 0;
             }
         }
-        internal byte[] GetBytes(int e, int p)
+        internal byte[] GetBytes(int distance, int length)
         {
-            byte[] result = new byte[p];
-            if (this.position < e)
+            byte[] result = new byte[length];
+            if (this.position < distance)
             {
-                int wrapped = e - this.position;
-                if (wrapped < p)
+                int wrapped = distance - this.position;
+                if (wrapped < length)
                 {
                     Array.Copy(this.buffer, this.Size - wrapped, result, 0, wrapped);
-                    Array.Copy(this.buffer, 0, result, wrapped, p - wrapped);
+                    Array.Copy(this.buffer, 0, result, wrapped, length - wrapped);
                 }
                 else
                 {
-                    Array.Copy(this.buffer, this.Size - wrapped, result, 0, p);
+                    Array.Copy(this.buffer, this.Size - wrapped, result, 0, length);
                 }
                 return result;
             }
-            Array.Copy(this.buffer, this.position - e, result, 0, p);
+            Array.Copy(this.buffer, this.position - distance, result, 0, length);
             return result;
         }
     }
