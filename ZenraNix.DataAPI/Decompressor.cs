@@ -202,7 +202,7 @@ internal sealed class Decompressor
                     node = node.Zero;
                 }
             }
-            return (int)node.Symbol;
+            return node.Symbol;
         }
         private static int ReadLength(Decompressor.BitReader reader, int symbol)
         {

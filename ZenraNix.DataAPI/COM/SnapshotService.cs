@@ -20,7 +20,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IQuoteItemDictionary GetQuote(IQuoteRequest request)
         {
-            return (IQuoteItemDictionary)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetQuote(request);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetQuote(request);
         }
 
         /// <summary>
@@ -32,7 +32,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetQuote(IQuoteRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetQuote(request, requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetQuote(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IQuoteItemDictionary EndGetQuote(System.IAsyncResult ar)
         {
-            return (IQuoteItemDictionary)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetQuote(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetQuote(ar);
         }
 
         /// <summary>
@@ -52,7 +52,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IInstrument GetInstrument(IInstrumentRequest request)
         {
-            return (IInstrument)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetInstrument(request);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetInstrument(request);
         }
 
         /// <summary>
@@ -64,7 +64,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetInstrument(IInstrumentRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetInstrument(request, requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetInstrument(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -74,7 +74,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IInstrument EndGetInstrument(System.IAsyncResult ar)
         {
-            return (IInstrument)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetInstrument(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetInstrument(ar);
         }
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeSeriesChunk[] GetTimeSeries(ITimeSeriesRequest request)
         {
-            return (ITimeSeriesChunk[])TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetTimeSeries(request);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetTimeSeries(request);
         }
 
         /// <summary>
@@ -96,7 +96,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetTimeSeries(ITimeSeriesRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetTimeSeries(request, requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetTimeSeries(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeSeriesChunk[] EndGetTimeSeries(System.IAsyncResult ar)
         {
-            return (ITimeSeriesChunk[])TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetTimeSeries(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetTimeSeries(ar);
         }
 
         /// <summary>
@@ -116,7 +116,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IChainItemCollection GetChain(IChainRequest request)
         {
-            return (IChainItemCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetChain(request);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetChain(request);
         }
 
         /// <summary>
@@ -128,7 +128,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetChain(IChainRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetChain(request, requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetChain(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IChainItemCollection EndGetChain(System.IAsyncResult ar)
         {
-            return (IChainItemCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetChain(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetChain(ar);
         }
         /// <summary>
         /// Wait for currency async call.
@@ -146,7 +146,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ICurrencyCollection GetCurrencies()
         {
-            return (ICurrencyCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetCurrencies();
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetCurrencies();
         }
 
         /// <summary>
@@ -157,7 +157,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetCurrencies(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetCurrencies(requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetCurrencies(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -167,7 +167,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ICurrencyCollection EndGetCurrencies(System.IAsyncResult ar)
         {
-            return (ICurrencyCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetCurrencies(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetCurrencies(ar);
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IUnitCollection GetUnits()
         {
-            return (IUnitCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetUnits();
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetUnits();
         }
 
         /// <summary>
@@ -187,7 +187,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetUnits(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetUnits(requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetUnits(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -197,7 +197,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IUnitCollection EndGetUnits(System.IAsyncResult ar)
         {
-            return (IUnitCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetUnits(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetUnits(ar);
         }
 
         /// <summary>
@@ -206,7 +206,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeZoneCollection GetTimeZones()
         {
-            return (ITimeZoneCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetTimeZones();
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetTimeZones();
         }
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetTimeZones(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetTimeZones(requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetTimeZones(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public ITimeZoneCollection EndGetTimeZones(System.IAsyncResult ar)
         {
-            return (ITimeZoneCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetTimeZones(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetTimeZones(ar);
         }
 
         /// <summary>
@@ -236,7 +236,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IExchangeCollection GetExchanges()
         {
-            return (IExchangeCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetExchanges();
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetExchanges();
         }
 
         /// <summary>
@@ -247,7 +247,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetExchanges(System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetExchanges(requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetExchanges(requestCallback, stateObject);
         }
 
         /// <summary>
@@ -257,7 +257,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IExchangeCollection EndGetExchanges(System.IAsyncResult ar)
         {
-            return (IExchangeCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetExchanges(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetExchanges(ar);
         }
 
         /// <summary>
@@ -267,7 +267,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionListResponse GetOptionList(IOptionListRequest request)
         {
-            return (IOptionListResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetOptionList(request);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetOptionList(request);
         }
 
         /// <summary>
@@ -279,7 +279,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetOptionList(IOptionListRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetOptionList(request, requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetOptionList(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionListResponse EndGetOptionList(System.IAsyncResult ar)
         {
-            return (IOptionListResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetOptionList(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetOptionList(ar);
         }
 
         /// <summary>
@@ -299,7 +299,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionExpiryDateCollection GetOptionExpiryDates(IOptionExpiryDateRequest request)
         {
-            return (IOptionExpiryDateCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetOptionExpiryDates(request);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetOptionExpiryDates(request);
         }
 
         /// <summary>
@@ -311,7 +311,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public System.IAsyncResult BeginGetOptionExpiryDates(IOptionExpiryDateRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetOptionExpiryDates(request, requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetOptionExpiryDates(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -321,7 +321,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns></returns>
         public IOptionExpiryDateCollection EndGetOptionExpiryDates(System.IAsyncResult ar)
         {
-            return (IOptionExpiryDateCollection)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetOptionExpiryDates(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetOptionExpiryDates(ar);
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns>IQoSResponse instance</returns>
         public IQoSResponse GetQoS(IQoSRequest request)
         {
-            return (IQoSResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetQoS(request);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.GetQoS(request);
         }
 
         /// <summary>
@@ -343,7 +343,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns>IAsyncResult instance</returns>
         public IAsyncResult BeginGetQoS(IQoSRequest request, System.AsyncCallback requestCallback, object stateObject)
         {
-            return (IAsyncResult)TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetQoS(request, requestCallback, stateObject);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.BeginGetQoS(request, requestCallback, stateObject);
         }
 
         /// <summary>
@@ -353,7 +353,7 @@ namespace ZenraNix.DataAPI.COM
         /// <returns>IQoSResponse instance</returns>
         public IQoSResponse EndGetQoS(IAsyncResult ar)
         {
-            return (IQoSResponse)TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetQoS(ar);
+            return TimeSeriesDataManagerSingleton.Instance.SnapshotService.EndGetQoS(ar);
         }
     }
 }
