@@ -25,7 +25,6 @@ namespace ZenraNix.DataAPI.SubscriptionService
         /// Initializes a new instance of TimeZoneSubscriptionService.
         /// </summary>
         public TimeZoneSubscriptionService()
-            : base ()
         {
         }
 
