@@ -24,8 +24,7 @@ internal class IntList
     }
     public int Add(int value)
     {
-        bool flag = this.count == this.items.Length;
-        if (flag)
+        if (this.count == this.items.Length)
         {
             int[] array = new int[this.count * 2];
             Array.Copy(this.items, 0, array, 0, this.count);

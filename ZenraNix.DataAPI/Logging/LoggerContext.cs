@@ -26,8 +26,7 @@ namespace ZenraNix.DataAPI.Logging
 
         public static object GetContext()
         {
-            object _context = log4net.LogicalThreadContext.Properties[TRANSACTION_ID];
-            return _context;
+            return log4net.LogicalThreadContext.Properties[TRANSACTION_ID];
         }
 
         internal static void ClearContext()

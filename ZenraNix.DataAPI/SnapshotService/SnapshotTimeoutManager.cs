@@ -85,8 +85,7 @@ namespace ZenraNix.DataAPI.SnapshotService
         private int CalculateTimerMilliseconds(DateTime timeDue)
         {
             TimeSpan millisecondsToWait = timeDue - DateTime.UtcNow;
-            int millisecondsToWaitInt = millisecondsToWait.Ticks <= 0 ? 0 : (int)millisecondsToWait.TotalMilliseconds;
-            return millisecondsToWaitInt;
+            return millisecondsToWait.Ticks <= 0 ? 0 : (int)millisecondsToWait.TotalMilliseconds;
         }
     }
 }

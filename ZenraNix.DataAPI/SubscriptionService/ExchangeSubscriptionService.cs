@@ -32,8 +32,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         public override ExchangeSubscriptionTranslateDataProvider CreateSubscription()
         {
             // Create the basic subscription and wrap it
-            ExchangeSubscriptionTranslateDataProvider provider = new ExchangeSubscriptionTranslateDataProvider(this);
-            return provider;
+            return new ExchangeSubscriptionTranslateDataProvider(this);
         }
 
         protected override IExchangeSubscriptionDataProvider CreateSubscriptionProxy(SubscriptionState destinationState)

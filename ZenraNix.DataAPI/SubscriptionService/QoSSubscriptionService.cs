@@ -7,8 +7,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 	{
 		public override QoSSubscriptionTranslateDataProvider CreateSubscription()
 		{
-			QoSSubscriptionTranslateDataProvider subscription = new QoSSubscriptionTranslateDataProvider(this);
-			return subscription;
+			return new QoSSubscriptionTranslateDataProvider(this);
 		}
 
 		protected override IQoSSubscriptionDataProvider CreateSubscriptionProxy(SubscriptionState destinationState)

@@ -32,8 +32,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
         public override TimeZoneSubscriptionTranslateDataProvider CreateSubscription()
         {
             // Create the basic subscription and wrap it
-            TimeZoneSubscriptionTranslateDataProvider provider = new TimeZoneSubscriptionTranslateDataProvider(this);
-            return provider;
+            return new TimeZoneSubscriptionTranslateDataProvider(this);
         }
 
         protected override ITimeZoneSubscriptionDataProvider CreateSubscriptionProxy(SubscriptionState destinationState)
