@@ -13,8 +13,8 @@ namespace ZenraNix.DataAPI
         void SetTimeZone(string timeZone);
         void SetHolidays(IHolidayCollection holidays);
         void SetNotes(string notes);
-        void SetUnit(int p);
-        void SetLocalName(string p);
+        void SetUnit(int unit);
+        void SetLocalName(string localName);
         void SetUnitConversions(UnitConversionCollection unitConversionCollection);
         void SetMaturityDate(DateTime dateTime);
         void SetExpiryDate(DateTime dateTime);

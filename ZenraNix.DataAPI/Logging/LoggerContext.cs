@@ -13,15 +13,14 @@ namespace ZenraNix.DataAPI.Logging
         /// </summary>
         public static bool CreateContext()
         {
-            bool _isContextCreated = false;
+            bool isContextCreated = false;
             if (LoggerContext.GetContext() == null)
             {
-                String _transactionID;
-                _transactionID = Guid.NewGuid().ToString();
-                log4net.LogicalThreadContext.Properties[TRANSACTION_ID] = _transactionID;
-                _isContextCreated = true;
+                String transactionId = Guid.NewGuid().ToString();
+                log4net.LogicalThreadContext.Properties[TRANSACTION_ID] = transactionId;
+                isContextCreated = true;
             }
-            return _isContextCreated;
+            return isContextCreated;
         }
 
         public static object GetContext()
@@ -34,13 +33,11 @@ namespace ZenraNix.DataAPI.Logging
             log4net.LogicalThreadContext.Properties.Remove(TRANSACTION_ID);
         }
 
-        internal static bool SetContext(object _loggerContext)
+        internal static bool SetContext(object loggerContext)
         {
-            bool _isContextSet = false;
-            if (_loggerContext == null) { _isContextSet = false; return false; };
-            log4net.LogicalThreadContext.Properties[TRANSACTION_ID] = _loggerContext;
-            _isContextSet = true;
-            return _isContextSet;
+            if (loggerContext == null) { return false; }
+            log4net.LogicalThreadContext.Properties[TRANSACTION_ID] = loggerContext;
+            return true;
         }
     }
 }
