@@ -1,16 +1,16 @@
 namespace ZenraNix.DataAPI.DataProvider
 {
-    internal interface ISubscriptionDataProvider<TReqeust, TDataLoadEventArgs>
+    internal interface ISubscriptionDataProvider<TRequest, TDataLoadEventArgs>
     {
         #region Method
-        void Subscribe(TReqeust request);
+        void Subscribe(TRequest request);
         void Close();
         #endregion Method
 
         #region Properties
         void SetCallback(ISubscriptionCallback<TDataLoadEventArgs> callback);
         SubscriptionState State { get; }
-        TReqeust Request {get;}
+        TRequest Request {get;}
         #endregion Properties
     }
 }
