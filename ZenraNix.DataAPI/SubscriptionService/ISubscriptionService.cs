@@ -2,7 +2,7 @@ namespace ZenraNix.DataAPI.SubscriptionService
 {
     internal interface ISubscriptionService<TDataProvider>
     {
-        void SetTimeSeriesDataManagerState(DataManagerState state);
+        void SetDataManagerState(DataManagerState state);
 
         void SetDataProvider(TDataProvider dataProvider);
     }
