@@ -1,6 +1,5 @@
 namespace ZenraNix.DataAPI
 {
-    using IDataProvider = ZenraNix.DataAPI.DataProvider;
     using System;
     using System.Diagnostics.CodeAnalysis;
     using System.Runtime.InteropServices;

@@ -1,6 +1,5 @@
 namespace ZenraNix.DataAPI
 {
-    using IDataProvider = ZenraNix.DataAPI.DataProvider;
     using ZenraNix.DataAPI.Logging;
     using ZenraNix.DataAPI.SnapshotService;
     using ZenraNix.DataAPI.SubscriptionService;
@@ -37,11 +36,11 @@ namespace ZenraNix.DataAPI
             }
         }
 
-        private IDataProvider.ITimeSeriesDataProvider _timeSeriesDataProvider;
-        private IDataProvider.IAuthorizationProvider _authorizationProvider;
-        private IDataProvider.IRealTimeProvider _realTimeProvider;
-        private IDataProvider.ISearchProvider _searchProvider;
-        private IDataProvider.ITimeSeriesProviderPlugin _providerPlugin;
+        private DataProvider.ITimeSeriesDataProvider _timeSeriesDataProvider;
+        private DataProvider.IAuthorizationProvider _authorizationProvider;
+        private DataProvider.IRealTimeProvider _realTimeProvider;
+        private DataProvider.ISearchProvider _searchProvider;
+        private DataProvider.ITimeSeriesProviderPlugin _providerPlugin;
 
         private AsyncOperation _asyncOp;
         private long _connectCount = 0;
@@ -49,7 +48,7 @@ namespace ZenraNix.DataAPI
         private volatile IDataAccessException _dataProviderException;
         private volatile DataManagerState _state;
         private volatile IDataManagerStateChangedArgs _currentDataProviderState = new DataManagerStateChangedArgs(DataManagerState.Initial);
-        private volatile IDataProvider.AuthorizationStateChangedArgs _currentAuthorizationProviderState = new IDataProvider.AuthorizationStateChangedArgs(IDataProvider.AuthorizationState.Initial);
+        private volatile DataProvider.AuthorizationStateChangedArgs _currentAuthorizationProviderState = new DataProvider.AuthorizationStateChangedArgs(DataProvider.AuthorizationState.Initial);
         private volatile IDataManagerStateChangedArgs _currentSearchProviderState = new DataManagerStateChangedArgs(DataManagerState.Initial);
         private volatile IDataManagerStateChangedArgs _currentRealTimeProviderState = new DataManagerStateChangedArgs(DataManagerState.Initial);
         private int _isProcessingCallbacks = 0;
@@ -73,10 +72,10 @@ namespace ZenraNix.DataAPI
             _snapshotServiceActual = new ZenraNix.DataAPI.SnapshotService.SnapshotService(_subscriptionService, _subscriptionService);
             _snapshotServiceActual.Timeout = TimeSpan.FromMilliseconds(DataAPIConfigurationSingleton.Current.SnapshotTimeout);
             _snapshotServiceLogger = new SnapshotServiceLogger(_snapshotServiceActual);
-            _providerPlugin = new IDataProvider.TimeSeriesProviderPlugin(new AuthorizationProviderFactory(), new TimeSeriesProviderFactory(), new RealTimeProviderFactory(), new SearchProviderFactory());
+            _providerPlugin = new DataProvider.TimeSeriesProviderPlugin(new AuthorizationProviderFactory(), new TimeSeriesProviderFactory(), new RealTimeProviderFactory(), new SearchProviderFactory());
         }
 
-        internal IDataProvider.ITimeSeriesProviderPlugin ProviderPlugin
+        internal DataProvider.ITimeSeriesProviderPlugin ProviderPlugin
         {
             get { return _providerPlugin; }
             set { _providerPlugin = value; }
@@ -211,14 +210,14 @@ namespace ZenraNix.DataAPI
                 _subscriptionService.SetRealtimeDataManagerState(DataManagerState.Closed);
                 _subscriptionService.SetSearchDataManagerState(DataManagerState.Closed);
                 _currentDataProviderState = _currentRealTimeProviderState = _currentSearchProviderState = new DataManagerStateChangedArgs(DataManagerState.Initial);
-                _currentAuthorizationProviderState = new IDataProvider.AuthorizationStateChangedArgs(IDataProvider.AuthorizationState.Initial);
+                _currentAuthorizationProviderState = new DataProvider.AuthorizationStateChangedArgs(DataProvider.AuthorizationState.Initial);
                 SetState(DataManagerState.Closed);
             }
         }
 
         #region IConnectionManager Members
 
-        private void _authorizationProvider_StateChanged(object sender, IDataProvider.AuthorizationStateChangedArgs e)
+        private void _authorizationProvider_StateChanged(object sender, DataProvider.AuthorizationStateChangedArgs e)
         {
             QueueEvent(new EventData(EventType.AuthorizationProvider, e, LoggerContext.GetContext()));
         }
@@ -274,7 +273,7 @@ namespace ZenraNix.DataAPI
             var operations = new Action<object>[]
             {
                 data => OnDataProviderStateChanged((IDataManagerStateChangedArgs)data),
-                data => OnAuthorizationProviderStateChanged((IDataProvider.AuthorizationStateChangedArgs)data),
+                data => OnAuthorizationProviderStateChanged((DataProvider.AuthorizationStateChangedArgs)data),
                 data => OnRealTimeProviderStateChanged((IDataManagerStateChangedArgs)data),
                 data => OnSearchProviderStateChanged((IDataManagerStateChangedArgs)data)
             };
@@ -339,7 +338,7 @@ namespace ZenraNix.DataAPI
             }
         }
 
-        private void OnAuthorizationProviderStateChanged(IDataProvider.AuthorizationStateChangedArgs e)
+        private void OnAuthorizationProviderStateChanged(DataProvider.AuthorizationStateChangedArgs e)
         {
             Interlocked.Exchange(ref _currentAuthorizationProviderState, e);
 
@@ -380,21 +379,21 @@ namespace ZenraNix.DataAPI
 
         private void ProgressState()
         {
-            IDataProvider.AuthorizationStateChangedArgs data = _currentAuthorizationProviderState;
+            DataProvider.AuthorizationStateChangedArgs data = _currentAuthorizationProviderState;
 
             lock (_stateLock)
             {
                 switch (data.State)
                 {
-                    case IDataProvider.AuthorizationState.Error:
+                    case DataProvider.AuthorizationState.Error:
                         SetState(DataManagerState.Error, data.Exception);
                         break;
 
-                    case IDataProvider.AuthorizationState.Initial:
+                    case DataProvider.AuthorizationState.Initial:
                         SetState(DataManagerState.Initial);
                         break;
 
-                    case IDataProvider.AuthorizationState.LoggedIn:
+                    case DataProvider.AuthorizationState.LoggedIn:
                         DataManagerState realTimeProviderState = _currentRealTimeProviderState.State;
 
                         switch (realTimeProviderState)
@@ -427,12 +426,12 @@ namespace ZenraNix.DataAPI
                         }
                         break;
 
-                    case IDataProvider.AuthorizationState.LoggedOut:
+                    case DataProvider.AuthorizationState.LoggedOut:
                         SetState(DataManagerState.Ready);
                         break;
 
-                    case IDataProvider.AuthorizationState.Authenticated:
-                    case IDataProvider.AuthorizationState.TemporairyDisconnect:
+                    case DataProvider.AuthorizationState.Authenticated:
+                    case DataProvider.AuthorizationState.TemporairyDisconnect:
                         SetState(ConvertToDataManagerState(data.State));
                         break;
 
@@ -462,21 +461,21 @@ namespace ZenraNix.DataAPI
             }
         }
 
-        private DataManagerState ConvertToDataManagerState(IDataProvider.AuthorizationState authorizationState)
+        private DataManagerState ConvertToDataManagerState(DataProvider.AuthorizationState authorizationState)
         {
             switch (authorizationState)
             {
-                case IDataProvider.AuthorizationState.Error:
+                case DataProvider.AuthorizationState.Error:
                     return DataManagerState.Error;
-                case IDataProvider.AuthorizationState.Initial:
+                case DataProvider.AuthorizationState.Initial:
                     return DataManagerState.Initial;
-                case IDataProvider.AuthorizationState.Authenticated:
+                case DataProvider.AuthorizationState.Authenticated:
                     return DataManagerState.Pause;
-                case IDataProvider.AuthorizationState.LoggedIn:
+                case DataProvider.AuthorizationState.LoggedIn:
                     return DataManagerState.Resume;
-                case IDataProvider.AuthorizationState.LoggedOut:
+                case DataProvider.AuthorizationState.LoggedOut:
                     return DataManagerState.Ready;
-                case IDataProvider.AuthorizationState.TemporairyDisconnect:
+                case DataProvider.AuthorizationState.TemporairyDisconnect:
                     return DataManagerState.Retry;
             }
 
