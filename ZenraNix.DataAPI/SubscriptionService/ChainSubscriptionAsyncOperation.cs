@@ -10,9 +10,9 @@ namespace ZenraNix.DataAPI.SubscriptionService
         public ChainSubscriptionAsyncOperation(IChainSubscription subscriptionInner)
         {
             _subscriptionInner = subscriptionInner;
-            _subscriptionInner.StateChanged += (s, e) => _subscriptionInner_StateChanged(s, e);
-            _subscriptionInner.DataLoaded += (s, e) => _subscriptionInner_DataLoaded(s, e);
-            _subscriptionInner.DataStatusChanged += (s, e) => _subscriptionInner_DataStatusChanged(s, e);
+            _subscriptionInner.StateChanged += _subscriptionInner_StateChanged;
+            _subscriptionInner.DataLoaded += _subscriptionInner_DataLoaded;
+            _subscriptionInner.DataStatusChanged += _subscriptionInner_DataStatusChanged;
         }
 
         protected override void OnSubscribe(IChainRequest request)

@@ -11,9 +11,9 @@ namespace ZenraNix.DataAPI.SubscriptionService
             : base(throttleManager)
         {
             _innerSubscription = innerSubscription;
-            _innerSubscription.StateChanged += (s, e) => _innerSubscription_StateChanged(s, e);
+            _innerSubscription.StateChanged += _innerSubscription_StateChanged;
             _innerSubscription.DataLoaded += (s, e) => OnDataLoaded(e);
-            _innerSubscription.DataStatusChanged += (s, e) => _innerSubscription_DataStatusChanged(s, e);
+            _innerSubscription.DataStatusChanged += _innerSubscription_DataStatusChanged;
         }
 
         protected override void OnSubscribe(IChainRequest request)
