@@ -25,9 +25,9 @@ namespace ZenraNix.DataAPI
 
 		public void SetFields(object[] fieldArray)
 		{
-			Array array = new string[fieldArray.Length];
-			Array.Copy(fieldArray, array, fieldArray.Length);
-			this.Fields = (string[])array;
+			string[] fields = new string[fieldArray.Length];
+			Array.Copy(fieldArray, fields, fieldArray.Length);
+			this.Fields = fields;
 		}
 
 		object ICloneable.Clone()
