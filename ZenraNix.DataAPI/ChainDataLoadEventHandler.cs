@@ -1,0 +1,4 @@
+namespace ZenraNix.DataAPI
+{
+    public delegate void ChainDataLoadEventHandler(object sender, IChainDataLoadEventArgs e);
+}
