@@ -1,4 +1,4 @@
-// Stand-in for the desktop host's search web service (equity derivative quotes), which 003's option-list and
+// Stand-in for the desktop host's search web service (equity derivative quotes), which the search provider's option-list and
 // option-expiry-date subscriptions ask over HTTP. It listens on 127.0.0.1 at the address of the desktop setting
 // ZENRANIX.SEARCH.URL (stubs/data/desktop.settings) and computes its answers from stubs/data/search/options.csv.
 // Request: GET <url>?$filter=<clauses joined by " and ">&$inlinecount=allpages&$top=n&$skip=n&navigators=<field>
