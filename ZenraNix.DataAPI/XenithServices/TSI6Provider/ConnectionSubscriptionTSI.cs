@@ -33,20 +33,20 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             {
                 activationContext.Activate();
                 LoadTSINativeLibrary();
-                TSI_CONNECTINFOXML tSI_CONNECTINFOXML = null;
+                TSI_CONNECTINFOXML connectInfo = null;
                 if (!string.IsNullOrEmpty(_configuration.TSIXml))
                 {
-                    tSI_CONNECTINFOXML = new TSI_CONNECTINFOXML();
-                    tSI_CONNECTINFOXML.Client = _applicationId;
-                    tSI_CONNECTINFOXML.ClientId = "";
-                    tSI_CONNECTINFOXML.Configuration = UpdateConfiguration(_configuration.TSIXml);
+                    connectInfo = new TSI_CONNECTINFOXML();
+                    connectInfo.Client = _applicationId;
+                    connectInfo.ClientId = "";
+                    connectInfo.Configuration = UpdateConfiguration(_configuration.TSIXml);
                 }
-                _logger.InfoFormat("Connecting to TSI6. Client={0}", tSI_CONNECTINFOXML?.Client);
-                _logger.DebugFormat("Configuration{0}{1}", Environment.NewLine, tSI_CONNECTINFOXML?.Configuration);
+                _logger.InfoFormat("Connecting to TSI6. Client={0}", connectInfo?.Client);
+                _logger.DebugFormat("Configuration{0}{1}", Environment.NewLine, connectInfo?.Configuration);
 
                 TSI_ICONNECTXML iConnect;
                 TSI6Module.QueryInterface(out iConnect);
-                resultCode = iConnect.Connect(_tsiCallback, out _connectionId, tSI_CONNECTINFOXML, IntPtr.Zero);
+                resultCode = iConnect.Connect(_tsiCallback, out _connectionId, connectInfo, IntPtr.Zero);
             }
             finally
             {

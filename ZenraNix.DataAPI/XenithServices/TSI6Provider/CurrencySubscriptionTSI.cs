@@ -19,23 +19,23 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         protected override TSI_RESULT MakeTSIRequest(object request)
         {
-            TSI_IASSET tSI_IASSET;
-            TSI6Module.QueryInterface<TSI_IASSET>(out tSI_IASSET);
+            TSI_IASSET iAsset;
+            TSI6Module.QueryInterface<TSI_IASSET>(out iAsset);
             TSI_ASSETLIST_REQINFO param = new TSI_ASSETLIST_REQINFO
             {
                 Type = TSI_ASSETLIST_REQTYPE.CURRENCY,
                 Mask = 253u
             };
 
-            return tSI_IASSET.OpenAssetList(_connectionId, _tsiCallback, out _requestId, param, IntPtr.Zero);
+            return iAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, param, IntPtr.Zero);
         }
 
         protected override TSI_RESULT CloseTSIRequest()
         {
-            TSI_IASSET tSI_IASSET;
-            TSI6Module.QueryInterface<TSI_IASSET>(out tSI_IASSET);
+            TSI_IASSET iAsset;
+            TSI6Module.QueryInterface<TSI_IASSET>(out iAsset);
 
-            return tSI_IASSET.Close(_requestId);
+            return iAsset.Close(_requestId);
         }
 
         protected override void OnTSICallbackHandler(uint requestID, TSI_MSG msg, TSI_RESULT status, IntPtr ipData, IntPtr tag)
