@@ -21,7 +21,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT MakeTSIRequest(object request)
         {
             TSI_IASSET iAsset;
-            TSI6Module.QueryInterface<TSI_IASSET>(out iAsset);
+            TSI6Module.QueryInterface(out iAsset);
             TSI_ASSETLIST_REQINFO param = new TSI_ASSETLIST_REQINFO
             {
                 Type = TSI_ASSETLIST_REQTYPE.EXCHANGE,
@@ -34,7 +34,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT CloseTSIRequest()
         {
             TSI_IASSET iAsset;
-            TSI6Module.QueryInterface<TSI_IASSET>(out iAsset);
+            TSI6Module.QueryInterface(out iAsset);
 
             return iAsset.Close(_requestId);
         }

@@ -39,7 +39,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             if (_loggerContext != null && _connectionId != 0)
             {
                 TSI6.TSI_ICONNECTXML iconnectXml;
-                TSI6.TSI6Module.QueryInterface<TSI6.TSI_ICONNECTXML>(out iconnectXml);
+                TSI6.TSI6Module.QueryInterface(out iconnectXml);
 
                 TSI6.TSI_RESULT result = iconnectXml.SetBusinessProcessID(_connectionId, _loggerContext.ToString());
                 if (result != TSI6.TSI_RESULT.OK)

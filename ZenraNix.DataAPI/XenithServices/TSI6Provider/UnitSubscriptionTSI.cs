@@ -21,7 +21,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT MakeTSIRequest(object request)
         {
             TSI_IASSET asset;
-            TSI6Module.QueryInterface<TSI_IASSET>(out asset);
+            TSI6Module.QueryInterface(out asset);
             var assetRequest = new TSI_ASSETLIST_REQINFO
             {
                 Type = TSI_ASSETLIST_REQTYPE.UNIT,
@@ -34,7 +34,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT CloseTSIRequest()
         {
             TSI_IASSET tsiInterface;
-            TSI6Module.QueryInterface<TSI_IASSET>(out tsiInterface);
+            TSI6Module.QueryInterface(out tsiInterface);
             return tsiInterface.Close(_requestId);
         }
 

@@ -21,7 +21,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT MakeTSIRequest(IInstrumentRequest request)
         {
             TSI_ILITE tsi;
-            TSI6Module.QueryInterface<TSI_ILITE>(out tsi);
+            TSI6Module.QueryInterface(out tsi);
 
             TSI_RICFEED tsiRequest = new TSI_RICFEED
             {
@@ -35,7 +35,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT CloseTSIRequest()
         {
             TSI_ILITE tsiInterface;
-            TSI6Module.QueryInterface<TSI_ILITE>(out tsiInterface);
+            TSI6Module.QueryInterface(out tsiInterface);
             return tsiInterface.Close(_requestId);
         }
 
