@@ -126,18 +126,18 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                         {
                             _logger.Debug("Receiving Qos from service: " + e.QoS.RIC);
                         }
-                        QoSDataLoadEventArgs quoteDataLoadEventArgs = QoSCreator.Create(Request, e.QoS, Logger);
+                        QoSDataLoadEventArgs qosDataLoadEventArgs = QoSCreator.Create(Request, e.QoS, Logger);
                         if (_logger.IsDebugEnabled)
                         {
                             _logger.Debug("Sending Qos: " + e.QoS.RIC);
                         }
-                        SendData(quoteDataLoadEventArgs);
+                        SendData(qosDataLoadEventArgs);
                         if (_logger.IsDebugEnabled)
                         {
                             _logger.Debug("Sending Qos: " + e.QoS.RIC);
                         }
                         // The following logic is for supporting interactivity when going through the IntroDemo
-                        if( quoteDataLoadEventArgs.Status == DataStatus.Closed )
+                        if( qosDataLoadEventArgs.Status == DataStatus.Closed )
                         {
                             SetState(SubscriptionState.Closed);
                         }

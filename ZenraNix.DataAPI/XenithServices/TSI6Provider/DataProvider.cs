@@ -128,16 +128,16 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                     state = DataManagerState.Connected;
                     break;
             }
-            DataManagerStateChangedArgs stateManager;
+            DataManagerStateChangedArgs stateChangedArgs;
             if (e.State == SubscriptionState.Error)
             {
-                stateManager = new DataManagerStateChangedArgs(DataManagerState.Error, e.Exception);
+                stateChangedArgs = new DataManagerStateChangedArgs(DataManagerState.Error, e.Exception);
             }
             else
             {
-                stateManager = new DataManagerStateChangedArgs(state);
+                stateChangedArgs = new DataManagerStateChangedArgs(state);
             }
-            OnDataProviderStateChanged(stateManager);
+            OnDataProviderStateChanged(stateChangedArgs);
         }
 
         void ISubscriptionCallback<IConnectionDataLoadEventArgs>.OnDataStatusChanged(IDataStatusChangedEventArgs e)

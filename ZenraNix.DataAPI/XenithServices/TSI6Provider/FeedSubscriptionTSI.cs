@@ -19,10 +19,10 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         /// </summary>
         protected override TSI6.TSI_RESULT MakeTSIRequest(object request)
         {
-            TSI6.TSI_ILITE _ilite;
-            TSI6.TSI6Module.QueryInterface(out _ilite);
+            TSI6.TSI_ILITE iLite;
+            TSI6.TSI6Module.QueryInterface(out iLite);
 
-            TSI6.TSI_RESULT result = _ilite.GetFeeds(_connectionId, _tsiCallback, out _requestId, 0);
+            TSI6.TSI_RESULT result = iLite.GetFeeds(_connectionId, _tsiCallback, out _requestId, 0);
             return result;
         }
 
@@ -31,10 +31,10 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         /// </summary>      
         protected override TSI6.TSI_RESULT CloseTSIRequest()
         {
-            TSI6.TSI_ILITE _ilite;
-            TSI6.TSI6Module.QueryInterface(out _ilite);
+            TSI6.TSI_ILITE iLite;
+            TSI6.TSI6Module.QueryInterface(out iLite);
 
-            return _ilite.Close(_requestId);
+            return iLite.Close(_requestId);
         }
 
         /// <summary>
