@@ -90,8 +90,7 @@ namespace ZenraNix.DataAPI.XenithServices.SearchProvider
                 {
                     _logger.Error("Error in GetResponseCallback", x);
                     CancelRequest();
-                    DataAccessException x1 = new DataAccessException("Error in getting response", x, DataAccessErrorType.ServerError, x.Message);
-                    throw x1;
+                    throw new DataAccessException("Error in getting response", x, DataAccessErrorType.ServerError, x.Message);
                 }
             });
         }

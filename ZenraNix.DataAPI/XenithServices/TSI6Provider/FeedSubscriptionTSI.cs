@@ -22,8 +22,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             TSI6.TSI_ILITE iLite;
             TSI6.TSI6Module.QueryInterface(out iLite);
 
-            TSI6.TSI_RESULT result = iLite.GetFeeds(_connectionId, _tsiCallback, out _requestId, 0);
-            return result;
+            return iLite.GetFeeds(_connectionId, _tsiCallback, out _requestId, 0);
         }
 
         /// <summary>

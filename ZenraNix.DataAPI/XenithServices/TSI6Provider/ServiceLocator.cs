@@ -49,8 +49,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
             subscriptionTSI.SetCallback(subscriptionTranslateThreads);
 
-            TimeSeriesSubscriptionSort sortProvider = new TimeSeriesSubscriptionSort(subscriptionTranslateThreads);
-            return sortProvider;
+            return new TimeSeriesSubscriptionSort(subscriptionTranslateThreads);
         }
 
         internal static IInstrumentSubscriptionDataProvider CreateInstrumentSubscription(IConnectionData connectionData)

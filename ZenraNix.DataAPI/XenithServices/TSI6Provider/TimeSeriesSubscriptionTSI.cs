@@ -75,8 +75,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
             ConvertTimeZone(ref ri.Timezone, request.TimeZone);
 
-            TSI_INTERVAL tsiInterval = TSIConvert.ToTSI6Interval(request.Interval);
-            ri.Interval = tsiInterval;
+            ri.Interval = TSIConvert.ToTSI6Interval(request.Interval);
 
             // TSI_REQINFO.RicFeed
             ri.View = request.View;

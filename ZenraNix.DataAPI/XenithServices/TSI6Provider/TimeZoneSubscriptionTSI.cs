@@ -30,8 +30,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             requestInfo.Type = TSI_ASSETLIST_REQTYPE.TIMEZONE;
             requestInfo.Mask = 63u;
 
-            TSI_RESULT result = tsiAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, requestInfo, IntPtr.Zero);
-            return result;
+            return tsiAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, requestInfo, IntPtr.Zero);
         }
 
         protected override TSI_RESULT CloseTSIRequest()
