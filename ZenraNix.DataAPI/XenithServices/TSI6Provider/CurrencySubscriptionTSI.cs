@@ -24,7 +24,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             TSI_ASSETLIST_REQINFO param = new TSI_ASSETLIST_REQINFO
             {
                 Type = TSI_ASSETLIST_REQTYPE.CURRENCY,
-                Mask = 253u
+                Mask = (uint)TSI_ASSETLIST_CURY_MASK.ALL
             };
 
             return iAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, param, IntPtr.Zero);

@@ -25,7 +25,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             TSI_ASSETLIST_REQINFO param = new TSI_ASSETLIST_REQINFO
             {
                 Type = TSI_ASSETLIST_REQTYPE.EXCHANGE,
-                Mask = 13u
+                Mask = (uint)TSI_ASSETLIST_EXCH_MASK.ALL
             };
 
             return iAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, param, IntPtr.Zero);

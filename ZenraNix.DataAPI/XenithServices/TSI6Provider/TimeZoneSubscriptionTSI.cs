@@ -28,7 +28,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
             TSI_ASSETLIST_REQINFO requestInfo = new TSI_ASSETLIST_REQINFO();
             requestInfo.Type = TSI_ASSETLIST_REQTYPE.TIMEZONE;
-            requestInfo.Mask = 63u;
+            requestInfo.Mask = (uint)TSI_ASSETLIST_TIMEZONE_MASK.ALL;
 
             return tsiAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, requestInfo, IntPtr.Zero);
         }

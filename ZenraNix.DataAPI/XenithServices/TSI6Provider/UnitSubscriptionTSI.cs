@@ -25,7 +25,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
             var assetRequest = new TSI_ASSETLIST_REQINFO
             {
                 Type = TSI_ASSETLIST_REQTYPE.UNIT,
-                Mask = 31u
+                Mask = (uint)TSI_ASSETLIST_UNIT_MASK.ALL
             };
 
             return asset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, assetRequest, IntPtr.Zero);
