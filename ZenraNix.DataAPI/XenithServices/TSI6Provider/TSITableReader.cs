@@ -23,14 +23,14 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         private static TSI_COLUMNINDEXES GetTableColumnIndexes(IntPtr table, TSI_ITABLE tsiTable)
         {
             TSI_COLUMNINDEXES columnIndexes = new TSI_COLUMNINDEXES();
-            tsiTable.GetColumnForFact(table, "TIMESTAMP", out columnIndexes.DateColumnIndex);
-            tsiTable.GetColumnForFact(table, "OPEN", out columnIndexes.OpenColumnIndex);
-            tsiTable.GetColumnForFact(table, "CLOSE", out columnIndexes.CloseColumnIndex);
-            tsiTable.GetColumnForFact(table, "HIGH", out columnIndexes.HighColumnIndex);
-            tsiTable.GetColumnForFact(table, "LOW", out columnIndexes.LowColumnIndex);
-            tsiTable.GetColumnForFact(table, "VOLUME", out columnIndexes.VolumeColumnIndex);
-            tsiTable.GetColumnForFact(table, "COUNT", out columnIndexes.CountColumnIndex);
-            tsiTable.GetColumnForFact(table, "VALUE", out columnIndexes.ValueColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.TIMESTAMP, out columnIndexes.DateColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.OPEN, out columnIndexes.OpenColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.CLOSE, out columnIndexes.CloseColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.HIGH, out columnIndexes.HighColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.LOW, out columnIndexes.LowColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.VOLUME, out columnIndexes.VolumeColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.COUNT, out columnIndexes.CountColumnIndex);
+            tsiTable.GetColumnForFact(table, TSI_FACT.VALUE, out columnIndexes.ValueColumnIndex);
             return columnIndexes;
         }
 

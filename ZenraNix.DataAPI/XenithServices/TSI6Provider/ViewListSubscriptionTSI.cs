@@ -143,9 +143,9 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         private IFactInfo SelectValueFact(IFactInfoCollection factInfoCollection)
         {
-            IFactInfo valueFactInfo = SelectFact(factInfoCollection, "CLOSE");
+            IFactInfo valueFactInfo = SelectFact(factInfoCollection, TSI_FACT.CLOSE);
             if (valueFactInfo == null)
-                valueFactInfo = SelectFact(factInfoCollection, "VALUE");
+                valueFactInfo = SelectFact(factInfoCollection, TSI_FACT.VALUE);
             return valueFactInfo;
         }
 
