@@ -217,8 +217,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 facts[index] = fact;
             }
 
-            IFactInfo[] factArray = facts;
-            return new FactInfoCollection(factArray);
+            return new FactInfoCollection(facts);
         }
 
         private IDisplayUnit ConvertDisplayUnit(TSI_DISPLAYUNITS tsiDisplayUnit)
