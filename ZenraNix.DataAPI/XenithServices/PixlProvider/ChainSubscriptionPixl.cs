@@ -122,7 +122,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                         if (e.Message == "The requested Item is not available.")
                         {
                             var dataAccessException = new DataAccessException(String.Format("Error Getting chain for Code: {0}", e.Message), null, DataAccessErrorType.InvalidSymbol, string.Empty);
-                            SetState((dataAccessException));
+                            SetState(dataAccessException);
                             Close();
                         }
                     }
@@ -158,7 +158,7 @@ namespace ZenraNix.DataAPI.XenithServices.PixlProvider
                                 else
                                 {
                                     var dataAccessException = new DataAccessException(String.Format("Error Getting chain for Code: {0}", e.StatusText), null, DataAccessErrorType.InvalidSymbol, e.StatusText??string.Empty);
-                                    SetState((dataAccessException));
+                                    SetState(dataAccessException);
                                     Close();
                                 }
                                 
