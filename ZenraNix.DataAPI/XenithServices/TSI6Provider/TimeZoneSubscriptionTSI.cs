@@ -28,10 +28,9 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
             TSI_ASSETLIST_REQINFO requestInfo = new TSI_ASSETLIST_REQINFO();
             requestInfo.Type = TSI_ASSETLIST_REQTYPE.TIMEZONE;
-            requestInfo.Mask = 63u;
+            requestInfo.Mask = (uint)TSI_ASSETLIST_TIMEZONE_MASK.ALL;
 
-            TSI_RESULT result = tsiAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, requestInfo, IntPtr.Zero);
-            return result;
+            return tsiAsset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, requestInfo, IntPtr.Zero);
         }
 
         protected override TSI_RESULT CloseTSIRequest()

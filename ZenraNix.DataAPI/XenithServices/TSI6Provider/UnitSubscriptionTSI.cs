@@ -21,11 +21,11 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT MakeTSIRequest(object request)
         {
             TSI_IASSET asset;
-            TSI6Module.QueryInterface<TSI_IASSET>(out asset);
+            TSI6Module.QueryInterface(out asset);
             var assetRequest = new TSI_ASSETLIST_REQINFO
             {
                 Type = TSI_ASSETLIST_REQTYPE.UNIT,
-                Mask = 31u
+                Mask = (uint)TSI_ASSETLIST_UNIT_MASK.ALL
             };
 
             return asset.OpenAssetList(_connectionId, _tsiCallback, out _requestId, assetRequest, IntPtr.Zero);
@@ -34,7 +34,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT CloseTSIRequest()
         {
             TSI_IASSET tsiInterface;
-            TSI6Module.QueryInterface<TSI_IASSET>(out tsiInterface);
+            TSI6Module.QueryInterface(out tsiInterface);
             return tsiInterface.Close(_requestId);
         }
 

@@ -21,7 +21,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT MakeTSIRequest(IInstrumentRequest request)
         {
             TSI_ILITE tsi;
-            TSI6Module.QueryInterface<TSI_ILITE>(out tsi);
+            TSI6Module.QueryInterface(out tsi);
 
             TSI_RICFEED tsiRequest = new TSI_RICFEED
             {
@@ -35,7 +35,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
         protected override TSI_RESULT CloseTSIRequest()
         {
             TSI_ILITE tsiInterface;
-            TSI6Module.QueryInterface<TSI_ILITE>(out tsiInterface);
+            TSI6Module.QueryInterface(out tsiInterface);
             return tsiInterface.Close(_requestId);
         }
 
@@ -143,9 +143,9 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
 
         private IFactInfo SelectValueFact(IFactInfoCollection factInfoCollection)
         {
-            IFactInfo valueFactInfo = SelectFact(factInfoCollection, "CLOSE");
+            IFactInfo valueFactInfo = SelectFact(factInfoCollection, TSI_FACT.CLOSE);
             if (valueFactInfo == null)
-                valueFactInfo = SelectFact(factInfoCollection, "VALUE");
+                valueFactInfo = SelectFact(factInfoCollection, TSI_FACT.VALUE);
             return valueFactInfo;
         }
 
@@ -217,8 +217,7 @@ namespace ZenraNix.DataAPI.XenithServices.TSI6Provider
                 facts[index] = fact;
             }
 
-            IFactInfo[] factArray = facts;
-            return new FactInfoCollection(factArray);
+            return new FactInfoCollection(facts);
         }
 
         private IDisplayUnit ConvertDisplayUnit(TSI_DISPLAYUNITS tsiDisplayUnit)
