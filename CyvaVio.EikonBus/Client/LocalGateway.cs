@@ -181,14 +181,12 @@ namespace CyvaVio.EikonBus.Client
                         return syncResponses.TryRemove(callId, out response);
                     }
 
-                    object tmpor;
-                    syncLocks.TryRemove(callId, out tmpor);
+                    syncLocks.TryRemove(callId, out _);
                 }
             }
             else
             {
-                object tmpor;
-                syncLocks.TryRemove(callId, out tmpor);
+                syncLocks.TryRemove(callId, out _);
             }
 
             return false;
@@ -272,8 +270,7 @@ namespace CyvaVio.EikonBus.Client
                         {
                             pipe.Stop();
 
-                            int tmpor;
-                            gatewayIdFromServerName.TryRemove(serverName, out tmpor);
+                            gatewayIdFromServerName.TryRemove(serverName, out _);
                             cnxRefCountPerServer.TryRemove(serverName, out pipeCloseSubscribedChannel);
                         }
                     }
