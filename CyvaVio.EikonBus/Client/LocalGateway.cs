@@ -426,12 +426,12 @@ namespace CyvaVio.EikonBus.Client
                     else if (args.Call.Type == Type.CtResponse)
                     {
                         object syncLock;
-                        int i = args.Call.CallId;
-                        if (syncLocks.TryRemove(i, out syncLock))
+                        int callId = args.Call.CallId;
+                        if (syncLocks.TryRemove(callId, out syncLock))
                         {
                             lock (syncLock)
                             {
-                                if (syncResponses.TryAdd(i, ((DataMessage)args.Call.Message).Data))
+                                if (syncResponses.TryAdd(callId, ((DataMessage)args.Call.Message).Data))
                                 {
                                     Monitor.Pulse(syncLock);
                                 }
