@@ -446,7 +446,7 @@ namespace CyvaVio.EikonBus.Client
 
         private void ProcessControlMessage(Pipe pipe, ControlMessage message)
         {
-            switch ((ControlMessageType)message.MessageType)
+            switch (message.MessageType)
             {
                 case ControlMessageType.CmtGetGatewayIdResponse:
                     lock (idWaitLock)
