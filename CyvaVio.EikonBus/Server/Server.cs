@@ -140,11 +140,11 @@ namespace CyvaVio.EikonBus.Server
             if (server.IsRunning && server.outstandingPipes.TryGetValue(iar, out pipeServerStream) && iar.IsCompleted && server.outstandingPipes.TryRemove(iar, out pipeServerStream))
             {
                 //Wrap pipeServerStream
-                var read = false;
+                var connected = false;
                 try
                 {
                     pipeServerStream.EndWaitForConnection(iar);
-                    read = true;
+                    connected = true;
                 }
                 catch (ObjectDisposedException)
                 {
@@ -153,7 +153,7 @@ namespace CyvaVio.EikonBus.Server
                 {
                 }
 
-                if (read)
+                if (connected)
                 {
                     var pipe = new Pipe(server.Name, pipeServerStream);
                     pipe.MessageReceived += server.OnMessageReceived;
