@@ -4,7 +4,7 @@ using CyvaVio.EikonBus.Tools;
 namespace CyvaVio.EikonBus.Messages
 {
     /// <summary>
-    /// Asks the server to unsubscribe this gateway to a channel: WString ChannelName.
+    /// Asks the server to unsubscribe this gateway from a channel: WString ChannelName.
     /// </summary>
     internal class UnsubscribeGatewayRequest : ControlMessage
     {
