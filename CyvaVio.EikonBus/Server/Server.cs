@@ -34,7 +34,7 @@ namespace CyvaVio.EikonBus.Server
         private Thread thread;
 
         /// <summary>
-        /// Initializes a new instance of the CyvaVio.EikonBus.EikonBusServer class with the specified name.
+        /// Initializes a new instance of the CyvaVio.EikonBus.Server.Server class with the specified name.
         /// </summary>
         /// <param name="serverName">The name of the server.</param>
         public Server(string  serverName)
