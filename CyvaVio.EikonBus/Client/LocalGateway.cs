@@ -181,14 +181,12 @@ namespace CyvaVio.EikonBus.Client
                         return syncResponses.TryRemove(callId, out response);
                     }
 
-                    object tmpor;
-                    syncLocks.TryRemove(callId, out tmpor);
+                    syncLocks.TryRemove(callId, out _);
                 }
             }
             else
             {
-                object tmpor;
-                syncLocks.TryRemove(callId, out tmpor);
+                syncLocks.TryRemove(callId, out _);
             }
 
             return false;
@@ -272,8 +270,7 @@ namespace CyvaVio.EikonBus.Client
                         {
                             pipe.Stop();
 
-                            int tmpor;
-                            gatewayIdFromServerName.TryRemove(serverName, out tmpor);
+                            gatewayIdFromServerName.TryRemove(serverName, out _);
                             cnxRefCountPerServer.TryRemove(serverName, out pipeCloseSubscribedChannel);
                         }
                     }
@@ -429,12 +426,12 @@ namespace CyvaVio.EikonBus.Client
                     else if (args.Call.Type == Type.CtResponse)
                     {
                         object syncLock;
-                        int i = args.Call.CallId;
-                        if (syncLocks.TryRemove(i, out syncLock))
+                        int callId = args.Call.CallId;
+                        if (syncLocks.TryRemove(callId, out syncLock))
                         {
                             lock (syncLock)
                             {
-                                if (syncResponses.TryAdd(i, ((DataMessage)args.Call.Message).Data))
+                                if (syncResponses.TryAdd(callId, ((DataMessage)args.Call.Message).Data))
                                 {
                                     Monitor.Pulse(syncLock);
                                 }
@@ -449,7 +446,7 @@ namespace CyvaVio.EikonBus.Client
 
         private void ProcessControlMessage(Pipe pipe, ControlMessage message)
         {
-            switch ((ControlMessageType)message.MessageType)
+            switch (message.MessageType)
             {
                 case ControlMessageType.CmtGetGatewayIdResponse:
                     lock (idWaitLock)
